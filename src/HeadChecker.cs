@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class HeadChecker : MonoBehaviour
+{
+    private void OnCollisionEnter2D(Collision2D kag)
+    {
+        // Ceilings stop the jump, but one-way platforms are skipped so the player can jump through
+        // them.
+        if (kag.gameObject.tag == "ground"&& !kag.gameObject.GetComponent<PlatformEffector2D>())
+        {
+            GetComponentInParent<PlatformerController>().isJump = true;
+
+        }
+    }
+}
