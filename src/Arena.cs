@@ -146,9 +146,9 @@ public class Arena : MonoBehaviour
 			case 11: // спанж
 				current.transform.localScale = new Vector3(-4.6f,4.6f,1);
 				current.GetComponent<HitPoints>().maxHP = 20;
-				current.GetComponent<Kong>().boss2 = true;
-				current.GetComponent<Kong>().thresh = 12;
-				current.GetComponent<Kong>().cam = Camera.main.gameObject;
+				current.GetComponent<KongHard>().boss2 = true;
+				current.GetComponent<KongHard>().thresh = 12;
+				current.GetComponent<KongHard>().cam = Camera.main.gameObject;
 				// The boss reference and fight flag go to GameLogic on the object named pointer.
 				GameObject.Find("pointer").GetComponent<GameLogic>().boss = current;
 				GameObject.Find("pointer").GetComponent<GameLogic>().bossFight = true; 

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// The start: does the engine's part for the title scene and no more. It builds "mainmenu", runs
+/// frames, prints the text the screen shows whenever it changes, and takes typed lines:
+///   click TEXT      click the button or toggle drawn with that text
+///   key NAME        press a key (a KeyCode name: Return, Escape, LeftShift, Q, ...)
+///   axis NAME VALUE set an input axis (Jump, MenuVert, MenuHor, ...); 0 releases it
+///   wait SECONDS    let time pass
+///   quit            stop
+/// It prints the scene the game loads next and stops there, or at Application.Quit. PlayerPrefs
+/// persist between runs in playerprefs.txt beside it.
+/// </summary>
+public static class Program
+{
+	static string shown = string.Empty;
+
+	public static int Main()
+	{
+		EngineHost.Reset();
+		SceneManager.sceneLoaded += delegate(Scene scene, LoadSceneMode mode)
+		{
+			if (scene.name == "mainmenu")
+			{
+				TitleScene.Build();
+			}
+		};
+		EngineHost.LoadScene("mainmenu");
+		Step(0.1f);
+		string line;
+		while (!EngineHost.quit && EngineHost.Scene == "mainmenu" && (line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+			{
+				continue;
+			}
+			string rest = words.Length > 1 ? words[1] : string.Empty;
+			switch (words[0])
+			{
+			case "click":
+				if (!EngineHost.ClickButton(rest))
+				{
+					Console.WriteLine("no button \"" + rest + "\" on the screen");
+				}
+				Step(0.3f);
+				break;
+			case "key":
+				KeyCode key;
+				if (Enum.TryParse(rest, true, out key))
+				{
+					EngineHost.Press(key);
+				}
+				else
+				{
+					Console.WriteLine("no key " + rest);
+				}
+				Step(0.3f);
+				break;
+			case "axis":
+				string[] parts = rest.Split(' ');
+				float value;
+				if (parts.Length == 2 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+				{
+					EngineHost.SetAxis(parts[0], value);
+				}
+				Step(0.3f);
+				break;
+			case "wait":
+				float seconds;
+				float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
+				Step(seconds);
+				break;
+			case "quit":
+				EngineHost.quit = true;
+				break;
+			default:
+				Console.WriteLine("commands: click TEXT, key NAME, axis NAME VALUE, wait SECONDS, quit");
+				break;
+			}
+		}
+		if (EngineHost.Scene != "mainmenu")
+		{
+			Console.WriteLine("the game loads scene: " + EngineHost.Scene);
+		}
+		EngineHost.Stop();
+		return 0;
+	}
+
+	/// <summary>Runs frames for the span, printing the screen when it changes.</summary>
+	static void Step(float seconds)
+	{
+		for (float t = 0f; t < seconds + 0.01f && !EngineHost.quit && EngineHost.Scene == "mainmenu"; t += 0.02f)
+		{
+			EngineHost.Frame();
+			Print();
+		}
+	}
+
+	static void Print()
+	{
+		List<string> texts = new List<string>();
+		foreach (GuiCall call in EngineHost.Gui)
+		{
+			if (call.text.Length > 0 && call.kind != "Texture" && call.kind != "Slider")
+			{
+				texts.Add("[" + call.text.Replace("\n", " ") + "]");
+			}
+			else if (call.kind == "Slider")
+			{
+				texts.Add("<" + Math.Round(double.Parse(call.text, CultureInfo.InvariantCulture), 1).ToString(CultureInfo.InvariantCulture) + ">");
+			}
+		}
+		string now = string.Join(" ", texts);
+		if (now != shown && now.Length > 0)
+		{
+			shown = now;
+			Console.WriteLine(now);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Book : MonoBehaviour
+{
+	public int unreadPagesCount;
+	public void GetPages() { }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Coin : MonoBehaviour
+{
+	public string parentName;
+	public bool zaebumba;
+	public void Fade() { }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Jumping : MonoBehaviour
+{
+	public Vector2 speed;
+	public float cd;
+	public int jumps;
+	public bool right, dontJumpOnStart;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SpiderNet : MonoBehaviour
+{
+	public PlatformerController scr;
+	public float spd, jumpF;
+	public void ReturnSpeed() { }
+}

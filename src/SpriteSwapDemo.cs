@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpriteSwapDemo : MonoBehaviour
+{
+	public string SpriteSheetName;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Statue : MonoBehaviour
+{
+	public GameObject Spawn() { return null; }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class seeka : MonoBehaviour
+{
+	public float speed;
+}
