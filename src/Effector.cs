@@ -8,6 +8,11 @@ public class Effector : MonoBehaviour
     public bool gemContainer;
     int collectedGems;
 
+    void Start()
+    {
+        ReadData();
+    }
+
     /// <summary>
     /// The save key is the level name plus this object's name, so names must be unique within a
     /// level.

@@ -388,13 +388,12 @@ public class LevelManagement : MonoBehaviour
 						this.curLevel = 0;
 					}
 					// Skips empty entries in levels in the direction of travel, wrapping at the
-					// ends. The wrap test uses Length - 1, so the last slot is never landed on
-					// through wrapping. The cap of 30 attempts stops an endless loop when no
-					// entries are filled.
+					// ends. The cap of 30 attempts stops an endless loop when no entries are
+					// filled.
 					while (this.levels[this.curLevel] == null)
 					{
 						this.curLevel += step;
-						if (this.curLevel >= this.levels.Length - 1)
+						if (this.curLevel >= this.levels.Length)
 						{
 							this.curLevel = 0;
 						}

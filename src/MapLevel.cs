@@ -69,10 +69,6 @@ public class MapLevel : MonoBehaviour {
 		}
 		manager.GetComponent<LevelManagement>().current=gameObject;
 		show=true;
-		// The minutes are computed once on click, and OnGUI subtracts them to show seconds. For
-		// example, a saved 135.4 gives 2 minutes and shows "2:15.4".
-		minutes=Mathf.FloorToInt(PlayerPrefs.GetFloat (levelName+"time")/60);
-		minutes2=Mathf.FloorToInt(PlayerPrefs.GetFloat (hardName+"time")/60);
 	}
 
 	void OnMouseEnter(){
@@ -86,6 +82,10 @@ public class MapLevel : MonoBehaviour {
 	void OnGUI(){
 		if (chuck.fata==false) {
 			if (show) {
+				// The minutes are computed whenever the panel shows, however it was opened, and
+				// subtracted below to show seconds. For example, a saved 135.4 shows "2:15.4".
+				minutes=Mathf.FloorToInt(PlayerPrefs.GetFloat (levelName+"time")/60);
+				minutes2=Mathf.FloorToInt(PlayerPrefs.GetFloat (hardName+"time")/60);
 				GUI.Box (new Rect (35, 50, 230, 40), showName, skin.box);
 				if (GUI.Button (new Rect (280, 52, 24, 24), " X", skin.customStyles[0])) {
 					show=false;

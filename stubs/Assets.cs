@@ -1,6 +1,6 @@
 // Stands in for the Unity engine: PlayerPrefs kept in memory and saved to one file, and the
-// Resources folder read from disk beside the running assembly (.txt text, .png texture, .wav
-// sound, .prefab a list of component type names), with the assets those give.
+// Resources folder read from disk beside the running assembly (.txt text, .png texture or sprite,
+// .wav sound, .prefab a list of component type names), with the assets those give.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -124,6 +124,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+		static readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
 
 		internal static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
@@ -146,6 +147,17 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object
 		{
+			// A picture loaded as a Sprite gives its sprite (the same one each time), as in Unity.
+			if (typeof(T) == typeof(Sprite) && Load(path) is Texture2D texture)
+			{
+				if (!sprites.TryGetValue(path, out Sprite sprite))
+				{
+					sprite = new Sprite();
+					sprite.name = texture.name;
+					sprites[path] = sprite;
+				}
+				return sprite as T;
+			}
 			return Load(path) as T;
 		}
 
@@ -205,6 +217,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			loaded.Clear();
+			sprites.Clear();
 		}
 	}
 

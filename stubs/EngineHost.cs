@@ -8,8 +8,10 @@
 //   Hold/Release/Press(key)       keys held, released, or pressed for one frame
 //   SetAxis(name, value)          an input axis, until set again
 //   MoveMouse(screen point), Click(screen point), ClickButton(text)
-//                                 the mouse (screen pixels, y up) and a click for the next frame;
-//                                 ClickButton clicks the GUI control drawn last frame with that text
+//                                 the mouse (screen pixels, y up) and a click: the button goes down
+//                                 in the next frame and up in the one after, when GUI controls
+//                                 answer it; ClickButton clicks the control drawn last frame with
+//                                 that text
 //   Gui                           the GUI calls recorded in the last frame's OnGUI
 //   AddLayer(name, index)         a layer name that LayerMask.GetMask knows
 //   Reset()                       clear everything between tests; Stop() saves PlayerPrefs
@@ -123,7 +125,7 @@ namespace UnityEngine
 		{
 			MoveMouse(screenPoint);
 			Input.click = true;
-			GUI.click = GuiPoint(Input.mousePosition);
+			GUI.pendingClick = GuiPoint(Input.mousePosition);
 		}
 
 		/// <summary>Clicks the centre of the GUI control drawn last frame with this text; false if
@@ -168,6 +170,7 @@ namespace UnityEngine
 			GUI.lastFrame = new List<GuiCall>();
 			GUI.drawing = new List<GuiCall>();
 			GUI.click = null;
+			GUI.pendingClick = null;
 			GUI.depth = 0;
 			Screen.Reset();
 			Time.time = 0f;

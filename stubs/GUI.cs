@@ -54,8 +54,10 @@ namespace UnityEngine
 	{
 		internal static List<GuiCall> drawing = new List<GuiCall>();
 		internal static List<GuiCall> lastFrame = new List<GuiCall>();
-		/// <summary>The host's click for this frame, in GUI coordinates (y down), or null.</summary>
+		/// <summary>The host's click, in GUI coordinates (y down), or null. As in Unity, a control
+		/// answers the release: the frame after the mouse went down (pending until then).</summary>
 		internal static Vector2? click;
+		internal static Vector2? pendingClick;
 
 		public static int depth { get; set; }
 
@@ -87,7 +89,8 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			lastFrame = drawing;
-			click = null;
+			click = pendingClick;
+			pendingClick = null;
 		}
 
 		static GuiCall Record(string kind, Rect position, string text, GUIStyle style, string tip = null)
