@@ -3,13 +3,16 @@ using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 /// <summary>
 /// The start: does the engine's part for the title scene and no more. It builds "mainmenu", runs
 /// frames, prints the text the screen shows whenever it changes, and takes typed lines:
 ///   click TEXT      click the button or toggle drawn with that text
 ///   key NAME        press a key (a KeyCode name: Return, Escape, LeftShift, Q, ...)
-///   axis NAME VALUE set an input axis (Jump, MenuVert, MenuHor, ...); 0 releases it
+///   axis NAME VALUE set an input axis (Jump, MenuVert, MenuHor, ...) and run one frame; 0
+///                   releases it
+///   language N      choose entry N of the language list (0 English, 1 Russian)
 ///   wait SECONDS    let time pass
 ///   quit            stop
 /// It prints the scene the game loads next and stops there, or at Application.Quit. PlayerPrefs
@@ -68,6 +71,12 @@ public static class Program
 				{
 					EngineHost.SetAxis(parts[0], value);
 				}
+				Step(0f);
+				break;
+			case "language":
+				int entry;
+				int.TryParse(rest, out entry);
+				GameObject.Find("langDrop").GetComponent<Dropdown>().value = entry;
 				Step(0.3f);
 				break;
 			case "wait":
@@ -79,10 +88,12 @@ public static class Program
 				EngineHost.quit = true;
 				break;
 			default:
-				Console.WriteLine("commands: click TEXT, key NAME, axis NAME VALUE, wait SECONDS, quit");
+				Console.WriteLine("commands: click TEXT, key NAME, axis NAME VALUE, language N, wait SECONDS, quit");
 				break;
 			}
 		}
+		// At the end of the input, a scene load already started (after the fade) still happens.
+		Step(3f);
 		if (EngineHost.Scene != "mainmenu")
 		{
 			Console.WriteLine("the game loads scene: " + EngineHost.Scene);

@@ -76,7 +76,7 @@ namespace UnityEngine
 				string value = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
 				text.Append(kind).Append('\t').Append(Uri.EscapeDataString(pair.Key)).Append('\t').Append(Uri.EscapeDataString(value)).Append('\n');
 			}
-			File.WriteAllText(path, text.ToString(), Encoding.UTF8);
+			File.WriteAllText(path, text.ToString(), new UTF8Encoding(false));
 		}
 
 		internal static void Clear()
