@@ -63,13 +63,7 @@ public abstract class Scene
 	/// <summary>A skin with as many custom styles as the scripts index.</summary>
 	public static GUISkin Skin()
 	{
-		GUISkin skin = new GUISkin();
-		skin.customStyles = new GUIStyle[40];
-		for (int i = 0; i < skin.customStyles.Length; i++)
-		{
-			skin.customStyles[i] = new GUIStyle { name = "custom" + i };
-		}
-		return skin;
+		return TitleScene.Skin();
 	}
 
 	public static bool Shows(string text)
