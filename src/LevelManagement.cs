@@ -30,14 +30,14 @@ public class LevelManagement : MonoBehaviour
 		{
 			int savedLevel;
 			// curLevel is stored 1-based, so 0 means nothing saved and the defaults are kept.
-			// Saved value 5 selects index 4 as the column, the memory and the map level.
-			this.curMenu = (savedLevel = PlayerPrefs.GetInt("curLevel") - 1);
-			this.memoredLevel = savedLevel;
+			// Saved value 5 selects index 4 as the map level; the panel's row (curMenu) stays on
+			// the normal difficulty, so Jump starts that level.
+			savedLevel = PlayerPrefs.GetInt("curLevel") - 1;
 			this.curLevel = savedLevel;
 		}
 		// Opening on a level at index 10 or higher starts with the camera on the right half of the
 		// map.
-		if (this.curMenu >= 10)
+		if (this.curLevel >= 10)
 		{
 			this.righHalf = true;
 			Camera.main.GetComponent<PlayerCamera>().MapCamera(false);
