@@ -142,11 +142,11 @@ public class MineCart : MonoBehaviour {
 			// direction slows it to 0.5x. Ducking ignores both.
 			if (Input.GetKey (CustomInput.keys [3]) && transform.localScale.x > 0
 				|| Input.GetKey(CustomInput.keys[2]) && transform.localScale.x < 0
-				|| transform.localScale.x / Input.GetAxis("Horizontal")>0) {
+				|| Input.GetAxis("Horizontal") != 0 && transform.localScale.x / Input.GetAxis("Horizontal")>0) {
 				mod = 1.5f;
 			} else if (Input.GetKey (CustomInput.keys [2]) && transform.localScale.x > 0
 				|| Input.GetKey(CustomInput.keys[3]) && transform.localScale.x < 0
-				|| transform.localScale.x / Input.GetAxis("Horizontal")<0) {
+				|| Input.GetAxis("Horizontal") != 0 && transform.localScale.x / Input.GetAxis("Horizontal")<0) {
 				mod = 0.5f;
 			}
 		}

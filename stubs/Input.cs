@@ -42,33 +42,35 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static bool click;
 		internal static GameObject hovered;
+		/// <summary>Set by ResetInputAxes: nothing reads as pressed until the frame ends.</summary>
+		internal static bool reset;
 
 		public static Vector3 mousePosition { get; internal set; }
 
 		public static bool anyKeyDown
 		{
-			get { return down.Count > 0 || click; }
+			get { return !reset && (down.Count > 0 || click); }
 		}
 
 		public static bool GetKey(KeyCode key)
 		{
-			return held.Contains(key);
+			return !reset && held.Contains(key);
 		}
 
 		public static bool GetKeyDown(KeyCode key)
 		{
-			return down.Contains(key);
+			return !reset && down.Contains(key);
 		}
 
 		/// <summary>By the key's name, e.g. "r".</summary>
 		public static bool GetKeyDown(string name)
 		{
-			return Enum.TryParse(name, true, out KeyCode key) && down.Contains(key);
+			return Enum.TryParse(name, true, out KeyCode key) && GetKeyDown(key);
 		}
 
 		public static float GetAxis(string axisName)
 		{
-			return axes.TryGetValue(axisName, out float v) ? v : 0f;
+			return !reset && axes.TryGetValue(axisName, out float v) ? v : 0f;
 		}
 
 		public static float GetAxisRaw(string axisName)
@@ -81,16 +83,18 @@ namespace UnityEngine
 			return button == 0 && click;
 		}
 
+		/// <summary>For the rest of the frame every key and axis reads as released.</summary>
 		public static void ResetInputAxes()
 		{
-			axes.Clear();
-			held.Clear();
-			down.Clear();
+			reset = true;
 		}
 
 		internal static void Reset()
 		{
-			ResetInputAxes();
+			axes.Clear();
+			held.Clear();
+			down.Clear();
+			reset = false;
 			releaseAfterFrame.Clear();
 			click = false;
 			hovered = null;
@@ -128,6 +132,7 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
+			reset = false;
 			down.Clear();
 			click = false;
 			foreach (KeyCode k in releaseAfterFrame)
