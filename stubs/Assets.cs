@@ -84,11 +84,6 @@ namespace UnityEngine
 			values = new Dictionary<string, object>();
 		}
 
-		public static bool HasKey(string key)
-		{
-			return Values.ContainsKey(key);
-		}
-
 		/// <summary>A key of another type reads as the default, as in Unity.</summary>
 		public static int GetInt(string key)
 		{

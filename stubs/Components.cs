@@ -72,12 +72,9 @@ namespace UnityEngine
 			isPlaying = false;
 		}
 
-		/// <summary>The clips played this way, for the host to read.</summary>
-		internal static readonly List<AudioClip> playedAtPoint = new List<AudioClip>();
-
+		/// <summary>Nothing is heard here.</summary>
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
 		{
-			playedAtPoint.Add(clip);
 		}
 	}
 
@@ -102,11 +99,6 @@ namespace UnityEngine
 		public float GetFloat(string name)
 		{
 			return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-		}
-
-		public int GetInteger(string name)
-		{
-			return parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
 		}
 
 		public void SetBool(string name, bool value)

@@ -178,7 +178,6 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			AudioListener.volume = 1f;
-			AudioSource.playedAtPoint.Clear();
 			Physics2D.Reset();
 			Resources.Reset();
 			SceneManager.Reset();

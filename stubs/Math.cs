@@ -234,7 +234,6 @@ namespace UnityEngine
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 	}
 

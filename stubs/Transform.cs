@@ -24,11 +24,6 @@ namespace UnityEngine
 			get { return parentTransform == null ? this : parentTransform.root; }
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
 		/// <summary>Keeps the world position, as Unity does.</summary>
 		public void SetParent(Transform parent)
 		{

@@ -424,6 +424,7 @@ public class LevelTests : Scene
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl7book"));
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl4coin (2)"));
 		Assert.True(Steam_Events.IsUnlocked("ACH_COINS_100"));
+		Assert.Equal(101f, Steam_Events.GetStats("COINS"));
 		Assert.Equal(4f, Steam_Events.GetStats("PAGES"));
 		Assert.True(Shows(Localization.menu[26]));
 
