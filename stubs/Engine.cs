@@ -29,14 +29,8 @@ namespace UnityEngine
 		internal static bool building;
 		internal static string sceneToLoad;
 		internal static string sceneName = string.Empty;
-		static int orderCounter;
 		static long invokeCounter;
 		static float fixedTime;
-
-		internal static int NextOrder()
-		{
-			return orderCounter++;
-		}
 
 		internal static void Reset()
 		{

@@ -116,7 +116,6 @@ namespace UnityEngine
 		readonly List<Component> components = new List<Component>();
 		internal bool keptOnLoad;
 		internal bool prefabRoot;
-		internal readonly int order;
 
 		public string tag = "Untagged";
 		public int layer;
@@ -133,7 +132,6 @@ namespace UnityEngine
 		internal GameObject(string name, bool ui)
 		{
 			this.name = name;
-			order = Engine.NextOrder();
 			Transform t = ui ? new RectTransform() : new Transform();
 			t.owner = this;
 			components.Add(t);
