@@ -42,6 +42,10 @@ public class Coin : MonoBehaviour
 				else
 				{
 					collision.gameObject.GetComponent<HitPoints>().coins++;
+					if (collision.gameObject.GetComponent<HitPoints>().coinHeal == 1)
+					{
+						collision.gameObject.GetComponent<HitPoints>().Heal(1);
+					}
 				}
 			}
 			if (!string.IsNullOrEmpty(parentName))

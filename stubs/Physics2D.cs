@@ -323,7 +323,7 @@ namespace UnityEngine
 			}
 			if (a.isTrigger || b.isTrigger)
 			{
-				return (overlapX > 0f && overlapY > 0f) ? new Pair { a = a, b = b, trigger = true } : null;
+				return new Pair { a = a, b = b, trigger = true };
 			}
 			// The normal points from b to a, along the axis of least overlap.
 			Vector2 d = a.Center - b.Center;

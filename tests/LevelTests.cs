@@ -147,6 +147,14 @@ public class LevelTests : Scene
 		EngineHost.Press(KeyCode.K);
 		EngineHost.Frame();
 		Assert.True(Body.velocity.y < 11f);
+		EngineHost.Run(3f);
+		EngineHost.Hold(KeyCode.K);
+		EngineHost.Run(0.1f);
+		EngineHost.Release(KeyCode.K);
+		EngineHost.Run(0.2f);
+		EngineHost.Press(KeyCode.K);
+		EngineHost.Frame();
+		Assert.Equal(12f, Body.velocity.y);
 	}
 
 	[Fact]
@@ -359,13 +367,32 @@ public class LevelTests : Scene
 	{
 		Play(Coins);
 		Assert.True(Shows("0/2") && Shows("0/1"));
+		Hp.currentHP = 2f;
 		Walk(KeyCode.D, 1f);
 		EngineHost.Frame();
 		Assert.Equal(2, Hp.coins);
 		Assert.Equal(1, Hp.gem);
+		Assert.Equal(2f, Hp.currentHP);
 		Assert.Equal(new[] { "coin (1)", "coin (2)" }, hero.GetComponent<Interface>().coins.Take(2));
 		Assert.True(Shows("2/2") && Shows("1/1"));
 		Assert.Null(GameObject.Find("coin (1)"));
+	}
+
+	[Fact]
+	public void UnderMutator4ACoinHealsAndEightHealsOnAHardLevelEarnTheCursedCoin()
+	{
+		PlayerPrefs.SetInt("mutator", 4);
+		Play(null, 4f, "lvl4hard");
+		for (int i = 0; i < 8; i++)
+		{
+			Hp.currentHP = 2f;
+			Pickup("coin " + i, "coin", hero.transform.position.x);
+			EngineHost.Run(0.05f);
+			Assert.Equal(3f, Hp.currentHP);
+		}
+		Assert.False(Steam_Events.IsUnlocked("ACH_CURSED_COIN_1"));
+		Walk(KeyCode.D, 1.5f);
+		Assert.True(Steam_Events.IsUnlocked("ACH_CURSED_COIN_1"));
 	}
 
 	[Fact]
