@@ -461,6 +461,7 @@ public class LevelManagement : MonoBehaviour
 		{
 			this.tool = string.Empty;
 			this.tool1 = string.Empty;
+			int shownIndex = this.horMenu;
 			if (PlayerPrefs.GetInt("unlocked11") == 1)
 			{
 				if (!this.righHalf)
@@ -629,6 +630,10 @@ public class LevelManagement : MonoBehaviour
 					{
 						weaponRow++;
 						this.puhi++;
+						if (this.horMenu == weaponRow && this.curMenu == 0)
+						{
+							shownIndex = i;
+						}
 						if (GUI.Button(new Rect((float)(Screen.width - 370), (float)(110 + 70 * weaponRow), 64f, 64f), new GUIContent(string.Empty, this.weapon[i], this.weaponDesc[i]), (this.horMenu == weaponRow && this.curMenu == 0) ? this.skin.customStyles[12] : this.skin.customStyles[0]) || (this.horMenu == weaponRow && this.curMenu == 0 && Input.GetAxisRaw("Jump") != 0f && !this.buttonCd))
 						{
 							this.ButtonCd();
@@ -642,6 +647,10 @@ public class LevelManagement : MonoBehaviour
 					{
 						this.predm++;
 						itemRow++;
+						if (this.horMenu == itemRow && this.curMenu == 1)
+						{
+							shownIndex = j;
+						}
 						if (GUI.Button(new Rect((float)(Screen.width - 285), (float)(110 + 70 * itemRow), 64f, 64f), new GUIContent(string.Empty, this.item[j], this.itemDesc[j]), (this.horMenu == itemRow && this.curMenu == 1) ? this.skin.customStyles[12] : this.skin.customStyles[0]) || (this.horMenu == itemRow && this.curMenu == 1 && Input.GetAxisRaw("Jump") != 0f && !this.buttonCd))
 						{
 							this.ButtonCd();
@@ -655,6 +664,10 @@ public class LevelManagement : MonoBehaviour
 					{
 						this.potnichek++;
 						consRow++;
+						if (this.horMenu == consRow && this.curMenu == 2)
+						{
+							shownIndex = k;
+						}
 						if (GUI.Button(new Rect((float)(Screen.width - 200), (float)(110 + 70 * consRow), 64f, 64f), new GUIContent(string.Empty, this.cons[k], this.consDesc[k]), (this.horMenu == consRow && this.curMenu == 2) ? this.skin.customStyles[12] : this.skin.customStyles[0]) || (this.horMenu == consRow && this.curMenu == 2 && Input.GetAxisRaw("Jump") != 0f && !this.buttonCd))
 						{
 							this.ButtonCd();
@@ -668,6 +681,10 @@ public class LevelManagement : MonoBehaviour
 					{
 						this.mutatori++;
 						mutRow++;
+						if (this.horMenu == mutRow && this.curMenu == 3)
+						{
+							shownIndex = l;
+						}
 						// The active mutator is drawn with the alternate styles 20/21. Pressing it
 						// again turns it off (mutator 0). Pressing another one switches to that
 						// one.
@@ -878,19 +895,19 @@ public class LevelManagement : MonoBehaviour
 				{
 					if (this.curMenu == 0)
 					{
-						this.tool1 = this.weaponDesc[this.horMenu];
+						this.tool1 = this.weaponDesc[shownIndex];
 					}
 					else if (this.curMenu == 1)
 					{
-						this.tool1 = this.itemDesc[this.horMenu];
+						this.tool1 = this.itemDesc[shownIndex];
 					}
 					else if (this.curMenu == 2)
 					{
-						this.tool1 = this.consDesc[this.horMenu];
+						this.tool1 = this.consDesc[shownIndex];
 					}
 					else
 					{
-						this.tool1 = this.mutDesc[this.horMenu];
+						this.tool1 = this.mutDesc[shownIndex];
 					}
 				}
 				GUI.Label(new Rect((float)(Screen.width - 380), 645f, 340f, 120f), this.tool1, this.skin.customStyles[17]);

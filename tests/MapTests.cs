@@ -298,6 +298,7 @@ public class MapTests : Scene
 		Tap("Item", 1f);
 		Tap("MenuHor", 1f);
 		Tap("MenuVert", -1f);
+		Assert.True(Shows(Manager.itemDesc[5]));
 		Tap("Jump", 1f);
 		Assert.Equal(5, PlayerPrefs.GetInt("item"));
 	}
