@@ -72,7 +72,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the named method (any visibility, on the class or its bases); a method
-		/// that returns IEnumerator is started as a coroutine.</summary>
+		/// that returns IEnumerator is started as a coroutine. What it throws is logged, as Unity
+		/// does, and the caller goes on.</summary>
 		internal static bool Call(MonoBehaviour target, string name, object argument)
 		{
 			MethodInfo m = Find(target.GetType(), name);
@@ -88,8 +89,8 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
+				Debug.LogException(e.InnerException);
+				return true;
 			}
 			if (result is IEnumerator routine)
 			{
@@ -250,10 +251,20 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs a coroutine to its next yield.</summary>
+		/// <summary>Runs a coroutine to its next yield; one that throws is logged and ends.</summary>
 		internal static void Step(Coroutine c)
 		{
-			if (c.owner.destroyed || !c.routine.MoveNext())
+			bool more;
+			try
+			{
+				more = !c.owner.destroyed && c.routine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+				more = false;
+			}
+			if (!more)
 			{
 				c.done = true;
 				return;

@@ -14,6 +14,8 @@
 //                                 that text
 //   Gui                           the GUI calls recorded in the last frame's OnGUI
 //   AddLayer(name, index)         a layer name that LayerMask.GetMask knows
+//   exceptions                    what the scripts threw in this run: each is logged and ends
+//                                 only the call that threw it, as in Unity
 //   Reset()                       clear everything between tests; Stop() saves PlayerPrefs
 using System;
 using System.Collections.Generic;
@@ -28,6 +30,8 @@ namespace UnityEngine
 
 		/// <summary>Whether Debug.Log prints.</summary>
 		public static bool log = true;
+
+		public static readonly List<Exception> exceptions = new List<Exception>();
 
 		public static void Frame(float dt = 0.02f)
 		{
@@ -184,6 +188,7 @@ namespace UnityEngine
 			PlayerPrefs.Load();
 			global::Steam_Events.Reset();
 			quit = false;
+			exceptions.Clear();
 		}
 	}
 }

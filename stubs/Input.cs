@@ -212,6 +212,13 @@ namespace UnityEngine
 				Console.WriteLine(message);
 			}
 		}
+
+		/// <summary>Writes the exception as Unity's console does, and keeps it for the host.</summary>
+		public static void LogException(Exception exception)
+		{
+			EngineHost.exceptions.Add(exception);
+			Log(exception);
+		}
 	}
 
 	public static class Application

@@ -9,8 +9,10 @@ using Xunit;
 /// <summary>
 /// The host's part for the tests: resets the engine and the scripts' static state before each
 /// test, and builds the few objects a scene needs, named, tagged and wired as the scripts expect.
+/// A test fails if a script threw and the test did not take the exception from
+/// EngineHost.exceptions.
 /// </summary>
-public abstract class Scene
+public abstract class Scene : IDisposable
 {
 	static readonly string prefsFile = Path.Combine(Path.GetTempPath(), "game-tests-prefs-" + Environment.ProcessId + ".txt");
 
@@ -28,6 +30,11 @@ public abstract class Scene
 		GameData.gemsCount = null;
 		GameData.freeGems = null;
 		AchievChecking.Clear();
+	}
+
+	public void Dispose()
+	{
+		Assert.Empty(EngineHost.exceptions);
 	}
 
 	/// <summary>A game object with the given components, added in order.</summary>

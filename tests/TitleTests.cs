@@ -153,10 +153,12 @@ public class TitleTests : Scene
 	}
 
 	[Fact]
-	public void AnUnknownSavedKeyNameThrows()
+	public void AnUnknownSavedKeyNameThrowsAtTheTitlesStart()
 	{
 		PlayerPrefs.SetString("key3", "NoSuchKey");
-		Assert.Throws<System.ArgumentException>(() => CustomInput.ReadData());
+		Title();
+		Assert.IsType<System.ArgumentException>(EngineHost.exceptions[0]);
+		EngineHost.exceptions.Clear();
 	}
 
 	[Fact]
