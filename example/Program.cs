@@ -7,7 +7,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: does the engine's part for the title scene and no more. It builds "mainmenu", runs
-/// frames, prints the text the screen shows whenever it changes, and takes typed lines:
+/// frames, prints the text the screen shows whenever it changes (the language label, the reset
+/// warning while its image shows, the credits while the title sprite shows, then the GUI's
+/// buttons and labels), and takes typed lines:
 ///   click TEXT      click the button or toggle drawn with that text
 ///   key NAME        press a key (a KeyCode name: Return, Escape, LeftShift, Q, ...)
 ///   axis NAME VALUE set an input axis (Jump, MenuVert, MenuHor, ...) and run one frame; 0
@@ -20,7 +22,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
-	static string shown = string.Empty;
+	static readonly Dictionary<string, string> shown = new Dictionary<string, string>();
 
 	public static int Main()
 	{
@@ -114,6 +116,14 @@ public static class Program
 
 	static void Print()
 	{
+		if (EngineHost.Scene != "mainmenu")
+		{
+			return;
+		}
+		GameObject warning = GameObject.Find("warning");
+		Show("lang", GameObject.Find("lang").GetComponent<Text>().text);
+		Show("warning", warning.GetComponent<RawImage>().enabled ? warning.GetComponentInChildren<Text>().text : string.Empty);
+		Show("credits", GameObject.Find("title").GetComponent<SpriteRenderer>().enabled ? GameObject.Find("credits").GetComponent<TextMesh>().text : string.Empty);
 		List<string> texts = new List<string>();
 		foreach (GuiCall call in EngineHost.Gui)
 		{
@@ -126,11 +136,20 @@ public static class Program
 				texts.Add("<" + Math.Round(double.Parse(call.text, CultureInfo.InvariantCulture), 1).ToString(CultureInfo.InvariantCulture) + ">");
 			}
 		}
-		string now = string.Join(" ", texts);
-		if (now != shown && now.Length > 0)
+		Show("gui", string.Join(" ", texts));
+	}
+
+	/// <summary>Prints a part of the screen when its text changes and is not empty.</summary>
+	static void Show(string part, string text)
+	{
+		string last;
+		if (!shown.TryGetValue(part, out last) || last != text)
 		{
-			shown = now;
-			Console.WriteLine(now);
+			shown[part] = text;
+			if (text.Length > 0)
+			{
+				Console.WriteLine(text);
+			}
 		}
 	}
 }
