@@ -135,26 +135,22 @@ public class LevelTests : Scene
 
 		PlayerPrefs.SetInt("item", 3);
 		Play();
-		EngineHost.Hold(KeyCode.K);
-		EngineHost.Run(0.1f);
-		EngineHost.Release(KeyCode.K);
-		EngineHost.Run(0.2f);
-		EngineHost.Press(KeyCode.K);
-		EngineHost.Frame();
-		Assert.Equal(12f, Body.velocity.y);
-		Assert.True(GameObject.Find("fire1").GetComponent<SpriteRenderer>().enabled);
-		EngineHost.Run(0.1f);
-		EngineHost.Press(KeyCode.K);
-		EngineHost.Frame();
-		Assert.True(Body.velocity.y < 11f);
-		EngineHost.Run(3f);
-		EngineHost.Hold(KeyCode.K);
-		EngineHost.Run(0.1f);
-		EngineHost.Release(KeyCode.K);
-		EngineHost.Run(0.2f);
-		EngineHost.Press(KeyCode.K);
-		EngineHost.Frame();
-		Assert.Equal(12f, Body.velocity.y);
+		for (int landing = 0; landing < 2; landing++)
+		{
+			EngineHost.Hold(KeyCode.K);
+			EngineHost.Run(0.1f);
+			EngineHost.Release(KeyCode.K);
+			EngineHost.Run(0.2f);
+			EngineHost.Press(KeyCode.K);
+			EngineHost.Frame();
+			Assert.Equal(12f, Body.velocity.y);
+			Assert.True(GameObject.Find("fire1").GetComponent<SpriteRenderer>().enabled);
+			EngineHost.Run(0.1f);
+			EngineHost.Press(KeyCode.K);
+			EngineHost.Frame();
+			Assert.True(Body.velocity.y < 11f);
+			EngineHost.Run(3f);
+		}
 	}
 
 	[Fact]
