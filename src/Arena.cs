@@ -55,6 +55,7 @@ public class Arena : MonoBehaviour
 	void Pubg()
 	{
 		// спавним
+		CancelInvoke("Woid");
 		current = enemies[count].GetComponent<Statue>().Spawn();
 		// настройки нормала
 		if (hard == false)

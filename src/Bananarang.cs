@@ -15,8 +15,8 @@ public class Bananarang : MonoBehaviour {
             negative = true;
         }
         Destroy(gameObject, 6f);
-        // Any throw slower than 1 rightward gets pushed right, so it still returns.
-        if (rb.velocity.x < 1) {
+        // Any leftward throw gets pushed right, so it still returns.
+        if (rb.velocity.x < 0) {
             coef = -1;
         }
         rb.AddTorque(11f);

@@ -167,7 +167,7 @@ public class Bullets : MonoBehaviour
                 }
 
                 if (ready)
-                    if (kag.gameObject.GetComponent<HitPoints>() != null || (kag.gameObject.layer == 32768 && kag.gameObject.GetComponentInParent<HitPoints>()))
+                    if (kag.gameObject.GetComponent<HitPoints>() != null || (kag.gameObject.layer == 15 && kag.gameObject.GetComponentInParent<HitPoints>()))
                     {
                         // Damage only applies when the target's teg equals this projectile's tag.
                         if (kag.gameObject.GetComponentInParent<HitPoints>().teg == gameObject.tag)
@@ -281,10 +281,9 @@ public class Bullets : MonoBehaviour
                     {
                         if (kag.gameObject.GetComponentInParent<HitPoints>().teg == gameObject.tag)
                         {
-                        // A dodgeable projectile only hits a target moving horizontally faster
-                        // than its own maxSpeed; the target needs a Rigidbody2D and
-                        // PlatformerController.
-                        if (!dodgeable || (dodgeable && Mathf.Abs(kag.gameObject.GetComponent<Rigidbody2D>().velocity.x) > kag.gameObject.GetComponent<PlatformerController>().maxSpeed))
+                        // A dodgeable projectile only hits a target with a PlatformerController
+                        // moving horizontally faster than its own maxSpeed.
+                        if (!dodgeable || (dodgeable && kag.gameObject.GetComponent<PlatformerController>() && Mathf.Abs(kag.gameObject.GetComponent<Rigidbody2D>().velocity.x) > kag.gameObject.GetComponent<PlatformerController>().maxSpeed))
                             if(iso == 0 || (iso != 0 && (GetComponentInParent<Isometric>().dpoint == 0 && Mathf.Abs(transform.position.y - kag.gameObject.transform.position.y) <= iso
                             || (Mathf.Abs(kag.gameObject.transform.position.y - GetComponentInParent<Isometric>().dpoint) <= iso && GetComponentInParent<Isometric>().dpoint != 0))))
                             {
@@ -325,7 +324,7 @@ public class Bullets : MonoBehaviour
                 }
 
                 if (ready)
-                    if (!dodgeable || (dodgeable && Mathf.Abs(kag.gameObject.GetComponent<Rigidbody2D>().velocity.x) > kag.gameObject.GetComponent<PlatformerController>().maxSpeed))
+                    if (!dodgeable || (dodgeable && kag.gameObject.GetComponent<PlatformerController>() && Mathf.Abs(kag.gameObject.GetComponent<Rigidbody2D>().velocity.x) > kag.gameObject.GetComponent<PlatformerController>().maxSpeed))
                     if (kag.gameObject.GetComponent<HitPoints>() != null || (kag.gameObject.name == "bullich" && kag.gameObject.GetComponentInParent<HitPoints>()))
                     {
                     print(kag.gameObject.name);

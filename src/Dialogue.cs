@@ -72,7 +72,7 @@ public class Dialogue : MonoBehaviour
             // over the player.
             if (!playerSpeech[current])
             {
-                SetCoord(gameObject);
+                SetCoord(speeker);
             }
             else
             {
@@ -156,7 +156,7 @@ public class Dialogue : MonoBehaviour
                         current++;
                         if (!playerSpeech[current])
                         {
-                            SetCoord(gameObject);
+                            SetCoord(speeker);
                         }
                         else
                         {
@@ -209,7 +209,7 @@ public class Dialogue : MonoBehaviour
         {
             anim.SetBool("talk", true);
         }
-        else
+        else if (playerSpeech[current])
         {
             anim2.SetBool("talk", true);
         }

@@ -144,7 +144,7 @@ public class FinalBoss : MonoBehaviour
     void Cast()
     {
         // In hard mode the spikes raised by Spk are lowered again before every cast.
-        if (hard)
+        if (hard && !cd)
             Nazad();
         if (!cd)
         {

@@ -94,9 +94,9 @@ public class Follower : MonoBehaviour
     public void Shot()
     {
         GameObject lol = Instantiate(bullet, spawner.transform.position, Quaternion.identity);
-        // The bullet goes opposite the sign of localScale.x, so the sprite is expected to face
-        // left at positive scale.
-        if (transform.localScale.x < 0)
+        // The bullet goes the way the enemy faces: right at positive localScale.x, as Update
+        // flips it toward the player.
+        if (transform.localScale.x > 0)
             lol.GetComponent<Rigidbody2D>().velocity = new Vector2(bulletSpeed, 0);
         else lol.GetComponent<Rigidbody2D>().velocity = new Vector2(-1 * bulletSpeed, 0);
     }

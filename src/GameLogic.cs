@@ -169,10 +169,10 @@ public class GameLogic : MonoBehaviour {
 		}
 
 		void SteamGems () {
-					float achString = PlayerPrefs.GetInt("achCoins");
+					float achString = PlayerPrefs.GetInt("achGems");
 
-				if (achString > Steam_Events.GetStats ("COINS")) {
-					Steam_Events.SetStats ("COINS",achString,false);
+				if (achString > Steam_Events.GetStats ("GEMS")) {
+					Steam_Events.SetStats ("GEMS",achString,false);
 				}
 		}
 

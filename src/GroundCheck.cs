@@ -27,7 +27,7 @@ public class GroundCheck : MonoBehaviour
             // collider's scaled centre, so passing up through from below does not reset the jump.
             if ((!kag.gameObject.GetComponent<PlatformEffector2D>() || kag.contacts[0].point.y >
             kag.transform.position.y + kag.gameObject.GetComponent<BoxCollider2D>().offset.y
-             * kag.transform.localScale.x))
+             * kag.transform.localScale.y))
 
             {
                 GetComponentInParent<PlatformerController>().isJump = false; 

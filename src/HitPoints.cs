@@ -312,8 +312,8 @@ public class HitPoints : MonoBehaviour {
             {
                 if (currentHP <= 0)
                 {
-                    // A killing blow sheds three times the debris. The field itself is changed,
-                    // which only matters because the object dies.
+                    // A killing blow sheds three times the debris. The field itself is changed;
+                    // Revive divides it back for objects that come back to life.
                     objectsAfterDamage *= 3;
                 }
                 for (int i=0; i<objectsAfterDamage; i++)
@@ -448,7 +448,7 @@ public class HitPoints : MonoBehaviour {
                         {
                             // Hits the object named "stone" for 200 with dir 12, so it also dies,
                             // silently.
-                            GameObject.Find("stone").GetComponent<HitPoints>().TakeDamage(200, 1, 12);
+                            GameObject.Find("stone").GetComponent<HitPoints>().TakeDamage(200, 12, 1);
                         }
                         else
                         {
@@ -688,14 +688,15 @@ public class HitPoints : MonoBehaviour {
         customDeathTime = 0;
         GetComponent<Animator>().SetBool("death",false);
         currentHP = maxHP;
+        objectsAfterDamage /= 3;
         foreach (BoxCollider2D bc in GetComponentsInChildren<BoxCollider2D>())
         {
             bc.enabled = true;
         }
         GetComponent<BoxCollider2D>().enabled = true;
-        script.enabled = true;
+        if (script) {script.enabled = true;}
         // A revived ground walker that stopped mid-route is turned back so it starts moving again.
-        if (script == GetComponent<HoverPlatform>() && GetComponent<HoverPlatform>().stop)
+        if (script && script == GetComponent<HoverPlatform>() && GetComponent<HoverPlatform>().stop)
         {
             GetComponent<HoverPlatform>().ChangeDirection();
         }

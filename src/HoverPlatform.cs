@@ -43,13 +43,14 @@ public class HoverPlatform : MonoBehaviour
         // Speed covers range in `time` seconds. For example, range (4,0) with time 2 gives (2,0)
         // per second.
         speed = range / time;
-        if (needWaitAnimation)
+        if (needWaitAnimation || changeAnimation)
         {
             anim = GetComponent<Animator>();
         }
         if (animationSpeed!=0)
         {
-            // Needs needWaitAnimation, because anim is assigned only in that case.
+            // Needs needWaitAnimation or changeAnimation, because anim is assigned only in those
+            // cases.
             anim.speed = animationSpeed;
         }
     }
@@ -129,7 +130,7 @@ public class HoverPlatform : MonoBehaviour
         }
         if (needWaitAnimation)
         {
-            anim.SetFloat("speed", Mathf.Abs(rb.velocity.x + rb.velocity.y));
+            anim.SetFloat("speed", Mathf.Abs(rb.velocity.x) + Mathf.Abs(rb.velocity.y));
 
         }
         if (changeAnimation)

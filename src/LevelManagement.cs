@@ -579,13 +579,18 @@ public class LevelManagement : MonoBehaviour
 					this.shopCoord = new Vector2(215f, (float)(Screen.height - 520));
 				}
 				GUI.DrawTexture(new Rect(this.shopCoord.x - 46f, this.shopCoord.y + 9f, 40f, 40f), this.buttonX);
-				// Opening the shop restarts typing with a random gossip. Closing cancels both
+				// Opening the shop cancels typing still pending and restarts it with a random
+				// gossip. Closing cancels both
 				// pending Talk and AddChar and empties the phrase, so no stray characters appear
 				// later.
 				if (GUI.Button(new Rect(this.shopCoord.x, this.shopCoord.y, 260f, 60f), Localization.menu[9], this.skin.button) || (Input.GetAxis("Attack") != 0f && !this.buttonCd) || (Input.GetAxis("Special") != 0f && !this.buttonCd && this.shop))
 				{
 					this.ButtonCd();
 					this.currentPhrase = this.gossips[UnityEngine.Random.Range(0, this.gossips.Length)];
+					if (!this.shop && !this.show && !this.book)
+					{
+						this.memoredLevel = this.curMenu;
+					}
 					this.shop = !this.shop;
 					this.book = false;
 					this.show = false;
@@ -593,6 +598,7 @@ public class LevelManagement : MonoBehaviour
 					{
 						this.phrase = string.Empty;
 						this.curChar = 0;
+						base.CancelInvoke("AddChar");
 						this.Talk();
 						this.curMenu = 0;
 						this.maxMenu = this.icons.Length - 1;

@@ -16,7 +16,7 @@ public static class Localization
         // Multiline anchors match per line, so whitespace-only lines and their line breaks are
         // dropped; no entry is empty unless the file ends without a trailing blank line.
         data = Regex.Replace(data, @"^\s*$[\r\n]*", string.Empty, RegexOptions.Multiline);
-        string[] file = data.Split('\n');
+        string[] file = data.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
         return file;
     }
 

@@ -439,9 +439,9 @@ public class MainMeny : MonoBehaviour
 				CustomInput.keys[setKey] = KeyCode.LeftShift;
 				setKey = 322;
 			}
-			// Stores the key code of the current IMGUI event into the slot picked by the button
-			// above. setKey then returns to the "none" value.
-			if (Input.anyKeyDown && setKey != 322)
+			// Stores the key code of the current IMGUI key event into the slot picked by the button
+			// above (the layout event before it has none). setKey then returns to the "none" value.
+			if (Input.anyKeyDown && setKey != 322 && Event.current.isKey)
 			{
 				Event pressed = Event.current;
 				CustomInput.keys[setKey] = pressed.keyCode;

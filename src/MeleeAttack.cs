@@ -87,14 +87,14 @@ public class MeleeAttack : MonoBehaviour {
 		string[] dmg=dmg_x_y_pen.Split('_');
 		float k=0;
 		Collider2D[] hits;
-		hits = Physics2D.OverlapBoxAll(spawner.transform.position, new Vector2(System.Convert.ToSingle(dmg[1]),System.Convert.ToSingle(dmg[2])), 0f, layerid);
+		hits = Physics2D.OverlapBoxAll(spawner.transform.position, new Vector2(System.Convert.ToSingle(dmg[1], System.Globalization.CultureInfo.InvariantCulture),System.Convert.ToSingle(dmg[2], System.Globalization.CultureInfo.InvariantCulture)), 0f, layerid);
 		if (hits.Length>0) {
 			Instantiate(Resources.Load("effects/weapon_blink"), new Vector3(spawner.transform.position.x+Random.Range(-0.1f, 0.1f),spawner.transform.position.y+Random.Range(-0.1f, 0.1f), 0f), Quaternion.identity);
 		}
 		for (int i=0;i<hits.Length;i++) {
 			if (hits[i].gameObject.GetComponent< HitPoints >() != null && hits[i].gameObject.GetComponent< HitPoints >().ai == true){
 		    	k++;
-		  		hits[i].GetComponent< HitPoints >().TakeDamage(System.Convert.ToSingle(dmg[0])*damageMod, System.Convert.ToInt16(dmg[3]),GetComponentInParent< HitPoints >().id, 0, typo);
+		  		hits[i].GetComponent< HitPoints >().TakeDamage(System.Convert.ToSingle(dmg[0], System.Globalization.CultureInfo.InvariantCulture)*damageMod, System.Convert.ToInt16(dmg[3]),GetComponentInParent< HitPoints >().id, 0, typo);
 				if (vampiric) {
 					// Each enemy hit heals 1, up to maxHP.
 					if(hp.currentHP<hp.maxHP){

@@ -166,7 +166,7 @@ public class Particles : MonoBehaviour
 
         // The box scales with the current size divided by scl, so effects that have grown hit a
         // wider area.
-        Collider2D[] hitEnemies = Physics2D.OverlapBoxAll(this.transform.position, new Vector2(System.Convert.ToSingle(vals[1]) * Mathf.Abs(transform.localScale.x) / scl, System.Convert.ToSingle(vals[2]) * Mathf.Abs(transform.localScale.y) / scl), 0, layer);
+        Collider2D[] hitEnemies = Physics2D.OverlapBoxAll(this.transform.position, new Vector2(System.Convert.ToSingle(vals[1], System.Globalization.CultureInfo.InvariantCulture) * Mathf.Abs(transform.localScale.x) / scl, System.Convert.ToSingle(vals[2], System.Globalization.CultureInfo.InvariantCulture) * Mathf.Abs(transform.localScale.y) / scl), 0, layer);
         for (int i = 0; i < hitEnemies.Length; i++)
         {
             if (hitEnemies[i].gameObject.GetComponent<HitPoints>() != null && hitEnemies[i].gameObject.GetComponent<HitPoints>())

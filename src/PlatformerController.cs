@@ -60,12 +60,12 @@ public class PlatformerController : MonoBehaviour
 		cam = Camera.main.GetComponent<PlayerCamera>();
 		grnd = GetComponentInChildren<GroundCheck>();
 		
-		// Keeps the original step sounds so RestoreStepSounds can put them back. This needs steps
-		// to hold at least two clips.
+		// Keeps the original step sounds so RestoreStepSounds can put them back. With one clip,
+		// both kept sounds are that clip.
 		if(steps.Length > 0)
 		{
 			kagSnd[0] = steps[0];
-			kagSnd[1] = steps[1];
+			kagSnd[1] = steps[steps.Length > 1 ? 1 : 0];
 			kagSnd[2] = GetComponentInChildren<GroundCheck>().groundSound;
 		}
 
@@ -101,7 +101,7 @@ public class PlatformerController : MonoBehaviour
 	public void RestoreStepSounds()
 	{
 		steps[0] = kagSnd[0];
-		steps[1] = kagSnd[1];
+		steps[steps.Length > 1 ? 1 : 0] = kagSnd[1];
 		GetComponentInChildren<GroundCheck>().groundSound = kagSnd[2];
 	}
 

@@ -123,8 +123,7 @@ public class River : MonoBehaviour {
 	}
 
 	void SteamCoins(){
-		// Both SteamCoins and SteamGems push the achCoins count to the COINS stat, and only when
-		// it is larger than the stored one.
+		// Pushes the achCoins count to the COINS stat, only when it is larger than the stored one.
 		float Coinage = PlayerPrefs.GetInt ("achCoins");
 		if (Coinage > Steam_Events.GetStats("COINS")) {
 			Steam_Events.SetStats ("COINS", Coinage, false);
@@ -193,10 +192,10 @@ public class River : MonoBehaviour {
     }
 
 	void SteamGems(){
-		// This reads achCoins and writes the COINS stat, the same as SteamCoins.
-		float Gemage = PlayerPrefs.GetInt ("achCoins");
-		if (Gemage > Steam_Events.GetStats("COINS")) {
-			Steam_Events.SetStats ("COINS", Gemage, false);
+		// The same for the achGems count and the GEMS stat.
+		float Gemage = PlayerPrefs.GetInt ("achGems");
+		if (Gemage > Steam_Events.GetStats("GEMS")) {
+			Steam_Events.SetStats ("GEMS", Gemage, false);
 		}
 	}
 
@@ -522,12 +521,12 @@ public class River : MonoBehaviour {
 					previousSpawn = randomSpawn;
 				} else {
 					if (count < 11) {
-					if (randomSpawn != 4)
+					if (randomSpawn != 3)
 						randomSpawn++;
 					else 
 						randomSpawn--; }
 					else{ 
-						if (randomSpawn != 3)
+						if (randomSpawn != 2)
 							randomSpawn++;
 						else 
 							randomSpawn--; }

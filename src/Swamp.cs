@@ -135,9 +135,9 @@ public class Swamp : MonoBehaviour {
 	void Stop() {
 		CancelInvoke ("Change");
 		boris = 3;
-		wasp.GetComponent<Rigidbody2D> ().velocity = new Vector2 (0, 0);
-		wasp.transform.position = new Vector3 (-100f, -100f, 0);
 		if (wasp!=null) {
+			wasp.GetComponent<Rigidbody2D> ().velocity = new Vector2 (0, 0);
+			wasp.transform.position = new Vector3 (-100f, -100f, 0);
 			// The wasp is destroyed only once the player is past x 145 and below y 23.
 			if (target.transform.position.x > 145) {
 				if (target.transform.position.y < 23) {

@@ -15,7 +15,7 @@ public class Worm : MonoBehaviour {
 	void Start() {
 		anim = GetComponentInParent<Animator> ();
 		// SaltSpawn repeats every 0.1 s while k stays above 0, taking off 0.1 each time.
-		k = timeBeforeAttack * 10;
+		k = timeBeforeAttack;
 		customScale = (transform.parent.localScale.x/2.95f);
 	}
 

@@ -24,8 +24,8 @@ public class cutscene2 : MonoBehaviour
     /// </summary>
     int kkk = 1;
     /// <summary>
-    /// Camera pan per frame while stopich is false; per frame, not per second, so the pan speed
-    /// follows the frame rate.
+    /// Camera pan per 1/60 s while stopich is false, scaled by the frame time so the pan speed
+    /// does not follow the frame rate.
     /// </summary>
     float spd = 0.03f;
     public AudioClip snd;
@@ -519,7 +519,7 @@ public class cutscene2 : MonoBehaviour
     {
         if (!stopich)
         {
-            transform.Translate(new Vector3(spd, 0, 0));
+            transform.Translate(new Vector3(spd * 60f * Time.deltaTime, 0, 0));
         }
         // timef builds up here, but no code shown reads it.
         timef = timef + Time.deltaTime;

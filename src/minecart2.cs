@@ -133,9 +133,10 @@ public class minecart2 : MonoBehaviour {
 		RaycastHit2D hit;
 		hit = Physics2D.Raycast(transform.position, new Vector2(0, -1), 0.7f, diagGround);
 		if (hit && !cd) {
-			if (hit.normal.y!=1) {
+			if (hit.normal.y!=1 || gaga!=0) {
 				// This converts the hit normal to a slope angle in degrees. Flat ground, where
-				// normal.y is 1, is skipped, as are slopes of 60 degrees or more.
+				// normal.y is 1, levels the cart and is then skipped; slopes of 60 degrees or
+				// more are skipped too.
 				ang=-57.29578f*Mathf.Atan(hit.normal.x/hit.normal.y);
 				if (ang!=gaga&&Mathf.Abs(ang)<60) {
 					transform.Rotate (new Vector3 (0, 0, ang - gaga));

@@ -126,7 +126,10 @@ public class FoesTests : Scene
 					f.damage = 1f;
 					f.spawner = Child(go, "fist");
 					f.spawner.transform.localPosition = new Vector3(0.6f, 0f, 0f);
-					animator = () => anim.GetBool("attack") && Hit(go, "Damage");
+					f.bullet = Shot("spit");
+					f.bulletSpeed = 6f;
+					animator = () => anim.GetBool("attack") && Hit(go, "Damage") && Hit(go, "Shot");
+					attacked = () => heroHp.currentHP < 3f && GameObject.Find("spit(Clone)").GetComponent<Rigidbody2D>().velocity.x < 0f;
 					break;
 				case "turret":
 					PeriodicAttack turret = Arm<PeriodicAttack>(foe);
@@ -336,6 +339,7 @@ public class FoesTests : Scene
 	[InlineData("wind")]
 	[InlineData("lava")]
 	[InlineData("water")]
+	[InlineData("molten")]
 	[InlineData("pit")]
 	[InlineData("fall")]
 	[InlineData("fading")]
@@ -378,8 +382,9 @@ public class FoesTests : Scene
 					break;
 				case "water":
 				case "pit":
+				case "molten":
 					Level.Script<WaterDestroy>(hero);
-					thing = Body(kind == "pit" ? "fall" : "water", new Vector3(0f, 0.5f, 0f), new Vector2(2f, 1f));
+					thing = Body(kind == "pit" ? "fall" : kind == "molten" ? "lava" : "water", new Vector3(0f, 0.5f, 0f), new Vector2(2f, 1f));
 					break;
 				case "fall":
 					thing = Body("ground", new Vector3(0f, 1.75f, 0f), new Vector2(3f, 0.5f), 0f);
@@ -424,6 +429,7 @@ public class FoesTests : Scene
 			case "lava":
 			case "water":
 			case "pit":
+			case "molten":
 				Assert.True(EngineHost.RunUntil(() => hero == null, 3f), kind + " spared the hero");
 				Assert.Equal(1, PlayerPrefs.GetInt("deathcount"));
 				EngineHost.Run(1.3f);
@@ -468,6 +474,41 @@ public class FoesTests : Scene
 		Assert.Equal(2f, heroHp.currentHP);
 		Assert.Null(GameObject.Find("bolt(Clone)"));
 		Assert.True(GameObject.Find("sparks(Clone)").transform.position.x < 1f);
+
+		// Under mutator 3 a dodgeable shot passes the enemy and the hero who stands still.
+		PlayerPrefs.SetInt("mutator", 3);
+		GameObject dart = Shot("dart");
+		dart.GetComponent<Bullets>().onEnter = dart.GetComponent<Bullets>().dodgeable = true;
+		UnityEngine.Object.Instantiate(dart, new Vector3(6f, 0.5f, 0f), Quaternion.identity).GetComponent<Rigidbody2D>().velocity = new Vector2(-6f, 0f);
+		EngineHost.Run(1.5f);
+		Assert.Equal(3f, foe.currentHP);
+		Assert.Equal(2f, heroHp.currentHP);
+		Assert.True(GameObject.Find("dart(Clone)").transform.position.x < -2f);
+	}
+
+	[Fact]
+	public void ASolidShotHurtsTheEnemyThatOwnsThePartItHits()
+	{
+		HitPoints foe = null;
+		Level.Build(() =>
+		{
+			Hero(-10f);
+			foe = Level.Enemy("crab", new Vector3(3f, 0.5f, 0f), 3f);
+			foe.teg = "player_bullets";
+			foe.GetComponent<BoxCollider2D>().enabled = false;
+			GameObject shell = Child(foe.gameObject, "shell");
+			shell.layer = 15;
+			shell.AddComponent<BoxCollider2D>();
+		});
+		GameObject shot = Shot("pebble");
+		shot.tag = "player_bullets";
+		shot.GetComponent<BoxCollider2D>().isTrigger = false;
+		shot.GetComponent<Bullets>().isCollision = true;
+		shot = UnityEngine.Object.Instantiate(shot, new Vector3(0f, 0.5f, 0f), Quaternion.identity);
+		shot.GetComponent<Rigidbody2D>().velocity = new Vector2(6f, 0f);
+		EngineHost.Run(1f);
+		Assert.Equal(2f, foe.currentHP);
+		Assert.Null(GameObject.Find("pebble(Clone)"));
 	}
 
 	[Fact]

@@ -80,7 +80,8 @@ public class LevelTests : Scene
 	[Fact]
 	public void TheHeroWalksRunsAndTheCameraFollowsWithinItsBounds()
 	{
-		Play();
+		// One step sound is enough for the controller to start.
+		Play(delegate { hero.GetComponent<PlatformerController>().steps = new[] { Level.Clip }; });
 		cam.maxX = 2f;
 		cam.minY = 0f;
 		EngineHost.Hold(KeyCode.D);
@@ -332,9 +333,13 @@ public class LevelTests : Scene
 	[Fact]
 	public void AnEnemyDiesLeavingItsSpriteOrItsCoinsAndAMarkedOneUnlocksItsAchievement()
 	{
-		HitPoints worm = null, chest = null;
+		HitPoints worm = null, chest = null, lever = null, stone = null;
 		Play(delegate
 		{
+			lever = Level.Enemy("lever", new Vector3(12f, 0.5f, 0f), 1f);
+			lever.methodOnDeath = "stone";
+			stone = Level.Enemy("stone", new Vector3(14f, 0.5f, 0f), 50f);
+			stone.hurtSound = Level.Clip;
 			worm = Level.Enemy("worm", new Vector3(5f, 0.5f, 0f), 2f);
 			worm.achiev = "achievWorm";
 			chest = Level.Enemy("chest", new Vector3(8f, 0.5f, 0f), 1f);
@@ -349,6 +354,43 @@ public class LevelTests : Scene
 		Assert.Equal(1, exit.achDest);
 		Assert.True(Steam_Events.IsUnlocked("ACH_WORM"));
 		Assert.Equal(1, PlayerPrefs.GetInt("achievWorm"));
+
+		// A lever's death takes the stone with it, silently.
+		lever.TakeDamage(1f, 0f, 0);
+		EngineHost.Frame();
+		Assert.True(lever == null && stone == null);
+		Assert.Null(GameObject.Find("TempAudio"));
+	}
+
+	[Fact]
+	public void HitBoxSizesWithADecimalPointReadTheSameUnderACommaCulture()
+	{
+		System.Globalization.CultureInfo culture = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		culture.NumberFormat.NumberDecimalSeparator = ",";
+		culture.NumberFormat.NumberGroupSeparator = ".";
+		System.Globalization.CultureInfo before = System.Globalization.CultureInfo.CurrentCulture;
+		HitPoints near = null, far = null;
+		Play(delegate
+		{
+			near = Level.Enemy("worm", new Vector3(1.2f, 0.5f, 0f), 5f);
+			far = Level.Enemy("worm far", new Vector3(3f, 0.5f, 0f), 5f);
+		});
+		GameObject wave = Level.Prefab("wave", typeof(Particles));
+		wave.transform.position = new Vector3(-2f, 0.5f, 0f);
+		wave.GetComponent<Particles>().layer = 1 << Level.EnemyLayer;
+		wave.GetComponent<Particles>().damage = 1f;
+		try
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+			Level.Event(hero, "Damage", "2_1.5_1_0");
+			Level.Event(wave, "Damage", "0_6.5_1_0");
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = before;
+		}
+		Assert.Equal(3f, near.currentHP);
+		Assert.Equal(5f, far.currentHP);
 	}
 
 	void Coins()
@@ -448,6 +490,7 @@ public class LevelTests : Scene
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl4coin (2)"));
 		Assert.True(Steam_Events.IsUnlocked("ACH_COINS_100"));
 		Assert.Equal(101f, Steam_Events.GetStats("COINS"));
+		Assert.Equal(1f, Steam_Events.GetStats("GEMS"));
 		Assert.Equal(4f, Steam_Events.GetStats("PAGES"));
 		Assert.True(Shows(Localization.menu[26]));
 

@@ -320,6 +320,17 @@ public class MapTests : Scene
 	}
 
 	[Fact]
+	public void BackInTheShopFromTheInventoryMidPhraseTheNewPhraseIsTypedWhole()
+	{
+		Open();
+		Tap("Attack", 1f);
+		Tap("Item", 1f);
+		Tap("Attack", 1f);
+		EngineHost.Run(3f);
+		Assert.Contains(EngineHost.Gui, c => c.kind == "Box" && Manager.gossips.Contains(c.text));
+	}
+
+	[Fact]
 	public void BuyingTheLastItemUnlocksTheItemsAchievement()
 	{
 		for (int i = 1; i < 8; i++)

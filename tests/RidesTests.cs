@@ -176,6 +176,14 @@ public class RidesTests : Scene
 		EngineHost.Press(KeyCode.R);
 		EngineHost.Run(0.3f);
 		Assert.True(cart.transform.position.y > 2f);
+
+		// Tilted by a slope, the cart levels out on flat ground.
+		EngineHost.RunUntil(() => rb.velocity.y == 0f, 5f);
+		cart.transform.Rotate(new Vector3(0f, 0f, 20f));
+		cart.gaga = cart.ang = 20f;
+		EngineHost.Run(0.2f);
+		Assert.Equal(0f, cart.ang);
+		Assert.Equal(0f, cart.transform.eulerAngles.z, 3);
 	}
 
 	// 26
@@ -316,6 +324,7 @@ public class RidesTests : Scene
 		Assert.Equal(16, PlayerPrefs.GetInt("lvlhard4gems"));
 		Assert.Equal(13, PlayerPrefs.GetInt("gems"));
 		Assert.True(Steam_Events.IsUnlocked("ACH_GEMS_15"));
+		Assert.Equal(18f, Steam_Events.GetStats("GEMS"));
 		EngineHost.Press(KeyCode.L);
 		EngineHost.Run(1.4f);
 		Assert.NotSame(river, GameObject.Find("river").GetComponent<River>());
@@ -550,7 +559,7 @@ public class RidesTests : Scene
 		TextMesh title = GameObject.Find("title").GetComponent<TextMesh>();
 		EngineHost.Run(5.9f);
 		Assert.Equal(Resources.Load<TextAsset>("Localization/ru/credits2").text, title.text);
-		Assert.True(cam.position.x > 5f);
+		Assert.InRange(cam.position.x, 1.8f * 5.8f, 1.8f * 5.9f);
 		Assert.Equal(2.02f, end.rb.velocity.x);
 		EngineHost.Run(0.2f);
 		float x = cam.position.x;
