@@ -43,14 +43,12 @@ public class HoverPlatform : MonoBehaviour
         // Speed covers range in `time` seconds. For example, range (4,0) with time 2 gives (2,0)
         // per second.
         speed = range / time;
-        if (needWaitAnimation || changeAnimation)
+        if (needWaitAnimation || changeAnimation || animationSpeed!=0)
         {
             anim = GetComponent<Animator>();
         }
         if (animationSpeed!=0)
         {
-            // Needs needWaitAnimation or changeAnimation, because anim is assigned only in those
-            // cases.
             anim.speed = animationSpeed;
         }
     }
