@@ -580,9 +580,8 @@ public class LevelManagement : MonoBehaviour
 				}
 				GUI.DrawTexture(new Rect(this.shopCoord.x - 46f, this.shopCoord.y + 9f, 40f, 40f), this.buttonX);
 				// Opening the shop cancels typing still pending and restarts it with a random
-				// gossip. Closing cancels both
-				// pending Talk and AddChar and empties the phrase, so no stray characters appear
-				// later.
+				// gossip. Closing cancels both pending Talk and AddChar and empties the phrase, so
+				// no stray characters appear later.
 				if (GUI.Button(new Rect(this.shopCoord.x, this.shopCoord.y, 260f, 60f), Localization.menu[9], this.skin.button) || (Input.GetAxis("Attack") != 0f && !this.buttonCd) || (Input.GetAxis("Special") != 0f && !this.buttonCd && this.shop))
 				{
 					this.ButtonCd();

@@ -47,7 +47,7 @@ public class WaterDestroy : MonoBehaviour {
 			}
 		}
 
-		// Lava: objects without HitPoints here, the others (but ai ones) in the block below.
+		// Lava: objects without HitPoints here, the others, except ai ones, in the block below.
 		if (collision.gameObject.tag == "lava" && !GetComponent<HitPoints> ()) {
 			if (enabled) {
 				GameObject g = Instantiate ((GameObject)Resources.Load ("effects/lava_splash"), new Vector3 (transform.position.x, collision.contacts [0].point.y, 0), Quaternion.identity);
