@@ -140,7 +140,7 @@ public class MapTests : Scene
 		return EngineHost.Gui.Where(c => c.kind == "Texture" && c.text == "ok").Select(c => c.rect.y).ToArray();
 	}
 
-	// Job 8 and issue 9: the cursor skips a locked marker and reaches the last one.
+	// The cursor skips a locked marker and reaches the last one.
 	[Fact]
 	public void RightFromTheFirstMarkerSkipsALockedOneAndStopsAtBothEnds()
 	{
@@ -159,7 +159,7 @@ public class MapTests : Scene
 		Assert.Equal(0, Manager.curLevel);
 	}
 
-	// Job 8 and issue 9: a panel opened with Jump shows the best time as minutes and seconds.
+	// A panel opened with Jump shows the best time as minutes and seconds.
 	[Fact]
 	public void JumpOpensThePanelWithTheSavedCoinsTimeAndGems()
 	{
@@ -178,7 +178,7 @@ public class MapTests : Scene
 		Assert.True(Shows(map[7]));
 	}
 
-	// Job 8: start after the fade; hard mode once "hardon" is set.
+	// Start after the fade; hard mode once "hardon" is set.
 	[Fact]
 	public void PlayFadesOutThenLoadsTheLevelOrItsHardModeOnceUnlocked()
 	{
@@ -265,7 +265,6 @@ public class MapTests : Scene
 		Assert.Equal(0, Manager.curLevel);
 	}
 
-	// Job 9.
 	[Fact]
 	public void TheInventoryOffersOwnedThingsAndSavesTheChoice()
 	{
@@ -303,7 +302,6 @@ public class MapTests : Scene
 		Assert.Equal(5, PlayerPrefs.GetInt("item"));
 	}
 
-	// Job 10.
 	[Fact]
 	public void TheShopSellsForCoinsAndRefusesWhenTheyAreShort()
 	{
@@ -370,7 +368,6 @@ public class MapTests : Scene
 		Assert.Equal(20, Manager.gemCount);
 	}
 
-	// Job 11.
 	[Fact]
 	public void TheDiaryOpensFoundPagesAndCountsDownTheUnreadOnes()
 	{
@@ -398,7 +395,6 @@ public class MapTests : Scene
 		Assert.DoesNotContain(EngineHost.Gui, c => c.style != null && c.style.name == "custom16");
 	}
 
-	// Job 12.
 	[Fact]
 	public void TheMapUnlocksItsAchievementsAndSetsTheStats()
 	{

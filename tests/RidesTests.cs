@@ -22,7 +22,6 @@ public class RidesTests : Scene
 		return box;
 	}
 
-	// 25
 
 	static Rail Rail(Vector3 at, float width, Vector2 speed, float angle)
 	{
@@ -186,7 +185,6 @@ public class RidesTests : Scene
 		Assert.Equal(0f, cart.transform.eulerAngles.z, 3);
 	}
 
-	// 26
 
 	static GameObject Floating(string name, params System.Type[] components)
 	{
@@ -356,7 +354,6 @@ public class RidesTests : Scene
 		Assert.Equal(new float[] { -1f, -1f }, heights.Skip(4));
 	}
 
-	// 27
 
 	static Dialogue Talk(string name)
 	{
@@ -435,7 +432,6 @@ public class RidesTests : Scene
 		Assert.Null(GameObject.Find("elder"));
 	}
 
-	// 28
 
 	static ScreenTransitionImageEffect Intro()
 	{
@@ -499,7 +495,6 @@ public class RidesTests : Scene
 		Assert.Equal("menu", EngineHost.Scene);
 	}
 
-	// 29
 
 	static SpriteRenderer Sprite(string name, bool on = true)
 	{
@@ -631,7 +626,6 @@ public class RidesTests : Scene
 		Assert.Equal(0, end.rb.GetComponent<HitPoints>().coins);
 	}
 
-	// 30
 
 	[Fact]
 	public void TheTutorialPromptsWithTheBoundKeysAndItsExitOpensTheTitle()
