@@ -16,11 +16,10 @@ public static class AchievChecking //Скрипт для проверки дос
     /// </summary>
     public static void Clear() //Обнуляем переменные при запуске файла и отправляем в переменную значения нашего прогресса выполнения из ПК
     {
-      int null1=0;
-        hip = null1;
-        run = null1;
-        heal = null1;
-        blood = null1;
+        hip = 0;
+        run = 0;
+        heal = 0;
+        blood = 0;
         achCoin1 = PlayerPrefs.GetInt("achievCoin1");
         achCoin2 = PlayerPrefs.GetInt("achievCoin2");
           

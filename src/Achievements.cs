@@ -12,17 +12,17 @@ public class Achievements : MonoBehaviour
 	public GUISkin skin; // скин гуи
 	private Texture2D border;
 	private Texture2D bar;
-	private float resolutonRatio;
+	private float resolutionRatio;
 	public Texture2D[] coinsTier; // 500, 1300
 	public Texture2D[] gemsTier; // 50 , 100
 	private int items;
-	private int comp;
-	private int speed;
-	private int coins = 100;
-	private int gems = 15;
-	private int book = 3;
+	private int completedCount;
+	private int speedRunCount;
+	private int coinGoal = 100;
+	private int gemGoal = 15;
+	private int bookCount = 3;
 	public string[] conditions;
-	private int achPerPage;       //количество достижений на странице
+	private int rowsPerColumn;       //количество достижений на странице
 	private int currentPage;      //номер текущей страницы(начиная с 0)
 	private int maxPages;		  //количество страниц всего
 	public Texture2D lefa;   //кнопка стрелки влево
@@ -47,16 +47,15 @@ public class Achievements : MonoBehaviour
 	{
 		// вклчючение курсора
 		Cursor.visible = true;
-		dataText = new string[30];
 		dataText = Localization.GetTextData("achievements");
 		SetupText();
 		// Integer division, so this is already rounded down: a 1080 px screen gives (1080 - 240) /
 		// 130 = 6 rows per column. Below 370 px it is zero, and the next line then divides by
 		// zero.
-		achPerPage = Mathf.CeilToInt((Screen.height - 240) / 130);
+		rowsPerColumn = Mathf.CeilToInt((Screen.height - 240) / 130);
 		// A page shows two columns, and this is the last zero-based page index: 26 achievements at
 		// 6 rows give 26 / 12 = 2, so pages 0 to 2.
-		maxPages = Mathf.FloorToInt((images.Length) / (2 * achPerPage));
+		maxPages = Mathf.FloorToInt((images.Length) / (2 * rowsPerColumn));
 		// ссылка на главное меню
 		scr = GetComponent<MainMeny>();
 		// проверка сейва
@@ -68,7 +67,7 @@ public class Achievements : MonoBehaviour
 		// key and icons. vars[0] then names the next tier's key.
 		if (PlayerPrefs.GetInt("achievCoins") == 1)
 		{
-			coins = 500;
+			coinGoal = 500;
 			vars[0] = "achievCoins1";
 			images[0] = (coinsTier[0]);
 			text[0] = (text[0]).Replace("#", "500");
@@ -76,7 +75,7 @@ public class Achievements : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt("achievCoins1") == 1)
 		{
-			coins = 1300;
+			coinGoal = 1300;
 			vars[0] = "achievCoins2";
 			images[0] = (coinsTier [1]);
 			imagesGrey[0] = (Resources.Load<Texture2D>("ach/coins3_0"));
@@ -89,7 +88,7 @@ public class Achievements : MonoBehaviour
 			text[1] = (text[1]).Replace("#", "50");
 		if (PlayerPrefs.GetInt("achievGems") == 1)
 		{
-			gems = 50;
+			gemGoal = 50;
 			vars[1] = "achievGems1";
 			text[1] = (text[1]).Replace("#", "50");
 			images[1] = (gemsTier[0]);
@@ -97,7 +96,7 @@ public class Achievements : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt("achievGems1") == 1)
 		{
-			gems = 100;
+			gemGoal = 100;
 			vars[1] = "achievGems2";
 			text[1] = (text[1]).Replace("#", "100");
 			images[1] = (gemsTier[1]);
@@ -136,20 +135,20 @@ public class Achievements : MonoBehaviour
 		for (int j = 1; j < 21; j++)
 		{
 			if (PlayerPrefs.GetInt ("lvl" + Convert.ToString (j) + "book") == 1)
-				book++;
+				bookCount++;
 		}
-		comp = 0;
-		speed = 0;
+		completedCount = 0;
+		speedRunCount = 0;
 		// подсчет уровней
 		for (int i = 1; i < 20; i++) {
 			if (PlayerPrefs.GetInt ("lvl" + Convert.ToString (i) + "comp") == 1)
-				comp++;
+				completedCount++;
 			if (PlayerPrefs.GetInt ("lvlhard" + Convert.ToString (i) + "comp") == 1)
-				comp++;
+				completedCount++;
 			if (PlayerPrefs.GetInt ("lvl" + Convert.ToString (i) + "speed") == 1)
-				speed++;
+				speedRunCount++;
 			if (PlayerPrefs.GetInt ("lvlhard" + Convert.ToString (i) + "speed") == 1)
-				speed++;
+				speedRunCount++;
 		}
 		// замена вебок
 		for (int i = 0; i < vars.Length; i++) {
@@ -196,9 +195,9 @@ public class Achievements : MonoBehaviour
 					currentPage--;
 				}
 
-			int apPerColumn = achPerPage;
-			int start = currentPage * achPerPage * 2;
-			int imax = achPerPage * 2;
+			int apPerColumn = rowsPerColumn;
+			int start = currentPage * rowsPerColumn * 2;
+			int imax = rowsPerColumn * 2;
 			// Trims the last page so j stays inside images; text, vars, counting and imagesGrey
 			// must be at least as long.
 			if (start + imax >= images.Length)
@@ -222,28 +221,28 @@ public class Achievements : MonoBehaviour
 					if (j == 0)
 					{
 						cur = PlayerPrefs.GetInt("achCoins");
-						max = coins;
+						max = coinGoal;
 					}
 					if (j == 1)
 					{
 						cur = PlayerPrefs.GetInt("achGems");
-						max = gems;
+						max = gemGoal;
 					}
 					if (j == 2)
 						cur = items;
 					if (j == 3)
 					{
-						cur = comp;
+						cur = completedCount;
 						max = 38;
 					}
 					if (j == 4)
 					{
-						cur = speed;
+						cur = speedRunCount;
 						max = 38;
 					}
 					if (j == 12)
 					{
-						cur = book;
+						cur = bookCount;
 						max = 21;
 					}
 

@@ -23,7 +23,7 @@ public class Dialogue : MonoBehaviour
     int curChar;
 
     Animator anim;
-    Animator anim2;
+    Animator playerAnim;
 
 
     bool buttonCd;
@@ -47,7 +47,7 @@ public class Dialogue : MonoBehaviour
         }
         player = GameObject.Find("player");
         anim = speeker.GetComponent<Animator>();
-        anim2 = player.GetComponent<Animator>();
+        playerAnim = player.GetComponent<Animator>();
         // This array is replaced on the next line; line count comes from playerSpeech, so the
         // loaded text should have at least playerSpeech.Length entries.
         text = new string[playerSpeech.Length];
@@ -100,7 +100,7 @@ public class Dialogue : MonoBehaviour
                     anim.SetBool("talk", false);
                 }
 
-                anim2.SetBool("talk", false);
+                playerAnim.SetBool("talk", false);
             }
         }
         // With an empty condition, keys never advance or close the talk; only NextPhrase moves it
@@ -136,7 +136,7 @@ public class Dialogue : MonoBehaviour
                             anim.SetBool("talk", false);
                         }
 
-                        anim2.SetBool("talk", false);
+                        playerAnim.SetBool("talk", false);
                         active = false;
                         player.gameObject.GetComponent<PlatformerController>().enabled = true;
                         player.gameObject.GetComponent<Consumables>().enabled = true;
@@ -211,7 +211,7 @@ public class Dialogue : MonoBehaviour
         }
         else if (playerSpeech[current])
         {
-            anim2.SetBool("talk", true);
+            playerAnim.SetBool("talk", true);
         }
 
         x = Camera.main.WorldToScreenPoint(target.transform.position).x - 10; //X and Y location of text box

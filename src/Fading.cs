@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Fading : MonoBehaviour
 {
-    float k;
+    float alphaStep;
     // Use this for initialization
     void Start()
     {
@@ -17,13 +17,13 @@ public class Fading : MonoBehaviour
     SpriteRenderer spr;
 
     /// <summary>
-    /// k sets the step Fade1 applies; the Fade argument itself is unused.
+    /// alphaStep sets the step Fade1 applies; the Fade argument itself is unused.
     /// </summary>
     void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.gameObject.tag == "player" && collision.GetComponent<PlatformerController>())
         {
-            k = -0.1f;
+            alphaStep = -0.1f;
             Fade(-0.1f);
         }
     }
@@ -32,7 +32,7 @@ public class Fading : MonoBehaviour
     {
         if (collision.gameObject.tag == "player" && collision.GetComponent<PlatformerController>())
         {
-            k = 0.1f;
+            alphaStep = 0.1f;
             Fade(0.1f);
         }
     }
@@ -50,7 +50,7 @@ public class Fading : MonoBehaviour
 
     void Fade1()
     {
-        float a = spr.color.a + k;
+        float a = spr.color.a + alphaStep;
         if (a > 1) a = 1;
         if (a < 0) a = 0;
         // Resets RGB to white, discarding any tint on the sprite.

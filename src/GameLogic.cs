@@ -37,9 +37,9 @@ public class GameLogic : MonoBehaviour {
 	public TextAsset text;
 
 	public string gaga;
-	int gusik;
+	int playerCoins;
 
-	int gusik2;
+	int playerGems;
 
 	[Header("Items")]
 		public string itemUnlock;
@@ -50,13 +50,13 @@ public class GameLogic : MonoBehaviour {
 
 	public GameObject analog;
 
-	Texture2D buttonX;
+	Texture2D buttonA;
 
-	Texture2D buttonY;
+	Texture2D buttonB;
 
 		int gems;
 
-	bool chuh;
+	bool totalsRead;
 
 
 	public GameObject poof;
@@ -74,7 +74,7 @@ public class GameLogic : MonoBehaviour {
 
 	public string customNext;
 
-	Texture2D wrc;
+	Texture2D newEntryIcon;
 
 	public int pageNum;
 
@@ -85,7 +85,7 @@ public class GameLogic : MonoBehaviour {
 	public string zarabotano = string.Empty;
 
 
-	bool bossik;
+	bool hadBoss;
 
 
 	void OnEnable () {
@@ -101,11 +101,11 @@ public class GameLogic : MonoBehaviour {
 
 
 		void Start () {
-			buttonX = Resources.Load<Texture2D>("ButtonA");
+			buttonA = Resources.Load<Texture2D>("ButtonA");
 
-			buttonY = Resources.Load<Texture2D>("ButtonB");
+			buttonB = Resources.Load<Texture2D>("ButtonB");
 
-			player = GameObject.Find("player") as GameObject;
+			player = GameObject.Find("player");
 
 
 
@@ -125,7 +125,7 @@ public class GameLogic : MonoBehaviour {
 			endText = "Уровень пройден! Чтобы продолжить уровень, нажмите ПРОБЕЛ. Чтобы начать уровень заново, нажмите R";
 
 			if (boss != null) {
-				bossik = true;
+				hadBoss = true;
 			}
 
 
@@ -142,8 +142,8 @@ public class GameLogic : MonoBehaviour {
 		void LateUpdate() {
 			// Reads the level's coin and gem totals from Interface once, on the first LateUpdate,
 			// after all Start calls have run.
-			if (chuh != true) {
-				chuh= true;
+			if (totalsRead != true) {
+				totalsRead= true;
 				coins = player.GetComponent <Interface>().levelCoins;
 				gems = player.GetComponent <Interface>().levelGems;
 			}
@@ -161,18 +161,18 @@ public class GameLogic : MonoBehaviour {
 		}
 
 		void SteamCoins () {
-					float achString = PlayerPrefs.GetInt("achCoins");
+					float total = PlayerPrefs.GetInt("achCoins");
 
-				if (achString > Steam_Events.GetStats ("COINS")) {
-					Steam_Events.SetStats ("COINS",achString,false);
+				if (total > Steam_Events.GetStats ("COINS")) {
+					Steam_Events.SetStats ("COINS",total,false);
 				}
 		}
 
 		void SteamGems () {
-					float achString = PlayerPrefs.GetInt("achGems");
+					float total = PlayerPrefs.GetInt("achGems");
 
-				if (achString > Steam_Events.GetStats ("GEMS")) {
-					Steam_Events.SetStats ("GEMS",achString,false);
+				if (total > Steam_Events.GetStats ("GEMS")) {
+					Steam_Events.SetStats ("GEMS",total,false);
 				}
 		}
 
@@ -182,8 +182,8 @@ public class GameLogic : MonoBehaviour {
 		// Coins and gems are cached each frame while the player lives, because in survival the
 		// totals are saved after the player object is destroyed.
 		if (player != null && player != gameObject) {
-			gusik = player.GetComponent <HitPoints> ().coins;
-			gusik2 = player.GetComponent <HitPoints> ().gem;
+			playerCoins = player.GetComponent <HitPoints> ().coins;
+			playerGems = player.GetComponent <HitPoints> ().gem;
 		}
 
 
@@ -197,24 +197,24 @@ public class GameLogic : MonoBehaviour {
 				// Pays out only the gain over this level's stored best, so replaying never counts
 				// the same coins twice. Example: best 40, run 55 adds 15 to "coins" and
 				// "achCoins"; a run of 30 adds nothing.
-				if (gusik > PlayerPrefs.GetInt(lvlName+"coins")) {
-					PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + gusik - PlayerPrefs.GetInt(lvlName+"coins") );
-					PlayerPrefs.SetInt("achCoins",PlayerPrefs.GetInt("achCoins") + gusik - PlayerPrefs.GetInt(lvlName+"coins") );
+				if (playerCoins > PlayerPrefs.GetInt(lvlName+"coins")) {
+					PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + playerCoins - PlayerPrefs.GetInt(lvlName+"coins") );
+					PlayerPrefs.SetInt("achCoins",PlayerPrefs.GetInt("achCoins") + playerCoins - PlayerPrefs.GetInt(lvlName+"coins") );
 					SteamCoins ();
 					AchievementCheck(PlayerPrefs.GetInt("achCoins"));
 					// The per-level best is written only after both totals are raised, because
 					// both deltas read the old best.
-					PlayerPrefs.SetInt(lvlName+"coins", gusik);
+					PlayerPrefs.SetInt(lvlName+"coins", playerCoins);
 
 					Debug.Log(Convert.ToString(PlayerPrefs.GetInt("achCoins")));
 				}
 
-				if (gusik2 > PlayerPrefs.GetInt(lvlName+"gems")) {
-					PlayerPrefs.SetInt("gems", PlayerPrefs.GetInt("gems") + gusik2 - PlayerPrefs.GetInt(lvlName+"gems") );
-					PlayerPrefs.SetInt("achGems", PlayerPrefs.GetInt("achGems") + gusik2 - PlayerPrefs.GetInt(lvlName+"gems") );
+				if (playerGems > PlayerPrefs.GetInt(lvlName+"gems")) {
+					PlayerPrefs.SetInt("gems", PlayerPrefs.GetInt("gems") + playerGems - PlayerPrefs.GetInt(lvlName+"gems") );
+					PlayerPrefs.SetInt("achGems", PlayerPrefs.GetInt("achGems") + playerGems - PlayerPrefs.GetInt(lvlName+"gems") );
 					SteamGems ();
 					Golovan(PlayerPrefs.GetInt("achGems"));
-					PlayerPrefs.SetInt(lvlName+"gems", gusik2);
+					PlayerPrefs.SetInt(lvlName+"gems", playerGems);
 				}
 
 				endText = endText + ". Вы продержались " + Convert.ToString(currentTime) + " секунд";
@@ -235,21 +235,21 @@ public class GameLogic : MonoBehaviour {
 
 						// Counts the goals met (all coins, time target); two or more unlock the
 						// hard version, once per level.
-						int someIint = 0;
+						int goalsMet = 0;
 				if (PlayerPrefs.GetInt(lvlName + "hardon") == 0) {
 					if (PlayerPrefs.GetInt(lvlName+"coins") >= coins) {
-						someIint += 1;
+						goalsMet += 1;
 					}
 					if ((survival == false) && (PlayerPrefs.GetFloat(lvlName+"time") <= time)) {
-						someIint += 1;
+						goalsMet += 1;
 					}
 					// The survival target is a minimum time, so the comparison is reversed from
 					// normal levels.
 					if ((survival == true) && (PlayerPrefs.GetFloat(lvlName+"time") >= time)) {
-						someIint += 1;
+						goalsMet += 1;
 					}
 					
-						if (someIint >= 2) {
+						if (goalsMet >= 2) {
 							PlayerPrefs.SetInt(lvlName+"hardon",1);
 							endText += ". Открыта сложная версия уровня";
 						}
@@ -349,7 +349,7 @@ public class GameLogic : MonoBehaviour {
 }
 
 	void Writing (){
-		wrc = null;
+		newEntryIcon = null;
 	}
 
 	void BookCheck () {
@@ -362,24 +362,24 @@ public class GameLogic : MonoBehaviour {
 			}
 
 			PlayerPrefs.SetInt("lvl"+Convert.ToString(pageNum)+"book", 1);
-			 wrc = Resources.Load <Texture2D>("new_entry");
+			 newEntryIcon = Resources.Load <Texture2D>("new_entry");
 			CustomAudio.PlayClipAt(Resources.Load <AudioClip> ("writing"), player.transform.position, 1);
 			Invoke ("Writing", 3);
 		// Counts from 3 plus pages 1–19 found, so all 19 pages give 22 and the diary achievement
 		// needs 18 of them (3 + 18 = 21).
-		int counnt = 3;
+		int pageCount = 3;
 		for (int g = 1; g<20; g++) {
 			if (PlayerPrefs.GetInt("lvl"+Convert.ToString(g)+"book") == 1) {
-				counnt += 1;
+				pageCount += 1;
 			}
 		}
 
-				float cont = counnt;
-				if (cont > Steam_Events.GetStats ("PAGES")) {
-					Steam_Events.SetStats ("PAGES",cont,false);
+				float pageStat = pageCount;
+				if (pageStat > Steam_Events.GetStats ("PAGES")) {
+					Steam_Events.SetStats ("PAGES",pageStat,false);
 				}
 
-		if (counnt >= 21) {
+		if (pageCount >= 21) {
 			pokaz = Resources.Load<Texture2D>("ach/achievDiary");
 			PlayerPrefs.SetInt("achievDiary",1);
 			Steam_Events.UnlockAchive("ACH_DIARY");
@@ -472,7 +472,7 @@ public class GameLogic : MonoBehaviour {
 
 					// The item unlock applies only on a level that had a boss and after that boss
 					// is gone.
-					if (bossik == true && boss == null){
+					if (hadBoss == true && boss == null){
 						unlocked = true;
 					}
 
@@ -495,7 +495,7 @@ public class GameLogic : MonoBehaviour {
 
 						Destroy(analog);
 					}
-					int someIint = 0;
+					int goalsMet = 0;
 
 					if (lava != null) {
 						lava.GetComponent <Rigidbody2D>().velocity = Vector2.zero;
@@ -539,10 +539,10 @@ public class GameLogic : MonoBehaviour {
 			}
 
 					BookCheck(); 
-					Interface h = player.gameObject.GetComponent <Interface> ();
-					// Marks each coin picked up on this level by its id, recorded up to h.koko.
-					for (int j = 0; j < h.koko; j++) {
-						PlayerPrefs.SetInt(lvlName+h.coins[j],1);
+					Interface playerInterface = player.gameObject.GetComponent <Interface> ();
+					// Marks each coin picked up on this level by its id, recorded up to playerInterface.koko.
+					for (int j = 0; j < playerInterface.koko; j++) {
+						PlayerPrefs.SetInt(lvlName+playerInterface.coins[j],1);
 					}
 
 					for (int j = 0; j < GameData.freeGems.Count; j++) {
@@ -616,16 +616,16 @@ PlayerPrefs.SetFloat(lvlName+"time", currentTime);
 				if (PlayerPrefs.GetInt(lvlName + "hardon") == 0) {
 				// A boss level counts the coin goal as met whatever was collected.
 				if (PlayerPrefs.GetInt(lvlName+"coins") >= coins || bossFight == true) {
-						someIint += 1;
+						goalsMet += 1;
 					}
 				if ((survival == false) && (PlayerPrefs.GetFloat(lvlName+"time") <= time)) {
-						someIint += 1;
+						goalsMet += 1;
 					}
 				if ((survival == true) && (PlayerPrefs.GetFloat(lvlName+"time") >= time)) {
-						someIint += 1;
+						goalsMet += 1;
 					}
 
-					if (someIint >= 2) {
+					if (goalsMet >= 2) {
 					PlayerPrefs.SetInt(lvlName+"hardon",1);
 					endText += ". Открыта сложная версия уровня";
 					}
@@ -665,9 +665,9 @@ PlayerPrefs.SetFloat(lvlName+"time", currentTime);
 			GUI.DrawTexture(new Rect (300, 30, 130, 130),pokaz);
 		}
 
-		if (wrc != null) {
+		if (newEntryIcon != null) {
 			GUI.Box (new Rect (Screen.width - 170 , 100, 150, 60), Localization.menu[25], skin.box);
-			GUI.DrawTexture(new Rect (Screen.width - 250 , 100, 64, 46),wrc);
+			GUI.DrawTexture(new Rect (Screen.width - 250 , 100, 64, 46),newEntryIcon);
 		}
 
 		if (lvlEnd == true)
@@ -675,7 +675,7 @@ PlayerPrefs.SetFloat(lvlName+"time", currentTime);
 			// Level-end panel: goal checks for coins, gems and time, plus keys to continue or
 			// restart.
 			GUI.Box (new Rect (Screen.width/2 - 200, Screen.height/2 - 100, 450, 260), string.Empty, skin.customStyles[2]);
-			int ass = 0;
+			int iconOffset = 0;
 			if (textureUnlock != null) {
 				GUI.DrawTexture(new Rect (Screen.width/2 + 110, Screen.height/2, 48,48), textureUnlock); 
 				if (unlocked == true || PlayerPrefs.GetInt(itemUnlock) == 1)
@@ -687,7 +687,7 @@ PlayerPrefs.SetFloat(lvlName+"time", currentTime);
 
 			} else {
 				// With no item to unlock, the three goal icons move 40 px right to stay centred.
-				ass = 40;
+				iconOffset = 40;
 			}
 
 			if (survival == false) {
@@ -698,19 +698,19 @@ PlayerPrefs.SetFloat(lvlName+"time", currentTime);
 				GUI.Label (new Rect (Screen.width/2 - 185, Screen.height/2 - 90, 420, 60), Localization.menu[27], skin.customStyles[9]);
 				}
 
-			GUI.DrawTexture(new Rect (Screen.width/2 - 130 + ass, Screen.height/2, 48,48),Resources.Load<Texture2D>("effects/coins/coin_text")); 
+			GUI.DrawTexture(new Rect (Screen.width/2 - 130 + iconOffset, Screen.height/2, 48,48),Resources.Load<Texture2D>("effects/coins/coin_text")); 
 			if (PlayerPrefs.GetInt (lvlName + "coins") >= coins) {
-				GUI.DrawTexture (new Rect (Screen.width / 2 - 105 + ass, Screen.height / 2 + 22, 32, 32), Resources.Load<Texture2D> ("check"));
+				GUI.DrawTexture (new Rect (Screen.width / 2 - 105 + iconOffset, Screen.height / 2 + 22, 32, 32), Resources.Load<Texture2D> ("check"));
 			} else {
-				GUI.DrawTexture (new Rect (Screen.width / 2 - 105 + ass, Screen.height / 2 + 22, 32, 32), Resources.Load<Texture2D> ("nocheck"));
+				GUI.DrawTexture (new Rect (Screen.width / 2 - 105 + iconOffset, Screen.height / 2 + 22, 32, 32), Resources.Load<Texture2D> ("nocheck"));
 			}
 
-			GUI.DrawTexture(new Rect (Screen.width/2 - 50 + ass, Screen.height/2, 48,48),Resources.Load<Texture2D>("interface/gem")); 
+			GUI.DrawTexture(new Rect (Screen.width/2 - 50 + iconOffset, Screen.height/2, 48,48),Resources.Load<Texture2D>("interface/gem")); 
 			if (PlayerPrefs.GetInt(lvlName+"gems") >= gems) {
-				GUI.DrawTexture(new Rect (Screen.width/2 - 25 + ass, Screen.height/2 + 22, 32,32),Resources.Load<Texture2D>("check")); } else {
-				GUI.DrawTexture(new Rect (Screen.width/2 - 25 + ass, Screen.height/2 + 22, 32,32),Resources.Load<Texture2D>("nocheck")); }
+				GUI.DrawTexture(new Rect (Screen.width/2 - 25 + iconOffset, Screen.height/2 + 22, 32,32),Resources.Load<Texture2D>("check")); } else {
+				GUI.DrawTexture(new Rect (Screen.width/2 - 25 + iconOffset, Screen.height/2 + 22, 32,32),Resources.Load<Texture2D>("nocheck")); }
 
-			GUI.DrawTexture(new Rect (Screen.width/2 + 30 + ass, Screen.height/2, 48,48),Resources.Load<Texture2D>("interface/clock_Final")); 
+			GUI.DrawTexture(new Rect (Screen.width/2 + 30 + iconOffset, Screen.height/2, 48,48),Resources.Load<Texture2D>("interface/clock_Final")); 
 				// Drawing the time check also stores the speed flag, so it is set while the panel
 				// is shown; in survival only runs over 60 s count.
 				if ((survival == false && PlayerPrefs.GetFloat(lvlName+"time") <= time) || (survival == true && PlayerPrefs.GetFloat(lvlName+"time") >= time)) {
@@ -719,14 +719,14 @@ PlayerPrefs.SetFloat(lvlName+"time", currentTime);
 						} else if (survival == true && PlayerPrefs.GetFloat (lvlName + "time") > 60) {
 							PlayerPrefs.SetInt (lvlName + "speed", 1);
 						}
-						GUI.DrawTexture(new Rect (Screen.width/2 + 55 + ass, Screen.height/2 + 22, 32,32),Resources.Load<Texture2D>("check")); } else {
-				GUI.DrawTexture(new Rect (Screen.width/2 + 55 + ass, Screen.height/2 + 22, 32,32),Resources.Load<Texture2D>("nocheck")); }
+						GUI.DrawTexture(new Rect (Screen.width/2 + 55 + iconOffset, Screen.height/2 + 22, 32,32),Resources.Load<Texture2D>("check")); } else {
+				GUI.DrawTexture(new Rect (Screen.width/2 + 55 + iconOffset, Screen.height/2 + 22, 32,32),Resources.Load<Texture2D>("nocheck")); }
 		
 		if (survival == true) {
 					GUI.Label (new Rect (Screen.width/2 - 150, Screen.height/2-36, 500, 66),Localization.menu[28]+currentTime.ToString("F1")+Localization.menu[29], skin.label);
 				}
-	GUI.DrawTexture(new Rect (Screen.width/2 -170, Screen.height/2 + 72, 34, 34), buttonX);
-	GUI.DrawTexture(new Rect (Screen.width/2 -170, Screen.height/2 + 112, 34, 34), buttonY);
+	GUI.DrawTexture(new Rect (Screen.width/2 -170, Screen.height/2 + 72, 34, 34), buttonA);
+	GUI.DrawTexture(new Rect (Screen.width/2 -170, Screen.height/2 + 112, 34, 34), buttonB);
 
 				GUI.Label (new Rect (Screen.width/2 - 120, Screen.height/2 + 70, 420, 60), Localization.menu[30] + CustomInput.keys [8] + Localization.menu[31], skin.customStyles[24]);
 

@@ -16,7 +16,7 @@ public class LevelManagement : MonoBehaviour
 
 	private void Start()
 	{
-		this.im = GameObject.Find("traderBack");
+		this.traderBack = GameObject.Find("traderBack");
 		this.gemCount = PlayerPrefs.GetInt("gemProgress");
 		this.gemBar = Resources.Load<Texture2D>("interface/gem_bar");
 		// On screens up to 1366 wide, the trader is moved and scaled; the negative x scale mirrors
@@ -28,21 +28,19 @@ public class LevelManagement : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt("curLevel") != 0)
 		{
-			int savedLevel;
 			// curLevel is stored 1-based, so 0 means nothing saved and the defaults are kept.
 			// Saved value 5 selects index 4 as the map level; the panel's row (curMenu) stays on
 			// the normal difficulty, so Jump starts that level.
-			savedLevel = PlayerPrefs.GetInt("curLevel") - 1;
-			this.curLevel = savedLevel;
+			this.curLevel = PlayerPrefs.GetInt("curLevel") - 1;
 		}
 		// Opening on a level at index 10 or higher starts with the camera on the right half of the
 		// map.
 		if (this.curLevel >= 10)
 		{
-			this.righHalf = true;
+			this.rightHalf = true;
 			Camera.main.GetComponent<PlayerCamera>().MapCamera(false);
 		}
-		this.chuk = Camera.main.GetComponent<PlayerCamera>();
+		this.playerCamera = Camera.main.GetComponent<PlayerCamera>();
 		if (PlayerPrefs.GetInt("unlocked6") == 1)
 		{
 			UnityEngine.Object.Destroy(this.burning);
@@ -53,7 +51,7 @@ public class LevelManagement : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt("unlocked3") == 1)
 		{
-			this.shopik = true;
+			this.shopUnlocked = true;
 		}
 		this.buttonY = Resources.Load<Texture2D>("ButtonY");
 		this.buttonX = Resources.Load<Texture2D>("ButtonX");
@@ -96,31 +94,31 @@ public class LevelManagement : MonoBehaviour
 			// Gossip lines are menu entries 20 onward, one per gossips slot.
 			this.gossips[i] = Localization.menu[i + 20];
 		}
-		string[] textData = Localization.GetTextData("itemNamesShop");
-		string[] textData2 = Localization.GetTextData("itemDescriptionShop");
+		string[] names = Localization.GetTextData("itemNamesShop");
+		string[] descriptions = Localization.GetTextData("itemDescriptionShop");
 		for (int j = 0; j < this.description.Length; j++)
 		{
-			this.description[j] = textData[j] + "\n " + textData2[j];
+			this.description[j] = names[j] + "\n " + descriptions[j];
 		}
-		textData = Localization.GetTextData("itemNames");
-		textData2 = Localization.GetTextData("itemDescription");
+		names = Localization.GetTextData("itemNames");
+		descriptions = Localization.GetTextData("itemDescription");
 		for (int k = 0; k < this.weaponDesc.Length; k++)
 		{
-			this.weaponDesc[k] = textData[k] + "\n " + textData2[k];
+			this.weaponDesc[k] = names[k] + "\n " + descriptions[k];
 		}
 		// itemNames is one flat list. Weapons start at 0, items at 4, consumables at 12 and
 		// mutators at 20. Each array must fit before the next offset.
 		for (int l = 0; l < this.itemDesc.Length; l++)
 		{
-			this.itemDesc[l] = textData[l + 4] + "\n " + textData2[l + 4];
+			this.itemDesc[l] = names[l + 4] + "\n " + descriptions[l + 4];
 		}
 		for (int m = 0; m < this.consDesc.Length; m++)
 		{
-			this.consDesc[m] = textData[m + 12] + "\n " + textData2[m + 12];
+			this.consDesc[m] = names[m + 12] + "\n " + descriptions[m + 12];
 		}
 		for (int n = 0; n < this.mutDesc.Length; n++)
 		{
-			this.mutDesc[n] = textData[n + 20] + "\n " + textData2[n + 20];
+			this.mutDesc[n] = names[n + 20] + "\n " + descriptions[n + 20];
 		}
 	}
 
@@ -151,7 +149,7 @@ public class LevelManagement : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("achievComp", 1);
 			Steam_Events.UnlockAchive("ACH_LEVELS_ALL");
-			this.pokaz = Resources.Load<Texture2D>("ach/comp");
+			this.achievementIcon = Resources.Load<Texture2D>("ach/comp");
 		}
 	}
 
@@ -179,7 +177,7 @@ public class LevelManagement : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("achievSpeed", 1);
 			Steam_Events.UnlockAchive("ACH_LEVELS_SPEED");
-			this.pokaz = Resources.Load<Texture2D>("ach/speed");
+			this.achievementIcon = Resources.Load<Texture2D>("ach/speed");
 		}
 	}
 
@@ -230,7 +228,7 @@ public class LevelManagement : MonoBehaviour
 		if (ownedItems >= 21 && PlayerPrefs.GetInt("achievItems") != 1)
 		{
 			PlayerPrefs.SetInt("achievItems", 1);
-			this.pokaz = Resources.Load<Texture2D>("ach/items1");
+			this.achievementIcon = Resources.Load<Texture2D>("ach/items1");
 			Steam_Events.UnlockAchive("ACH_ITEMS_ALL");
 			// The popup texture is cleared after 2 s. AchievementCheck and Golovan also schedule
 			// AchReset, so whichever popup is set last may be cleared early.
@@ -240,7 +238,7 @@ public class LevelManagement : MonoBehaviour
 
 	private void AchReset()
 	{
-		this.pokaz = null;
+		this.achievementIcon = null;
 	}
 
 	/// <summary>
@@ -305,7 +303,7 @@ public class LevelManagement : MonoBehaviour
 		{
 			this.anim.SetBool("talk", false);
 		}
-		if (this.chuk.showMenu == 0)
+		if (this.playerCamera.showMenu == 0)
 		{
 			if (this.show)
 			{
@@ -364,7 +362,7 @@ public class LevelManagement : MonoBehaviour
 					base.Invoke("ResetCd", 0.2f);
 				}
 			}
-			else if (!this.book && !this.shop && !this.show && this.chuk.showMenu == 0)
+			else if (!this.book && !this.shop && !this.show && this.playerCamera.showMenu == 0)
 			{
 				if (Input.GetAxis("MenuHor") != 0f && !this.buttonCd)
 				{
@@ -411,12 +409,12 @@ public class LevelManagement : MonoBehaviour
 					// is switched to match the selection.
 					if (this.curLevel >= 10)
 					{
-						this.righHalf = true;
+						this.rightHalf = true;
 						Camera.main.GetComponent<PlayerCamera>().MapCamera(false);
 					}
 					else
 					{
-						this.righHalf = false;
+						this.rightHalf = false;
 						Camera.main.GetComponent<PlayerCamera>().MapCamera(true);
 					}
 					this.levels[this.curLevel].GetComponent<MapLevel>().k = true;
@@ -447,7 +445,7 @@ public class LevelManagement : MonoBehaviour
 
 	private void OnGUI()
 	{
-		if (this.book && !this.chuk.fata)
+		if (this.book && !this.playerCamera.fata)
 		{
 			this.rcc.position = new Vector3((float)(Screen.width / 2), (float)(Screen.height / 2), 0f);
 			this.cover.position = new Vector3((float)(Screen.width / 2), (float)(Screen.height / 2 + 10), 0f);
@@ -457,31 +455,31 @@ public class LevelManagement : MonoBehaviour
 			this.cover.position = new Vector3(3244f, 2222f, 0f);
 			this.rcc.position = new Vector3(3244f, 2222f, 0f);
 		}
-		if (!this.chuk.fata)
+		if (!this.playerCamera.fata)
 		{
 			this.tool = string.Empty;
 			this.tool1 = string.Empty;
 			int shownIndex = this.horMenu;
 			if (PlayerPrefs.GetInt("unlocked11") == 1)
 			{
-				if (!this.righHalf)
+				if (!this.rightHalf)
 				{
 					if (GUI.Button(new Rect((float)(Screen.width - 100), (float)(Screen.height / 2 - 40), 120f, 120f), this.righta, this.skin.customStyles[15]) || Input.GetAxis("Horizontal") > 0.8f)
 					{
 						if (!this.show)
 						{
-							this.righHalf = !this.righHalf;
+							this.rightHalf = !this.rightHalf;
 							Camera.main.GetComponent<PlayerCamera>().MapCamera(false);
 						}
 					}
 				}
 				else if (GUI.Button(new Rect(0f, (float)(Screen.height / 2 - 40), 120f, 120f), this.lefa, this.skin.customStyles[15]) || Input.GetAxis("Horizontal") < -0.8f)
 				{
-					this.righHalf = !this.righHalf;
+					this.rightHalf = !this.rightHalf;
 					Camera.main.GetComponent<PlayerCamera>().MapCamera(true);
 				}
 			}
-			if (this.shopik)
+			if (this.shopUnlocked)
 			{
 				if (!this.shop)
 				{
@@ -540,7 +538,7 @@ public class LevelManagement : MonoBehaviour
 				{
 					if (!this.shop && !this.book)
 					{
-						this.memoredLevel = this.curMenu;
+						this.savedMenu = this.curMenu;
 					}
 					this.curMenu = 0;
 					this.maxMenu = 3;
@@ -549,7 +547,7 @@ public class LevelManagement : MonoBehaviour
 				}
 				else
 				{
-					this.curMenu = this.memoredLevel;
+					this.curMenu = this.savedMenu;
 					this.maxMenu = 1;
 				}
 				this.show = !this.show;
@@ -568,7 +566,7 @@ public class LevelManagement : MonoBehaviour
 			{
 				GUI.Label(new Rect((float)(Screen.width / 2 + 90), 52f, 40f, 40f), Convert.ToString(this.rcc.GetComponent<Book>().unreadPagesCount), this.skin.customStyles[16]);
 			}
-			if (this.shopik)
+			if (this.shopUnlocked)
 			{
 				if (!this.shop)
 				{
@@ -588,7 +586,7 @@ public class LevelManagement : MonoBehaviour
 					this.currentPhrase = this.gossips[UnityEngine.Random.Range(0, this.gossips.Length)];
 					if (!this.shop && !this.show && !this.book)
 					{
-						this.memoredLevel = this.curMenu;
+						this.savedMenu = this.curMenu;
 					}
 					this.shop = !this.shop;
 					this.book = false;
@@ -611,12 +609,12 @@ public class LevelManagement : MonoBehaviour
 						this.curChar = 0;
 						base.CancelInvoke("Talk");
 						base.CancelInvoke("AddChar");
-						this.curMenu = this.memoredLevel;
+						this.curMenu = this.savedMenu;
 						this.maxMenu = 1;
 					}
 				}
 				this.trader.GetComponent<SpriteRenderer>().enabled = this.shop;
-				this.im.GetComponentInChildren<SpriteRenderer>().enabled = this.shop;
+				this.traderBack.GetComponentInChildren<SpriteRenderer>().enabled = this.shop;
 			}
 			if (this.show)
 			{
@@ -626,7 +624,7 @@ public class LevelManagement : MonoBehaviour
 				int mutRow = -1;
 				// Per-frame counts of visible entries in each inventory column. They set horMax
 				// for the active column below.
-				this.puhi = (this.potnichek = (this.predm = (this.mutatori = 0)));
+				this.weaponCount = (this.consCount = (this.itemCount = (this.mutCount = 0)));
 				for (int i = 0; i < this.weapon.Length; i++)
 				{
 					// Slot 0 of weapons, items and consumables is always available. Mutators have
@@ -634,7 +632,7 @@ public class LevelManagement : MonoBehaviour
 					if (i == 0 || PlayerPrefs.GetInt("weaponAv" + Convert.ToString(i)) == 1)
 					{
 						weaponRow++;
-						this.puhi++;
+						this.weaponCount++;
 						if (this.horMenu == weaponRow && this.curMenu == 0)
 						{
 							shownIndex = i;
@@ -650,7 +648,7 @@ public class LevelManagement : MonoBehaviour
 				{
 					if (j == 0 || PlayerPrefs.GetInt("itemAv" + Convert.ToString(j)) == 1)
 					{
-						this.predm++;
+						this.itemCount++;
 						itemRow++;
 						if (this.horMenu == itemRow && this.curMenu == 1)
 						{
@@ -667,7 +665,7 @@ public class LevelManagement : MonoBehaviour
 				{
 					if (k == 0 || PlayerPrefs.GetInt("consAv" + Convert.ToString(k)) == 1)
 					{
-						this.potnichek++;
+						this.consCount++;
 						consRow++;
 						if (this.horMenu == consRow && this.curMenu == 2)
 						{
@@ -684,7 +682,7 @@ public class LevelManagement : MonoBehaviour
 				{
 					if (PlayerPrefs.GetInt("mut" + Convert.ToString(l + 1)) == 1)
 					{
-						this.mutatori++;
+						this.mutCount++;
 						mutRow++;
 						if (this.horMenu == mutRow && this.curMenu == 3)
 						{
@@ -729,19 +727,19 @@ public class LevelManagement : MonoBehaviour
 				}
 				if (this.curMenu == 0)
 				{
-					this.horMax = this.puhi - 1;
+					this.horMax = this.weaponCount - 1;
 				}
 				else if (this.curMenu == 1)
 				{
-					this.horMax = this.predm - 1;
+					this.horMax = this.itemCount - 1;
 				}
 				else if (this.curMenu == 2)
 				{
-					this.horMax = this.potnichek - 1;
+					this.horMax = this.consCount - 1;
 				}
 				else if (this.curMenu == 3)
 				{
-					this.horMax = this.mutatori - 1;
+					this.horMax = this.mutCount - 1;
 				}
 			}
 			int shopRow = -1;
@@ -766,11 +764,10 @@ public class LevelManagement : MonoBehaviour
 					if (PlayerPrefs.GetInt(this.id[n]) != 1)
 					{
 						shopRow++;
-						int rowIndex = shopRow;
 						// Six shop slots per row. n=7 gives rowIndex 1, x = 35+700-600 = 135, one
 						// row down. Integer division makes FloorToInt a no-op. Slots keep their
 						// position by index even when earlier items are hidden as bought.
-						rowIndex = Mathf.FloorToInt((float)(n / 6));
+						int rowIndex = Mathf.FloorToInt((float)(n / 6));
 						if (GUI.Button(new Rect((float)(35 + 100 * n - 600 * rowIndex), (float)(Screen.height - 350 + rowIndex * 100), 64f, 64f), new GUIContent(string.Empty, this.icons[n], this.description[n]), (this.curMenu == n && this.horMenu == 0) ? this.skin.customStyles[12] : this.skin.customStyles[0]) || (this.curMenu == n && this.horMenu == 0 && Input.GetAxisRaw("Jump") != 0f && !this.buttonCd))
 						{
 							this.ButtonCd();
@@ -824,38 +821,32 @@ public class LevelManagement : MonoBehaviour
 						if (PlayerPrefs.GetInt("gemProgress") >= 15 && PlayerPrefs.GetInt("bonusHp1") != 1)
 						{
 							PlayerPrefs.SetInt("bonusHp1", 1);
-							string str = this.currentPhrase;
-							this.currentPhrase = str + Localization.menu[12];
+							this.currentPhrase = this.currentPhrase + Localization.menu[12];
 						}
 						if (PlayerPrefs.GetInt("gemProgress") >= 30 && PlayerPrefs.GetInt("itemAv6") != 1)
 						{
 							PlayerPrefs.SetInt("itemAv6", 1);
-							string str = this.currentPhrase;
-							this.currentPhrase = str + Localization.menu[13];
+							this.currentPhrase = this.currentPhrase + Localization.menu[13];
 						}
 						if (PlayerPrefs.GetInt("gemProgress") >= 45 && PlayerPrefs.GetInt("itemAv7") != 1)
 						{
 							PlayerPrefs.SetInt("itemAv7", 1);
-							string str = this.currentPhrase;
-							this.currentPhrase = str + Localization.menu[14];
+							this.currentPhrase = this.currentPhrase + Localization.menu[14];
 						}
 						if (PlayerPrefs.GetInt("gemProgress") >= 60 && PlayerPrefs.GetInt("bonusHp2") != 1)
 						{
 							PlayerPrefs.SetInt("bonusHp2", 1);
-							string str = this.currentPhrase;
-							this.currentPhrase = str + Localization.menu[15];
+							this.currentPhrase = this.currentPhrase + Localization.menu[15];
 						}
 						if (PlayerPrefs.GetInt("gemProgress") >= 75 && PlayerPrefs.GetInt("itemAv3") != 1)
 						{
 							PlayerPrefs.SetInt("itemAv3", 1);
-							string str = this.currentPhrase;
-							this.currentPhrase = str + Localization.menu[16];
+							this.currentPhrase = this.currentPhrase + Localization.menu[16];
 						}
 						if (PlayerPrefs.GetInt("gemProgress") >= 100 && PlayerPrefs.GetInt("weaponAv3") != 1)
 						{
 							PlayerPrefs.SetInt("weaponAv3", 1);
-							string str = this.currentPhrase;
-							this.currentPhrase = str + Localization.menu[17];
+							this.currentPhrase = this.currentPhrase + Localization.menu[17];
 						}
 						AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("new_sounds/gem_cont"), Camera.main.transform.position);
 						this.gemCount = PlayerPrefs.GetInt("gemProgress");
@@ -917,10 +908,10 @@ public class LevelManagement : MonoBehaviour
 				}
 				GUI.Label(new Rect((float)(Screen.width - 380), 645f, 340f, 120f), this.tool1, this.skin.customStyles[17]);
 			}
-			if (this.pokaz != null)
+			if (this.achievementIcon != null)
 			{
 				GUI.Box(new Rect(30f, 30f, 260f, 130f), Localization.menu[11], this.skin.box);
-				GUI.DrawTexture(new Rect(291f, 30f, 130f, 130f), this.pokaz);
+				GUI.DrawTexture(new Rect(291f, 30f, 130f, 130f), this.achievementIcon);
 			}
 		}
 	}
@@ -948,19 +939,19 @@ public class LevelManagement : MonoBehaviour
 	{
 		if (amount >= 100 && PlayerPrefs.GetInt("achievCoins") != 1)
 		{
-			this.pokaz = Resources.Load<Texture2D>("ach/coins1");
+			this.achievementIcon = Resources.Load<Texture2D>("ach/coins1");
 			Steam_Events.UnlockAchive("ACH_COINS_100");
 			PlayerPrefs.SetInt("achievCoins", 1);
 		}
 		if (amount >= 500 && PlayerPrefs.GetInt("achievCoins1") != 1)
 		{
-			this.pokaz = Resources.Load<Texture2D>("ach/coins2");
+			this.achievementIcon = Resources.Load<Texture2D>("ach/coins2");
 			Steam_Events.UnlockAchive("ACH_COINS_500");
 			PlayerPrefs.SetInt("achievCoins1", 1);
 		}
 		if (amount >= 1300 && PlayerPrefs.GetInt("achievCoins2") != 1)
 		{
-			this.pokaz = Resources.Load<Texture2D>("ach/coins3");
+			this.achievementIcon = Resources.Load<Texture2D>("ach/coins3");
 			Steam_Events.UnlockAchive("ACH_COINS_ALL");
 			PlayerPrefs.SetInt("achievCoins2", 1);
 		}
@@ -972,19 +963,19 @@ public class LevelManagement : MonoBehaviour
 	{
 		if (amount >= 15 && PlayerPrefs.GetInt("achievGems") != 1)
 		{
-			this.pokaz = Resources.Load<Texture2D>("ach/gems1");
+			this.achievementIcon = Resources.Load<Texture2D>("ach/gems1");
 			Steam_Events.UnlockAchive("ACH_GEMS_15");
 			PlayerPrefs.SetInt("achievGems", 1);
 		}
 		if (amount >= 50 && PlayerPrefs.GetInt("achievGems1") != 1)
 		{
-			this.pokaz = Resources.Load<Texture2D>("ach/gems2");
+			this.achievementIcon = Resources.Load<Texture2D>("ach/gems2");
 			Steam_Events.UnlockAchive("ACH_GEMS_50");
 			PlayerPrefs.SetInt("achievGems1", 1);
 		}
 		if (amount >= 100 && PlayerPrefs.GetInt("achievGems2") != 1)
 		{
-			this.pokaz = Resources.Load<Texture2D>("ach/gems3");
+			this.achievementIcon = Resources.Load<Texture2D>("ach/gems3");
 			Steam_Events.UnlockAchive("ACH_GEMS_ALL");
 			PlayerPrefs.SetInt("achievGems2", 1);
 		}
@@ -1082,13 +1073,13 @@ public class LevelManagement : MonoBehaviour
 
 	private Texture2D buttonY;
 
-	private int puhi;
+	private int weaponCount;
 
-	private int predm;
+	private int itemCount;
 
-	private int potnichek;
+	private int consCount;
 
-	private int mutatori;
+	private int mutCount;
 
 	private Texture2D bumper;
 
@@ -1102,7 +1093,7 @@ public class LevelManagement : MonoBehaviour
 
 	public Texture2D righta;
 
-	private bool righHalf;
+	private bool rightHalf;
 
 	public GameObject burning;
 
@@ -1112,13 +1103,13 @@ public class LevelManagement : MonoBehaviour
 
 	public string tool1;
 
-	private Texture2D pokaz;
+	private Texture2D achievementIcon;
 
-	private PlayerCamera chuk;
+	private PlayerCamera playerCamera;
 
-	private int memoredLevel;
+	private int savedMenu;
 
-	private bool shopik;
+	private bool shopUnlocked;
 
 	private Texture2D gemBar;
 
@@ -1128,5 +1119,5 @@ public class LevelManagement : MonoBehaviour
 
 	private string phrase = string.Empty;
 
-	private GameObject im;
+	private GameObject traderBack;
 }

@@ -11,27 +11,20 @@ public static class Localization
 
     public static string[] GetTextData(string fileName)
     {
-        TextAsset asset = Resources.Load<TextAsset>("Localization/" + language + "/" + fileName);
-        string data = asset.text;
+        string data = Resources.Load<TextAsset>("Localization/" + language + "/" + fileName).text;
         // Multiline anchors match per line, so whitespace-only lines and their line breaks are
         // dropped; no entry is empty unless the file ends without a trailing blank line.
         data = Regex.Replace(data, @"^\s*$[\r\n]*", string.Empty, RegexOptions.Multiline);
-        string[] file = data.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
-        return file;
+        return data.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
     }
 
     public static void ReadLevelsData()
     {
         ReadData();
-        // The 30-element array is replaced at once by the loaded lines, so entry count follows the
-        // file.
-        levels = new string[30];
         levels = GetTextData("levels");
 
-        menu = new string[30];
         menu = GetTextData("map");
 
-        main = new string[30];
         main = GetTextData("menu");
 
     }

@@ -57,7 +57,7 @@ public class MainMeny : MonoBehaviour
 
 	private ScreenTransitionImageEffect fading;
 
-	private bool fata;
+	private bool fadingOut;
 
 	/// <summary>
 	/// 322 means no binding slot is waiting for a key. Any other value is an index into
@@ -73,9 +73,9 @@ public class MainMeny : MonoBehaviour
 	/// </summary>
 	private int maxMenu = 5;
 
-	private int kkk = 1;
+	private int fadeDirection = 1;
 
-	private AudioSource mus;
+	private AudioSource musicSource;
 
 	private string[] text;
 
@@ -93,7 +93,7 @@ public class MainMeny : MonoBehaviour
 
 	private AudioClip currentMusic;
 
-	private Dropdown drp;
+	private Dropdown languageDropdown;
 
 	private void OnEnable()
 	{
@@ -125,8 +125,6 @@ public class MainMeny : MonoBehaviour
 				break;
 			}
 		}
-		TextAsset textAsset = Resources.Load<TextAsset>("buttonText");
-		text = new string[30];
 		text = Localization.GetTextData("menu");
 		fading = Camera.main.GetComponent<ScreenTransitionImageEffect>();
 		Fade(-1);
@@ -147,17 +145,17 @@ public class MainMeny : MonoBehaviour
 		alwaysRun = Convert.ToBoolean(PlayerPrefs.GetInt("alwaysRun"));
 		volume = PlayerPrefs.GetFloat("volume") * 100f;
 		musVolume = PlayerPrefs.GetFloat("musVolume") * 100f;
-		mus = Camera.main.GetComponent<AudioSource>();
+		musicSource = Camera.main.GetComponent<AudioSource>();
 		CustomInput.action = Localization.GetTextData("keys");
 		gamepad = Resources.Load<Texture2D>("Localization/" + Localization.language + "/gamepad_controls");
 		// Element 19 of the "menu" text data is the language label. ChangeLanguage sets it again
 		// after a switch.
 		GameObject.Find("lang").GetComponent<Text>().text = text[19];
-		drp = GameObject.Find("langDrop").GetComponent<Dropdown>();
-		drp.value = Localization.LangValue(Localization.language);
-		drp.onValueChanged.AddListener(delegate
+		languageDropdown = GameObject.Find("langDrop").GetComponent<Dropdown>();
+		languageDropdown.value = Localization.LangValue(Localization.language);
+		languageDropdown.onValueChanged.AddListener(delegate
 		{
-			ChangeLanguage(drp);
+			ChangeLanguage(languageDropdown);
 		});
 		titleText.GetComponent<TextMesh>().text = Resources.Load<TextAsset>("Localization/" + Localization.language + "/credits").text;
 	}
@@ -219,7 +217,7 @@ public class MainMeny : MonoBehaviour
 		// The master volume is applied through the AudioListener. Music volume goes only to the
 		// camera's AudioSource.
 		AudioListener.volume = PlayerPrefs.GetFloat("volume");
-		mus.volume = musVolume / 100f;
+		musicSource.volume = musVolume / 100f;
 	}
 
 	/// <summary>
@@ -228,14 +226,14 @@ public class MainMeny : MonoBehaviour
 	/// </summary>
 	public void ChangeLanguage(Dropdown change)
 	{
-		string text = Localization.LangName(change.value);
-		Localization.language = text;
+		string languageName = Localization.LangName(change.value);
+		Localization.language = languageName;
 		this.text = Localization.GetTextData("menu");
 		GameObject.Find("ach").GetComponent<Achievements>().dataText = Localization.GetTextData("achievements");
 		GameObject.Find("ach").GetComponent<Achievements>().SetupText();
 		CustomInput.action = Localization.GetTextData("keys");
 		gamepad = Resources.Load<Texture2D>("Localization/" + Localization.language + "/gamepad_controls");
-		PlayerPrefs.SetString("language", text);
+		PlayerPrefs.SetString("language", languageName);
 		titleText.GetComponent<TextMesh>().text = Resources.Load<TextAsset>("Localization/" + Localization.language + "/credits").text;
 		GameObject.Find("lang").GetComponent<Text>().text = this.text[19];
 	}
@@ -268,7 +266,7 @@ public class MainMeny : MonoBehaviour
 			GUI.Label(new Rect(30f, Screen.height / 2 + 80, 200f, 60f), Convert.ToString(PlayerPrefs.GetFloat("playtime")));
 		}
 		// Set by Fade(1). Once a scene transition begins, no menu is drawn or accepts input.
-		if (fata)
+		if (fadingOut)
 		{
 			return;
 		}
@@ -443,8 +441,7 @@ public class MainMeny : MonoBehaviour
 			// above (the layout event before it has none). setKey then returns to the "none" value.
 			if (Input.anyKeyDown && setKey != 322 && Event.current.isKey)
 			{
-				Event pressed = Event.current;
-				CustomInput.keys[setKey] = pressed.keyCode;
+				CustomInput.keys[setKey] = Event.current.keyCode;
 				setKey = 322;
 			}
 			Event current = Event.current;
@@ -654,11 +651,11 @@ public class MainMeny : MonoBehaviour
 	{
 		if (dir == 1)
 		{
-			fata = true;
+			fadingOut = true;
 		}
 		// Fade2 reads this sign, so a second Fade started during a running fade changes the
 		// direction of the calls still pending.
-		kkk = dir;
+		fadeDirection = dir;
 		for (int i = 0; i < 100; i++)
 		{
 			Invoke("Fade2", (float)i * 0.01f);
@@ -667,7 +664,7 @@ public class MainMeny : MonoBehaviour
 
 	private void Fade2()
 	{
-		fading.maskValue += (float)kkk * 0.01f;
+		fading.maskValue += fadeDirection * 0.01f;
 	}
 
 	private void CreditsMusic(bool play)

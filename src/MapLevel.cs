@@ -21,22 +21,22 @@ public class MapLevel : MonoBehaviour {
 	public float timeCheck2;
 	public bool show;
 	int minutes;
-	int minutes2;
+	int hardMinutes;
 	public bool k; // mouseOver
 	Animator anim;
 	GameObject manager;
 
 	public GUISkin skin;
 	public Texture2D ok;
-	LevelManagement lava;
+	LevelManagement levelManager;
 	public int gems;
 	public int gemsHard;
-	PlayerCamera chuck;
+	PlayerCamera playerCamera;
 
 	void Start(){
-		chuck=(PlayerCamera)Camera.main.GetComponent(typeof(PlayerCamera));
+		playerCamera=(PlayerCamera)Camera.main.GetComponent(typeof(PlayerCamera));
 		manager=GameObject.Find ("manager");
-		lava=(LevelManagement)manager.GetComponent (typeof(LevelManagement));
+		levelManager=(LevelManagement)manager.GetComponent (typeof(LevelManagement));
 		// Level "0" is always present. Every other marker removes itself until PlayerPrefs has
 		// "unlocked"+number set to a nonzero value.
 		if (number!="0"&&PlayerPrefs.GetInt ("unlocked"+number)==0) {
@@ -80,12 +80,12 @@ public class MapLevel : MonoBehaviour {
 	}
 
 	void OnGUI(){
-		if (chuck.fata==false) {
+		if (playerCamera.fata==false) {
 			if (show) {
 				// The minutes are computed whenever the panel shows, however it was opened, and
 				// subtracted below to show seconds. For example, a saved 135.4 shows "2:15.4".
 				minutes=Mathf.FloorToInt(PlayerPrefs.GetFloat (levelName+"time")/60);
-				minutes2=Mathf.FloorToInt(PlayerPrefs.GetFloat (hardName+"time")/60);
+				hardMinutes=Mathf.FloorToInt(PlayerPrefs.GetFloat (hardName+"time")/60);
 				GUI.Box (new Rect (35, 50, 230, 40), showName, skin.box);
 				if (GUI.Button (new Rect (280, 52, 24, 24), " X", skin.customStyles[0])) {
 					show=false;
@@ -125,9 +125,9 @@ public class MapLevel : MonoBehaviour {
 				// A mouse click or the Jump axis both start the level. Jump only counts when
 				// curMenu selects this row, no shop or other panel is open, and the button
 				// cooldown has cleared.
-				if (GUI.Button (new Rect (20, 218, 260, 60), Localization.menu[4], lava.curMenu==0&&!lava.shop&&!lava.show?skin.customStyles[10]:skin.button)
-				    ||(lava.curMenu==0&&Input.GetAxisRaw("Jump")!=0&&!lava.buttonCd&&!lava.shop&&!lava.show)) {
-					lava.ButtonCd();
+				if (GUI.Button (new Rect (20, 218, 260, 60), Localization.menu[4], levelManager.curMenu==0&&!levelManager.shop&&!levelManager.show?skin.customStyles[10]:skin.button)
+				    ||(levelManager.curMenu==0&&Input.GetAxisRaw("Jump")!=0&&!levelManager.buttonCd&&!levelManager.shop&&!levelManager.show)) {
+					levelManager.ButtonCd();
 					PlayerPrefs.SetInt("curLevel", System.Convert.ToInt32(number)); 
 					Camera.main.GetComponent<PlayerCamera>().Fade(1);
 					// The scene load is delayed 1.25 s so the camera fade can finish first.
@@ -152,8 +152,8 @@ public class MapLevel : MonoBehaviour {
 						GUI.DrawTexture (new Rect (222, 342, 32, 32), ok);
 					}
 					if (hardTime!="-") {
-						GUI.Box (new Rect (50, 384, 200, 40), Localization.menu[1]+System.Convert.ToString(minutes2)+":"
-						         +(PlayerPrefs.GetFloat(hardName+"time")-60*minutes2).ToString("F1")+" / "+hardTime, skin.customStyles[2]);
+						GUI.Box (new Rect (50, 384, 200, 40), Localization.menu[1]+System.Convert.ToString(hardMinutes)+":"
+						         +(PlayerPrefs.GetFloat(hardName+"time")-60*hardMinutes).ToString("F1")+" / "+hardTime, skin.customStyles[2]);
 					}
 					else{
 						GUI.Box (new Rect (50, 384, 200, 40), Localization.menu[2], skin.customStyles[2]);
@@ -172,10 +172,10 @@ public class MapLevel : MonoBehaviour {
 					if (PlayerPrefs.GetInt(hardName+"gems")==gemsHard) {
 						GUI.DrawTexture (new Rect (222, 426, 32, 32), ok);
 					}
-					// This hard-mode button does not call lava.ButtonCd(), so it sets no cooldown
+					// This hard-mode button does not call levelManager.ButtonCd(), so it sets no cooldown
 					// the way the normal button does.
-					if (GUI.Button (new Rect (20, 468, 260, 60), Localization.menu[4], lava.curMenu==1&&!lava.shop&&!lava.show?skin.customStyles[10]:skin.button)
-					    ||(lava.curMenu==1&&Input.GetAxisRaw("Jump")!=0&&!lava.buttonCd&&!lava.shop&&!lava.show)) {
+					if (GUI.Button (new Rect (20, 468, 260, 60), Localization.menu[4], levelManager.curMenu==1&&!levelManager.shop&&!levelManager.show?skin.customStyles[10]:skin.button)
+					    ||(levelManager.curMenu==1&&Input.GetAxisRaw("Jump")!=0&&!levelManager.buttonCd&&!levelManager.shop&&!levelManager.show)) {
 						PlayerPrefs.SetInt("curLevel", System.Convert.ToInt32(number)); 
 						Camera.main.GetComponent<PlayerCamera>().Fade(1);
 						show=false;

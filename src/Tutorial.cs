@@ -13,12 +13,12 @@ public class Tutorial : MonoBehaviour {
     private Texture2D shift;
 
     public GameObject player;
-    private PlayerCamera plc;
+    private PlayerCamera playerCamera;
 
     private string[] text;
 
     void Start() {
-        plc = GetComponent<PlayerCamera>();
+        playerCamera = GetComponent<PlayerCamera>();
         player = GameObject.Find("player");
         buttonX = Resources.Load<Texture2D>("ButtonX");
         buttonA = Resources.Load<Texture2D>("ButtonA");
@@ -27,10 +27,7 @@ public class Tutorial : MonoBehaviour {
         left = Resources.Load<Texture2D>("StickLeft");
         right = Resources.Load<Texture2D>("StickRight");
         shift = Resources.Load<Texture2D>("BumperRight");
-        // This array is replaced by the localized data; entries up to index 12 are read, so that
-        // data needs at least 13 strings.
-        text = new string[30];
-
+        // Entries up to index 12 are read, so the localized data needs at least 13 strings.
         Localization.ReadData();
         text = Localization.GetTextData("tutorial");
     }
@@ -38,7 +35,7 @@ public class Tutorial : MonoBehaviour {
     void OnGUI() {
         // Each x band shows one prompt; the bands do not overlap, so at most one box is drawn per
         // call.
-        if (!plc.fata) {
+        if (!playerCamera.fata) {
             if (player.transform.position.x > -2.26f) {
                 if (player.transform.position.x < 9.5f) {
                     // Keys 2 to 4 are read here; the tutorial uses CustomInput.keys entries 0 to 5

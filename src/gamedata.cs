@@ -23,8 +23,6 @@ public static class GameData
     //Инициализация
     public static void Init()
     {
-        text = new string[30];
-        // This replaces the array made on the line above.
         text = Localization.GetTextData("ingame");
 
         //блок для выключения выстрела при выборе локализации/зарядников
