@@ -54,8 +54,8 @@ public class Coin : MonoBehaviour
 			}
 			else if (gameObject.tag == "coin")
 			{
-				Interface h = collision.gameObject.GetComponentInParent<Interface>();
-				h.coins[h.koko++] = name;
+				Interface hud = collision.gameObject.GetComponentInParent<Interface>();
+				hud.coins[hud.koko++] = name;
 			}
 			CustomAudio.PlayClipAt(sound, transform.position, 1);
 			Destroy(gameObject);

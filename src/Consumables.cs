@@ -19,7 +19,7 @@ public class Consumables : MonoBehaviour {
     public GameObject banana;
     float xMod;
     float yMod;
-    PlayerCamera pot;
+    PlayerCamera playerCamera;
 
     public AudioClip amulet;
 
@@ -35,7 +35,7 @@ public class Consumables : MonoBehaviour {
         // below are still set up.
         if (PlayerPrefs.GetInt("mutator") == 4) { this.enabled = false; }
 
-        pot = Camera.main.GetComponent<PlayerCamera>();
+        playerCamera = Camera.main.GetComponent<PlayerCamera>();
 
         hp = GetComponent<HitPoints>();
         anim = GetComponent<Animator>();
@@ -103,11 +103,9 @@ public class Consumables : MonoBehaviour {
     /// 5 s to the next wait before GameData.block is set again: 15, 20, 25 and so on.
     /// </summary>
     public void ForceShield() {
-        GameObject shield = Instantiate(Resources.Load<GameObject>("effects/forceShield"), transform.position + new Vector3(0f, 0.5f, 0f), Quaternion.identity);
-        shield.transform.SetParent(transform);
+        Instantiate(Resources.Load<GameObject>("effects/forceShield"), transform.position + new Vector3(0f, 0.5f, 0f), Quaternion.identity).transform.SetParent(transform);
         GameData.block = false;
-        IEnumerator coroutine = ForceShieldRefresh(forceShieldCooldown);
-        StartCoroutine(coroutine);
+        StartCoroutine(ForceShieldRefresh(forceShieldCooldown));
         forceShieldCooldown += 5f;
     }
     IEnumerator ForceShieldRefresh(float time) {
@@ -117,16 +115,16 @@ public class Consumables : MonoBehaviour {
 
 	void Update () {
         //Рефрешит спешел если нету "абилка заряжена"
-        if (!Input.GetKey(CustomInput.keys[6]) && Input.GetAxis("Special") == 0 && GetComponent<Animator>().GetFloat("special") == 7 && !pot.buttonCd) {
+        if (!Input.GetKey(CustomInput.keys[6]) && Input.GetAxis("Special") == 0 && GetComponent<Animator>().GetFloat("special") == 7 && !playerCamera.buttonCd) {
             // Releasing every special input ends the block pose (special 7) and frees the action
-            // lock. While pot.buttonCd is set, the pose is held.
+            // lock. While playerCamera.buttonCd is set, the pose is held.
             scr.action = false;
             GetComponent<Animator>().SetFloat("special", 0);
         }
         // Blocking needs the ground, no jump input, no running action, an unpaused game and
         // allowBlock.
         if (Input.GetKey(CustomInput.keys[9]) || Input.GetAxis("Item") != 0) {
-            if (!scr.action && scr.onGround && !Input.GetKey(CustomInput.keys[8]) && Input.GetAxis("Jump") == 0 && !pot.buttonCd && allowBlock && Time.timeScale != 0) {
+            if (!scr.action && scr.onGround && !Input.GetKey(CustomInput.keys[8]) && Input.GetAxis("Jump") == 0 && !playerCamera.buttonCd && allowBlock && Time.timeScale != 0) {
                 anim.SetFloat("roll", 0);
                 // When addSpeed has a vertical part, it replaces the velocity whole. Otherwise
                 // only its x is used and the body keeps its own y speed. Every case below repeats
@@ -143,7 +141,7 @@ public class Consumables : MonoBehaviour {
         //Изменения и эффекты предметов
         if (Input.GetKey(CustomInput.keys[6]) || Input.GetAxis("Special") != 0) {
             //Cooldown checking
-            if (!scr.action && scr.onGround && !Input.GetKey(CustomInput.keys[8]) && Input.GetAxis("Jump") == 0 && !pot.buttonCd && Time.timeScale != 0) {
+            if (!scr.action && scr.onGround && !Input.GetKey(CustomInput.keys[8]) && Input.GetAxis("Jump") == 0 && !playerCamera.buttonCd && Time.timeScale != 0) {
 
                 //настройка силы абилки в завимости от направления клавишь
                 if (Input.GetKey(CustomInput.keys[3]) || Input.GetAxis("Horizontal")>0) {
@@ -274,7 +272,7 @@ public class Consumables : MonoBehaviour {
 
         if (Input.GetKey(CustomInput.keys[6]) || Input.GetAxis("Special") != 0) {
             // cd stops a second amulet until StopInvul runs, 2 s later.
-            if (!cd && PlayerPrefs.GetInt("cons") == 5 && !pot.buttonCd && Time.timeScale != 0 && amount>0) {
+            if (!cd && PlayerPrefs.GetInt("cons") == 5 && !playerCamera.buttonCd && Time.timeScale != 0 && amount>0) {
                 //Для амулета
                 CustomAudio.PlayClipAt(amulet, transform.position, 1);
                 // Pending InvulRefresh and Blink invokes on hp are dropped before the 2 s window
@@ -309,24 +307,24 @@ public class Consumables : MonoBehaviour {
     /// The prefab's HeadEffects force is replaced only when the camera's customForce is not 0.
     /// </summary>
     void SpawnCons(GameObject item) {
-        GameObject curr = (GameObject)Instantiate(item, spawner.transform.position, Quaternion.identity);
+        GameObject curr = Instantiate(item, spawner.transform.position, Quaternion.identity);
         if (curr.GetComponentInChildren<HeadEffects>() && Camera.main.GetComponent<PlayerCamera>().customForce != 0) {
             curr.GetComponentInChildren<HeadEffects>().force = Camera.main.GetComponent<PlayerCamera>().customForce;
         }
         if (curr.GetComponent<Rigidbody2D>()) {
-            float temp = 1;
+            float direction = 1;
             if (!GetComponent<PlatformerController>().isRight) {
-                temp = -1;
+                direction = -1;
             }
             // Only "up with no horizontal input" reaches here, because holding down always sets
             // xMod.
             if (xMod == 0 && yMod != 0) {
-                temp = 0;
+                direction = 0;
             }
             if (PlayerPrefs.GetInt("cons") != 2) {
                 // Examples facing right: no input gives (8,4), right held gives (12,4), up only
                 // gives (0,10), down gives (1,-2). Cons 2 keeps the prefab's own velocity.
-                curr.GetComponent<Rigidbody2D>().velocity = new Vector2(temp * 8 + xMod, 4 + yMod);
+                curr.GetComponent<Rigidbody2D>().velocity = new Vector2(direction * 8 + xMod, 4 + yMod);
             }
         }
     }
@@ -336,20 +334,20 @@ public class Consumables : MonoBehaviour {
         // With more than one charge, item flies flat at 13 along the facing. The last charge
         // throws banana on the SpawnCons arc.
         if (amount>1) {
-            curr = (GameObject)Instantiate(item, spawner.transform.position, Quaternion.identity);
+            curr = Instantiate(item, spawner.transform.position, Quaternion.identity);
         } else {
-            curr = (GameObject)Instantiate(banana, spawner.transform.position, Quaternion.identity);
+            curr = Instantiate(banana, spawner.transform.position, Quaternion.identity);
         }
         if (curr.GetComponent<Rigidbody2D>()) {
-            float temp = 1;
+            float direction = 1;
             if (!GetComponent<PlatformerController>().isRight) {
-                temp = -1;
+                direction = -1;
             }
 
             if (amount>1) {
-                curr.GetComponent<Rigidbody2D>().velocity = new Vector2(temp * 13, 0);
+                curr.GetComponent<Rigidbody2D>().velocity = new Vector2(direction * 13, 0);
             } else {
-                curr.GetComponent<Rigidbody2D>().velocity = new Vector2(temp * 8 + xMod, 4 + yMod);
+                curr.GetComponent<Rigidbody2D>().velocity = new Vector2(direction * 8 + xMod, 4 + yMod);
             }
         }
         

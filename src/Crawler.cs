@@ -12,7 +12,7 @@ public class Crawler : MonoBehaviour {
     public bool cd;
     public MonoBehaviour script;
     Rigidbody2D rb;
-    GameObject kagovec;
+    GameObject target;
     Transform parTrans;
 	// Use this for initialization
 	void Start () {
@@ -32,7 +32,7 @@ public class Crawler : MonoBehaviour {
             }
             anim.SetFloat("attack", 0.9f);
             Invoke("Attack", timeBeforeAttack);
-            kagovec = collision.gameObject;
+            target = collision.gameObject;
         }
     }
 
@@ -41,8 +41,8 @@ public class Crawler : MonoBehaviour {
         Invoke("Stop",attackLenght);
         float sign = 1;
         // If the target object is gone, sign stays 1 and the lunge goes right.
-        if ((bool)kagovec) {
-            if (kagovec.transform.position.x < transform.position.x) {
+        if (target) {
+            if (target.transform.position.x < transform.position.x) {
                 sign = -1;
             }
         }

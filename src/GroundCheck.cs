@@ -11,23 +11,23 @@ public class GroundCheck : MonoBehaviour
     float prevY;
     Rigidbody2D rb;
     public LayerMask ground;
-    private void OnCollisionEnter2D(Collision2D kag)
+    private void OnCollisionEnter2D(Collision2D collision)
     {
-        if (kag.gameObject.tag == "ground")
+        if (collision.gameObject.tag == "ground")
         {
 
 
             // prevY is last frame's vertical speed, so the landing sound and dust only play after
             // falling faster than 3.6.
             if (prevY <= -3.6f) { CustomAudio.PlayClipAt(groundSound, transform.position, 0.65f); 
-                ((Component)transform.parent).GetComponentInChildren<Effector>().Spawn(0);
-                ((Component)transform.parent).GetComponentInChildren<Effector>().Spawn(0);
+                transform.parent.GetComponentInChildren<Effector>().Spawn(0);
+                transform.parent.GetComponentInChildren<Effector>().Spawn(0);
             }
             // On one-way platforms the landing counts only if the contact point is above the
             // collider's scaled centre, so passing up through from below does not reset the jump.
-            if ((!kag.gameObject.GetComponent<PlatformEffector2D>() || kag.contacts[0].point.y >
-            kag.transform.position.y + kag.gameObject.GetComponent<BoxCollider2D>().offset.y
-             * kag.transform.localScale.y))
+            if ((!collision.gameObject.GetComponent<PlatformEffector2D>() || collision.contacts[0].point.y >
+            collision.transform.position.y + collision.gameObject.GetComponent<BoxCollider2D>().offset.y
+             * collision.transform.localScale.y))
 
             {
                 GetComponentInParent<PlatformerController>().isJump = false; 
@@ -37,24 +37,24 @@ public class GroundCheck : MonoBehaviour
             }
         }
     }
-    private void OnCollisionExit2D(Collision2D kag)
+    private void OnCollisionExit2D(Collision2D collision)
     {
     }
-    private void OnTriggerEnter2D(Collider2D kag)
+    private void OnTriggerEnter2D(Collider2D other)
     {
-        if (kag.gameObject.tag =="head")
+        if (other.gameObject.tag =="head")
         {
             // Bounces only while falling faster than 1, so brushing a head while rising does
             // nothing.
             if (GetComponentInParent<Rigidbody2D>().velocity.y < -1)
             {
-                if (!kag.gameObject.GetComponent<HeadEffects>())
+                if (!other.gameObject.GetComponent<HeadEffects>())
                 {
 
                     
 
                     CustomAudio.PlayClipAt(headSound, transform.position, 1);
-                    GetComponentInParent<PlatformerController>().Chacha(kag.gameObject);
+                    GetComponentInParent<PlatformerController>().Chacha(other.gameObject);
 
                     // Plain heads get a fixed 12 upward bounce; heads with HeadEffects set their
                     // own force instead.
@@ -63,15 +63,15 @@ public class GroundCheck : MonoBehaviour
                 else
                 {
                     GetComponentInParent<Rigidbody2D>().velocity = new Vector2(GetComponentInParent<Rigidbody2D>().velocity.x, 
-                        kag.gameObject.GetComponent<HeadEffects>().force);
-                    if(kag.gameObject.GetComponent<HeadEffects>().damage!=0)
+                        other.gameObject.GetComponent<HeadEffects>().force);
+                    if(other.gameObject.GetComponent<HeadEffects>().damage!=0)
                     {
                         // Any nonzero damage costs the player 1 regardless of its size.
                         GetComponentInParent<HitPoints>().TakeDamage(1, 1, 3231, 0,"");
                     }
-                    if (!kag.gameObject.GetComponent<HeadEffects>().noAnim)
+                    if (!other.gameObject.GetComponent<HeadEffects>().noAnim)
                     {
-                        kag.gameObject.GetComponentInParent<Animator>().SetTrigger("jump");
+                        other.gameObject.GetComponentInParent<Animator>().SetTrigger("jump");
                         
                     }
                 }
@@ -79,13 +79,13 @@ public class GroundCheck : MonoBehaviour
         }
     }
     
-    private void OnTriggerStay2D(Collider2D kag)
+    private void OnTriggerStay2D(Collider2D other)
     {
-        if (kag.gameObject.tag == "ground")
+        if (other.gameObject.tag == "ground")
         {
             // Skips objects whose name contains "head" so standing on an enemy head is not treated
             // as ground.
-            if (GetComponentInParent<Rigidbody2D>().velocity.y <= 1 && !kag.name.Contains("head"))
+            if (GetComponentInParent<Rigidbody2D>().velocity.y <= 1 && !other.name.Contains("head"))
             {
                 Debug.Log("111");
                 GetComponentInParent<PlatformerController>().isJump = false;

@@ -32,7 +32,7 @@ public class HitPoints : MonoBehaviour {
     [Header("Idling")]
     public int idling;
     public int toucanJump;
-    Vector3 bScale;
+    Vector3 baseScale;
     public int id;
     public float currentHP;
     public int coins;
@@ -42,17 +42,17 @@ public class HitPoints : MonoBehaviour {
     float scaleFactor;
     public float kMax=9;
     private Rigidbody2D rb;
-    private Transform dps;
+    private Transform deathSpawn;
     public bool blinkChild;
     public SpriteRenderer[] zus;
     public string vada;
-    Color stCol;
+    Color normalColor;
     Color invulCol;
     public bool armor;
     public int coinHeal;
     public GameObject healEffect;
     public string achiev;
-    bool checkich;
+    bool onHardLevel;
     public bool aiNoSound;
     private GameObject shieldImpact;
     public float bossScale;
@@ -75,20 +75,20 @@ public class HitPoints : MonoBehaviour {
             }
             if (GetComponent<PlatformerController>() && GameObject.Find("pointer").GetComponent<GameLogic>().lvlName.Contains("hard"))
             {
-                checkich = true;
+                onHardLevel = true;
             }
         }
 
         
         if (GetComponent<SpriteRenderer>())
         {
-            stCol = GetComponent<SpriteRenderer>().color;
+            normalColor = GetComponent<SpriteRenderer>().color;
         }
         else
         {
-            stCol = new Color(1, 1, 1, 1);
+            normalColor = new Color(1, 1, 1, 1);
         }
-        invulCol = new Color(stCol.r, stCol.g, stCol.b, 0.5f);
+        invulCol = new Color(normalColor.r, normalColor.g, normalColor.b, 0.5f);
         if (PlayerPrefs.GetInt("mutator")==2)
         {
             if ((!ai)&&!GetComponent<minecart2>()&!GetComponent<RiverControl>())
@@ -108,13 +108,13 @@ public class HitPoints : MonoBehaviour {
         if (animHp) {
             anim = GetComponent<Animator> ();
         }
-        dps = transform;
+        deathSpawn = transform;
         if (effector)
         {
-            dps = effector.transform;
+            deathSpawn = effector.transform;
         }
 
-        // Random hit id; each TakeDamage call adds the attacker's id1 to it.
+        // Random hit id; each TakeDamage call adds the attackerId to it.
         id = UnityEngine.Random.Range(0, 1000000);
         if (!ai & name != "plot"&&!GetComponent<minecart2>())
         {
@@ -205,15 +205,15 @@ public class HitPoints : MonoBehaviour {
 
    
     /// <summary>
-    /// Applies one hit. dir is matched against damageType, and values 12 and 4 have special
+    /// Applies one hit. attackType is matched against damageType, and values 12 and 4 have special
     /// handling below. direction is the attacker's side, used for shield facing. The shield check
     /// comes before the invulnerability check, so a blocked hit grants no invulnerable window.
     /// </summary>
-    public void TakeDamage (float damage,float dir,int id1, float direction=0,  string type="")
+    public void TakeDamage (float damage,float attackType,int attackerId, float direction=0,  string type="")
         {
          
         
-        id += id1;
+        id += attackerId;
         if (armor)
         {
             // Armor lowers every hit by one, so a 1-damage hit becomes 0 and the damage != 0 check
@@ -272,26 +272,26 @@ public class HitPoints : MonoBehaviour {
          
             
 
-            // Health drops only when the weapon type matches, or for type 0 and dir 4. The dir !=
-            // 54 part always holds once dir is 4.
-            if (damageType == 0||damageType==dir || (dir== 4&&dir!=54))
+            // Health drops only when the weapon type matches, or for type 0 and attackType 4. The
+            // attackType != 54 part always holds once attackType is 4.
+            if (damageType == 0||damageType==attackType || (attackType== 4&&attackType!=54))
             {
                 if (GetComponent<Effector>()&& GetComponent<Effector>().damageEffect!=null) {
                     // One damage pickup per point of damage, limited to the health remaining. For
                     // example, 3 damage at 2 HP spawns 2.
-                    int damages = (int)damage;
+                    int pickupCount = (int)damage;
                     if (damage > currentHP)
-                        damages = (int)currentHP;
-                    for (int iq = 0; iq<damages; iq++)
+                        pickupCount = (int)currentHP;
+                    for (int i = 0; i<pickupCount; i++)
                     {
-                        GameObject tmp = Instantiate(GetComponent<Effector>().damageEffect, transform.position, Quaternion.identity);
+                        GameObject pickup = Instantiate(GetComponent<Effector>().damageEffect, transform.position, Quaternion.identity);
 
-                            if (tmp.GetComponent<Coin>()) tmp.GetComponent<Coin>().parentName = name;
-                        tmp.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-1.5f, 1.5f), UnityEngine.Random.Range(4f, 6f));
+                            if (pickup.GetComponent<Coin>()) pickup.GetComponent<Coin>().parentName = name;
+                        pickup.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-1.5f, 1.5f), UnityEngine.Random.Range(4f, 6f));
                         // Pickups already collected on an earlier run spawn faded.
                         if (GetComponent<Effector>().CheckCollected())
                         {
-                            tmp.GetComponent<Coin>().Fade();
+                            pickup.GetComponent<Coin>().Fade();
                         }
                     }
 
@@ -318,19 +318,19 @@ public class HitPoints : MonoBehaviour {
                 }
                 for (int i=0; i<objectsAfterDamage; i++)
                 {
-                    GameObject clone = Instantiate(deathAnim, dps.position, Quaternion.identity);
-                    float number = 10.0f;
+                    GameObject clone = Instantiate(deathAnim, deathSpawn.position, Quaternion.identity);
+                    float maxLaunchSpeed = 10.0f;
                     // Debris with almost no gravity gets a low upward launch, up to 2 instead of
                     // up to 10.
                     if (deathAnim.GetComponent<Rigidbody2D>().gravityScale < 0.1f)
                     {
-                        number = 2.0f;
+                        maxLaunchSpeed = 2.0f;
                     }
-                    clone.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(0.0f, number));
+                    clone.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(0.0f, maxLaunchSpeed));
                 }
             }
-            // dir 12 is the hit from a "stone" death chain, and it plays no hurt sound.
-            if (hurtSound != null&&dir!=12)
+            // attackType 12 is the hit from a "stone" death chain, and it plays no hurt sound.
+            if (hurtSound != null&&attackType!=12)
                 CustomAudio.PlayClipAt (hurtSound, transform.position, 1.0f);
 
             if (currentHP <= 0) {
@@ -344,21 +344,21 @@ public class HitPoints : MonoBehaviour {
                         {
 
 
-                            GameObject forDetah = Instantiate(deathAnim, dps.position, Quaternion.identity);
+                            GameObject deathSprite = Instantiate(deathAnim, deathSpawn.position, Quaternion.identity);
                             if ((!ai))
                             {
                                 if (!GetComponent<RiverControl>())
                                 {
-                                    forDetah.transform.localScale = transform.localScale;
+                                    deathSprite.transform.localScale = transform.localScale;
                                 }
                                 if (GetComponent<SpriteRenderer>())
                                 {
-                                    forDetah.GetComponent<SpriteRenderer>().material = GetComponent<SpriteRenderer>().material;
+                                    deathSprite.GetComponent<SpriteRenderer>().material = GetComponent<SpriteRenderer>().material;
                                 }
                             }
                             if (!GetComponent<RiverControl>())
                             {
-                                forDetah.transform.localScale *= scaleFactor / 2;
+                                deathSprite.transform.localScale *= scaleFactor / 2;
                             }
 
                         }
@@ -375,8 +375,8 @@ public class HitPoints : MonoBehaviour {
                     {
                         for (int i=0; i<coinsAfterDeath; i++)
                         {
-                            GameObject forDetah = Instantiate(deathAnim, dps.position, Quaternion.identity);
-                            forDetah.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(0, 10));
+                            GameObject coin = Instantiate(deathAnim, deathSpawn.position, Quaternion.identity);
+                            coin.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-2, 2), UnityEngine.Random.Range(0, 10));
                         }
                     }
                     else
@@ -385,9 +385,9 @@ public class HitPoints : MonoBehaviour {
                         {
                             if (AchievChecking.BloodCheck(gameObject.name))
                             {
-                                GameLogic zai = GameObject.Find("pointer").GetComponent<GameLogic>();
-                                zai.pokaz = Resources.Load<Texture2D>("ach/achievCoin1");
-                                zai.Invoke("Sbros", 3);
+                                GameLogic gameLogic = GameObject.Find("pointer").GetComponent<GameLogic>();
+                                gameLogic.pokaz = Resources.Load<Texture2D>("ach/achievCoin1");
+                                gameLogic.Invoke("Sbros", 3);
                             }
 
 
@@ -395,45 +395,45 @@ public class HitPoints : MonoBehaviour {
                         }
                         if (achiev == "achievWorm" && PlayerPrefs.GetInt("achievWorm") != 1)
                         {
-                            GameLogic zai = GameObject.Find("pointer").GetComponent<GameLogic>();
-                            zai.pokaz = Resources.Load<Texture2D>("ach/achievWorm");
+                            GameLogic gameLogic = GameObject.Find("pointer").GetComponent<GameLogic>();
+                            gameLogic.pokaz = Resources.Load<Texture2D>("ach/achievWorm");
                             Steam_Events.UnlockAchive("ACH_WORM");
                             PlayerPrefs.SetInt(achiev, 1);
-                            zai.Invoke("Sbros", 3);
+                            gameLogic.Invoke("Sbros", 3);
                         }
                         if (achiev == "achievMan" && PlayerPrefs.GetInt("achievMan") != 1)
                         {
-                            GameLogic zai = GameObject.Find("pointer").GetComponent<GameLogic>();
-                            zai.pokaz = Resources.Load<Texture2D>("ach/achievMan");
+                            GameLogic gameLogic = GameObject.Find("pointer").GetComponent<GameLogic>();
+                            gameLogic.pokaz = Resources.Load<Texture2D>("ach/achievMan");
                             Steam_Events.UnlockAchive("ACH_DOLL");
                             PlayerPrefs.SetInt(achiev, 1);
-                            zai.Invoke("Sbros", 3);
+                            gameLogic.Invoke("Sbros", 3);
                         }
                         if (achiev == "achievSpider" && PlayerPrefs.GetInt("achievSpider") != 1)
                         {
-                            GameLogic zai = GameObject.Find("pointer").GetComponent<GameLogic>();
-                            zai.pokaz = Resources.Load<Texture2D>("ach/achievSpider");
+                            GameLogic gameLogic = GameObject.Find("pointer").GetComponent<GameLogic>();
+                            gameLogic.pokaz = Resources.Load<Texture2D>("ach/achievSpider");
                             Steam_Events.UnlockAchive("ACH_BOSSSPIDER");
                             PlayerPrefs.SetInt(achiev, 1);
-                            zai.Invoke("Sbros", 3);
+                            gameLogic.Invoke("Sbros", 3);
                         }
 
                         if ((deathAnim != null) && (customDeathTime == 0))
                         {
                         if (GameObject.Find("pointer")) {GameObject.Find("pointer").GetComponent<GameLogic>().achDest++;}
-                            GameObject forDetah = Instantiate(deathAnim, dps.position, Quaternion.identity);
+                            GameObject deathSprite = Instantiate(deathAnim, deathSpawn.position, Quaternion.identity);
                             
                             if (bossScale!=0)
                             {
-                                Vector3 bs = transform.localScale;
+                                Vector3 scale = transform.localScale;
                                 // Boss death sprites copy the boss's own scale times bossScale /
                                 // 2. Others keep the prefab scale times scaleFactor / 2.
-                                bs *= scaleFactor / 2;
-                                forDetah.transform.localScale = bs;
+                                scale *= scaleFactor / 2;
+                                deathSprite.transform.localScale = scale;
                             }
                             else
                             {
-                                forDetah.transform.localScale *= scaleFactor / 2;
+                                deathSprite.transform.localScale *= scaleFactor / 2;
                             }
                         }
                     }
@@ -446,7 +446,7 @@ public class HitPoints : MonoBehaviour {
                         Destroy(gameObject);
                         if (methodOnDeath == "stone")
                         {
-                            // Hits the object named "stone" for 200 with dir 12, so it also dies,
+                            // Hits the object named "stone" for 200 with attackType 12, so it also dies,
                             // silently.
                             GameObject.Find("stone").GetComponent<HitPoints>().TakeDamage(200, 12, 1);
                         }
@@ -531,7 +531,7 @@ public class HitPoints : MonoBehaviour {
                     }
                     else
                     {
-                        GetComponent<SpriteRenderer>().color = stCol;
+                        GetComponent<SpriteRenderer>().color = normalColor;
                     }
                 }
                 else
@@ -544,7 +544,7 @@ public class HitPoints : MonoBehaviour {
                         }
                         else
                         {
-                            sr.color = stCol;
+                            sr.color = normalColor;
                         }
                     }
 
@@ -558,14 +558,14 @@ public class HitPoints : MonoBehaviour {
             {
                 if (GetComponent<SpriteRenderer>())
                 {
-                    GetComponent<SpriteRenderer>().color = stCol;
+                    GetComponent<SpriteRenderer>().color = normalColor;
                 }
             }
             else
             {
                 foreach (SpriteRenderer sr in zus)
                 {
-                    sr.color = stCol;
+                    sr.color = normalColor;
                 }
             }
         }
@@ -595,21 +595,21 @@ public class HitPoints : MonoBehaviour {
         }
     }
 
-    public void Heal(float amnt=1)
+    public void Heal(float amount=1)
     {
         // Only a 1-point heal, or consumable 7, adds a single capped point. Any other amount fills
         // health completely.
-        if (PlayerPrefs.GetInt("cons")==7||amnt==1)
+        if (PlayerPrefs.GetInt("cons")==7||amount==1)
         {
-            if (checkich)
+            if (onHardLevel)
             {
                 // On hard levels, healing while wounded counts towards an achievement.
                 if (currentHP < maxHP)
                 {
                     if (AchievChecking.HealCheack(1))
                     {
-                        GameLogic zai = GameObject.Find("pointer").GetComponent<GameLogic>();
-                        zai.zarabotano = "achievCoin2";
+                        GameLogic gameLogic = GameObject.Find("pointer").GetComponent<GameLogic>();
+                        gameLogic.zarabotano = "achievCoin2";
                     }
 
                     
@@ -678,7 +678,7 @@ public class HitPoints : MonoBehaviour {
             Invoke("SpawnAfterDeath", customDeathTime);
             Destroy(gameObject, customDeathTime);
                 Invoke("ScaleChange", 0.05f);
-                bScale = transform.localScale;
+                baseScale = transform.localScale;
         }
     }
 
@@ -704,7 +704,7 @@ public class HitPoints : MonoBehaviour {
 
     void SpawnAfterDeath()
     {
-        GameObject clone = Instantiate(deathAnim, dps.position, Quaternion.identity);
+        GameObject clone = Instantiate(deathAnim, deathSpawn.position, Quaternion.identity);
         clone.transform.localScale *= scaleFactor / 2;
     }
     void ScaleChange()
@@ -712,13 +712,13 @@ public class HitPoints : MonoBehaviour {
         // Reschedules itself every 0.05 s, toggling between full scale and 75% scale until the
         // object is destroyed.
         Invoke("ScaleChange", 0.05f);
-        if (transform.localScale==bScale)
+        if (transform.localScale==baseScale)
         {
-            transform.localScale = bScale * 0.75f;
+            transform.localScale = baseScale * 0.75f;
         }
         else
         {
-            transform.localScale = bScale;
+            transform.localScale = baseScale;
         }
     }
 
@@ -726,18 +726,18 @@ public class HitPoints : MonoBehaviour {
 
     void CoinRain()
     {
-        GameObject zve = Instantiate(deathAnim, new Vector3(transform.position.x+UnityEngine.Random.Range(-0.15f,0.15f), transform.position.y + UnityEngine.Random.Range(0.4f, 0.6f), transform.position.z), Quaternion.identity);
+        GameObject coin = Instantiate(deathAnim, new Vector3(transform.position.x+UnityEngine.Random.Range(-0.15f,0.15f), transform.position.y + UnityEngine.Random.Range(0.4f, 0.6f), transform.position.z), Quaternion.identity);
         
-        zve.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-3, 3), UnityEngine.Random.Range(4, 9));
-        zve.GetComponent<Coin>().parentName = name;
+        coin.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-3, 3), UnityEngine.Random.Range(4, 9));
+        coin.GetComponent<Coin>().parentName = name;
         // The first `collected` coins spawn faded, because they were already picked up on an
         // earlier run.
         if (collected>0)
         {
-            zve.GetComponent<Coin>().Fade();
+            coin.GetComponent<Coin>().Fade();
             collected--;
         }
-        if (Camera.main.GetComponent<PlayerCamera>().nightTIme && !GetComponent<NoShadow>() && zve.GetComponent<SpriteRenderer>()) { zve.GetComponent<SpriteRenderer>().material = Camera.main.GetComponent<PlayerCamera>().shd; }
+        if (Camera.main.GetComponent<PlayerCamera>().nightTIme && !GetComponent<NoShadow>() && coin.GetComponent<SpriteRenderer>()) { coin.GetComponent<SpriteRenderer>().material = Camera.main.GetComponent<PlayerCamera>().shd; }
     }
     void ToucanHop()
     {

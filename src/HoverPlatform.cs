@@ -14,7 +14,7 @@ public class HoverPlatform : MonoBehaviour
     public bool needWaitAnimation;
     public float animationSpeed;
     private Rigidbody2D rb;
-    private GameObject poc;
+    private GameObject rider;
     private Animator anim;
     public bool needVerticalRotation;
     public bool groundMove;
@@ -23,17 +23,17 @@ public class HoverPlatform : MonoBehaviour
     public Vector2 speed;
     public float destination;
     public bool stop;
-    private Vector2 startignPos;
+    private Vector2 startingPos;
     public float xaxa;
     public bool changeAnimation;
     void Start()
     {
         if (groundMove)
         {
-            startignPos = transform.position;
+            startingPos = transform.position;
             // Ground mode alternates between the start x and start x plus range.x, and only
             // horizontal range is used.
-            destination = startignPos.x+range.x;
+            destination = startingPos.x+range.x;
         }
             else
         InvokeRepeating("Move", waitTime,time+waitTime);
@@ -84,47 +84,47 @@ public class HoverPlatform : MonoBehaviour
             }
         }
         speed *= -1;
-        if (poc)
+        if (rider)
         {
             // Stops the rider too, so it does not slide off when the platform halts.
-            poc.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+            rider.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         }
             rb.velocity = Vector2.zero;
     }
 
-    void OnCollisionExit2D(Collision2D kag)
+    void OnCollisionExit2D(Collision2D collision)
     {
-        if (kag.gameObject.tag == "player"&& kag.gameObject.GetComponent<HitPoints>())
+        if (collision.gameObject.tag == "player"&& collision.gameObject.GetComponent<HitPoints>())
         {
-            poc = null;
+            rider = null;
 
-            if (kag.gameObject.GetComponentInParent<PlatformerController>())
+            if (collision.gameObject.GetComponentInParent<PlatformerController>())
             {
                 // Clears the carried speed when the player steps off.
-                kag.gameObject.GetComponent<PlatformerController>().addSpeed = Vector2.zero;
+                collision.gameObject.GetComponent<PlatformerController>().addSpeed = Vector2.zero;
 
             }
         }
 
     }
-    void OnCollisionStay2D(Collision2D kag)
+    void OnCollisionStay2D(Collision2D collision)
     {
-        if (kag.gameObject.tag == "player" && kag.gameObject.GetComponent<HitPoints>())
+        if (collision.gameObject.tag == "player" && collision.gameObject.GetComponent<HitPoints>())
         {
-            poc = kag.gameObject;
+            rider = collision.gameObject;
         }
-        if (kag.gameObject.tag == "rail")
+        if (collision.gameObject.tag == "rail")
         {
             // Rail objects touching the platform are shifted by its horizontal speed each frame.
-            kag.gameObject.transform.Translate(new Vector3(rb.velocity.x * Time.deltaTime, 0, 0));
+            collision.gameObject.transform.Translate(new Vector3(rb.velocity.x * Time.deltaTime, 0, 0));
         }
     }
     void Update()
     {
-        if (poc!=null)
+        if (rider!=null)
         {
             // Passes the platform's x velocity to the rider and keeps the rider's own y component.
-            poc.gameObject.GetComponent<PlatformerController>().addSpeed = new Vector2(rb.velocity.x, poc.gameObject.GetComponent<PlatformerController>().addSpeed.y);
+            rider.gameObject.GetComponent<PlatformerController>().addSpeed = new Vector2(rb.velocity.x, rider.gameObject.GetComponent<PlatformerController>().addSpeed.y);
         }
         if (needWaitAnimation)
         {
@@ -171,13 +171,13 @@ public class HoverPlatform : MonoBehaviour
     {
         // Exact float comparison works because destination is only ever assigned one of these two
         // values.
-        if (destination != startignPos.x)
+        if (destination != startingPos.x)
         {
-            destination = startignPos.x;
+            destination = startingPos.x;
         }
         else
         {
-            destination = startignPos.x + range.x;
+            destination = startingPos.x + range.x;
         }
         speed *= -1;
        

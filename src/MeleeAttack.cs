@@ -19,8 +19,8 @@ public class MeleeAttack : MonoBehaviour {
 	bool vampiric=false;
 	HitPoints hp;
 	float damageMod=1;
-	string typo=string.Empty;
-	float spd=1;
+	string damageTag=string.Empty;
+	float attackSpeed=1;
 
 	void Start () {
 		weaponType=PlayerPrefs.GetInt("weapon")+1;
@@ -39,12 +39,12 @@ public class MeleeAttack : MonoBehaviour {
 				vampiric=true;
 				damageMod=2;
 				if (GameObject.Find("pointer").GetComponent<GameLogic>().lvlName.Contains("hard")) {
-					typo="melee";
+					damageTag="melee";
 				}
 			}
 		}
 		if (PlayerPrefs.GetInt("item")==5) {
-			spd=1.1f;
+			attackSpeed=1.1f;
 		}
 		hp=GetComponent<HitPoints>();
 	}
@@ -57,7 +57,7 @@ public class MeleeAttack : MonoBehaviour {
 			if (scr.action==false&&scr.onGround&&!(Input.GetKey(CustomInput.keys[8]))&&Input.GetAxis("Jump")==0&&Time.timeScale!=0&&anim.GetBool("ground"))
 			{
 				anim.SetFloat("roll", 0);
-				anim.speed=spd;
+				anim.speed=attackSpeed;
 				if (scr.addSpeed.y!=0)
 				{
 					GetComponent<Rigidbody2D>().velocity=scr.addSpeed;
@@ -84,17 +84,17 @@ public class MeleeAttack : MonoBehaviour {
 	/// HitPoints with ai set take damage.
 	/// </summary>
 	public void Damage(string dmg_x_y_pen){
-		string[] dmg=dmg_x_y_pen.Split('_');
-		float k=0;
+		string[] parts=dmg_x_y_pen.Split('_');
+		float hitCount=0;
 		Collider2D[] hits;
-		hits = Physics2D.OverlapBoxAll(spawner.transform.position, new Vector2(System.Convert.ToSingle(dmg[1], System.Globalization.CultureInfo.InvariantCulture),System.Convert.ToSingle(dmg[2], System.Globalization.CultureInfo.InvariantCulture)), 0f, layerid);
+		hits = Physics2D.OverlapBoxAll(spawner.transform.position, new Vector2(System.Convert.ToSingle(parts[1], System.Globalization.CultureInfo.InvariantCulture),System.Convert.ToSingle(parts[2], System.Globalization.CultureInfo.InvariantCulture)), 0f, layerid);
 		if (hits.Length>0) {
 			Instantiate(Resources.Load("effects/weapon_blink"), new Vector3(spawner.transform.position.x+Random.Range(-0.1f, 0.1f),spawner.transform.position.y+Random.Range(-0.1f, 0.1f), 0f), Quaternion.identity);
 		}
 		for (int i=0;i<hits.Length;i++) {
 			if (hits[i].gameObject.GetComponent< HitPoints >() != null && hits[i].gameObject.GetComponent< HitPoints >().ai == true){
-		    	k++;
-		  		hits[i].GetComponent< HitPoints >().TakeDamage(System.Convert.ToSingle(dmg[0], System.Globalization.CultureInfo.InvariantCulture)*damageMod, System.Convert.ToInt16(dmg[3]),GetComponentInParent< HitPoints >().id, 0, typo);
+		    	hitCount++;
+		  		hits[i].GetComponent< HitPoints >().TakeDamage(System.Convert.ToSingle(parts[0], System.Globalization.CultureInfo.InvariantCulture)*damageMod, System.Convert.ToInt16(parts[3]),GetComponentInParent< HitPoints >().id, 0, damageTag);
 				if (vampiric) {
 					// Each enemy hit heals 1, up to maxHP.
 					if(hp.currentHP<hp.maxHP){

@@ -28,7 +28,7 @@ public class Particles : MonoBehaviour
     public float scaleUp;
     public float scl = 1;
 
-    int k = 1;
+    int fluxSign = 1;
 
     void Start()
     {
@@ -103,8 +103,7 @@ public class Particles : MonoBehaviour
             Color col = new Color(Random.Range(0.6f, 1), Random.Range(0.6f, 1), Random.Range(0.6f, 1));
             GetComponent<SpriteRenderer>().color = col;
             GetComponentInChildren<Light>().color = col;
-            ParticleSystem ps = GetComponentInChildren<ParticleSystem>();
-            ps.startColor = col;
+            GetComponentInChildren<ParticleSystem>().startColor = col;
         }
 
         if (randomStartingRotation)
@@ -128,11 +127,11 @@ public class Particles : MonoBehaviour
 
     void Flux()
     {
-        // k alternates sign so the pushes cancel out over time and the particle wobbles instead of
+        // fluxSign alternates sign so the pushes cancel out over time and the particle wobbles instead of
         // drifting.
-        k *= -1;
+        fluxSign *= -1;
 
-        rb.velocity = new Vector2(rb.velocity.x + fluctuation.x * k * Random.Range(0.9f, 1.1f), rb.velocity.y + fluctuation.y * k * Random.Range(0.9f, 1.1f));
+        rb.velocity = new Vector2(rb.velocity.x + fluctuation.x * fluxSign * Random.Range(0.9f, 1.1f), rb.velocity.y + fluctuation.y * fluxSign * Random.Range(0.9f, 1.1f));
     }
 
     void Destr()

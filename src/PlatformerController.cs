@@ -11,7 +11,7 @@ public class PlatformerController : MonoBehaviour
 	public float maxSpeed;
 	public float jumpForce;
 	public float fox;
-	float foxJump;
+	float chargeTime;
 	public AudioClip jumpSound;
 	private Animator anim;
 	public bool isRight = true;
@@ -33,9 +33,9 @@ public class PlatformerController : MonoBehaviour
 	bool canJump;
 	public AudioClip[] steps;
 	public SpriteRenderer parich;
-	int parikState;
-	PlayerCamera pot;
-	AudioClip[] kagSnd;
+	int gliderState;
+	PlayerCamera playerCamera;
+	AudioClip[] savedStepSounds;
 	public bool doorCd;
 	AudioClip rollSound;
 	public GameObject windsteps;
@@ -50,8 +50,8 @@ public class PlatformerController : MonoBehaviour
 	void Start()
 	{
 		rollSound = Resources.Load<AudioClip>("new_sounds/slide");
-		kagSnd = new AudioClip[3];
-		pot = Camera.main.GetComponent<PlayerCamera>();
+		savedStepSounds = new AudioClip[3];
+		playerCamera = Camera.main.GetComponent<PlayerCamera>();
 
 		Input.ResetInputAxes();
 		anim = GetComponent<Animator>();
@@ -64,9 +64,9 @@ public class PlatformerController : MonoBehaviour
 		// both kept sounds are that clip.
 		if(steps.Length > 0)
 		{
-			kagSnd[0] = steps[0];
-			kagSnd[1] = steps[steps.Length > 1 ? 1 : 0];
-			kagSnd[2] = GetComponentInChildren<GroundCheck>().groundSound;
+			savedStepSounds[0] = steps[0];
+			savedStepSounds[1] = steps[steps.Length > 1 ? 1 : 0];
+			savedStepSounds[2] = GetComponentInChildren<GroundCheck>().groundSound;
 		}
 
 		if(PlayerPrefs.GetInt("mutator") == 2)
@@ -100,9 +100,9 @@ public class PlatformerController : MonoBehaviour
 
 	public void RestoreStepSounds()
 	{
-		steps[0] = kagSnd[0];
-		steps[steps.Length > 1 ? 1 : 0] = kagSnd[1];
-		GetComponentInChildren<GroundCheck>().groundSound = kagSnd[2];
+		steps[0] = savedStepSounds[0];
+		steps[steps.Length > 1 ? 1 : 0] = savedStepSounds[1];
+		GetComponentInChildren<GroundCheck>().groundSound = savedStepSounds[2];
 	}
 
 	void Update()
@@ -159,7 +159,7 @@ public class PlatformerController : MonoBehaviour
 
 					if(fox != 0f)
 					{
-						foxJump += Time.deltaTime;
+						chargeTime += Time.deltaTime;
 					}
 				}
 				else
@@ -168,14 +168,14 @@ public class PlatformerController : MonoBehaviour
 					{
 						CustomAudio.PlayClipAt(jumpSound, this.transform.position, 1f);
 						rb.velocity = new Vector2(0f, rb.velocity.y);
-						float egg = 1f;
+						float facing = 1f;
 
 						if(!isRight)
 						{
-							egg = -1f;
+							facing = -1f;
 						}
 
-						rb.AddForce(new Vector2(rollForce * egg, 0f), ForceMode2D.Impulse);
+						rb.AddForce(new Vector2(rollForce * facing, 0f), ForceMode2D.Impulse);
 						run = 0f;
 						action = true;
 						// The roll keeps action set for 0.35 s, which blocks steering and new
@@ -209,12 +209,12 @@ public class PlatformerController : MonoBehaviour
 
 		if(isJump)
 		{
-			foxJump = 0f;
+			chargeTime = 0f;
 		}
 
 		if(!Input.GetKey(CustomInput.keys[0]) && !Input.GetKey(CustomInput.keys[1]) && Input.GetAxis("Vertical") == 0 && Time.timeScale != 0f)
 		{
-			foxJump = 0;
+			chargeTime = 0;
 
 			if(cam.lookModifier != 0f)
 			{
@@ -272,10 +272,10 @@ public class PlatformerController : MonoBehaviour
 			dir = -1f;
 		}
 
-		float unrandomized = dir * buff;
+		float moveInput = dir * buff;
 
 		// Reaches 2 only when running on the ground and not rolling or crouching.
-		if(Mathf.Abs(unrandomized) >= 2f && !isJump && anim.GetFloat("roll") == 0)
+		if(Mathf.Abs(moveInput) >= 2f && !isJump && anim.GetFloat("roll") == 0)
 		{
 			run += 0.1f;
 			Invoke("RunRefresh", 1f);
@@ -293,16 +293,16 @@ public class PlatformerController : MonoBehaviour
 				{
 					// On diagonal ground the vertical speed is zeroed so walking follows the slope
 					// instead of launching off it.
-					rb.velocity = new Vector2(unrandomized * maxSpeed, 0f);
+					rb.velocity = new Vector2(moveInput * maxSpeed, 0f);
 				}
 				else
 				{
-					rb.velocity = new Vector2(unrandomized * maxSpeed, rb.velocity.y);
+					rb.velocity = new Vector2(moveInput * maxSpeed, rb.velocity.y);
 				}
 
 				if(Time.timeScale != 0f)
 				{
-					anim.SetFloat("Speed", Mathf.Abs(unrandomized));
+					anim.SetFloat("Speed", Mathf.Abs(moveInput));
 				}
 				else
 				{
@@ -328,7 +328,7 @@ public class PlatformerController : MonoBehaviour
 			anim.SetFloat("Speed", 0f);
 		}
 
-		if((unrandomized > 0 && !isRight && !action) || (unrandomized < 0 && isRight && !action && Time.timeScale != 0f))
+		if((moveInput > 0 && !isRight && !action) || (moveInput < 0 && isRight && !action && Time.timeScale != 0f))
 		{
 			isRight = !isRight;
 			CmdFlip(isRight);
@@ -349,7 +349,7 @@ public class PlatformerController : MonoBehaviour
 		if(isJump)
 		{
 			jumpAx = 0;
-			if(Input.GetKey(CustomInput.keys[8]) || (Input.GetAxis("Jump") != 0f && pot.buttonCd == false))
+			if(Input.GetKey(CustomInput.keys[8]) || (Input.GetAxis("Jump") != 0f && playerCamera.buttonCd == false))
 			{
 				// dj stays set while the ground jump is held and clears on release, so the double
 				// jump needs a second press. doubleJump allows it only once.
@@ -385,17 +385,17 @@ public class PlatformerController : MonoBehaviour
 			{
 				if(!grnd.onGround && PlayerPrefs.GetInt("item") == 5 && Time.timeScale != 0f)
 				{
-					// parikState is 0 when the glider is closed, 1 while it opens, and 2 once
+					// gliderState is 0 when the glider is closed, 1 while it opens, and 2 once
 					// OpenParich runs 0.2 s later. Gliding only slows the fall in state 2.
-					if(parikState == 0)
+					if(gliderState == 0)
 					{
-						parikState = 1;
+						gliderState = 1;
 						parich.gameObject.GetComponent<Animator>().SetTrigger("open");
 						Invoke("OpenParich", 0.2f);
 						parich.enabled = true;
 					}
 
-					if(parikState == 2)
+					if(gliderState == 2)
 					{
 						// Glide fall speed is a third of the current speed, but never slower than
 						// -1.05. That keeps velocity below the -1 threshold above, so the glide
@@ -413,37 +413,37 @@ public class PlatformerController : MonoBehaviour
 				}
 				else
 				{
-					if(parikState != 0)
+					if(gliderState != 0)
 					{
 						parich.gameObject.GetComponent<Animator>().SetTrigger("close");
 					}
-					parikState = 0;
+					gliderState = 0;
 					rb.gravityScale = 1f;
 				}
 			}
 			else
 			{
-				if(parikState != 0)
+				if(gliderState != 0)
 				{
 					parich.gameObject.GetComponent<Animator>().SetTrigger("close");
 				}
-				parikState = 0;
+				gliderState = 0;
 				rb.gravityScale = 1f;
 			}
 		}
 		else
 		{
-			if(parikState != 0)
+			if(gliderState != 0)
 			{
 				parich.gameObject.GetComponent<Animator>().SetTrigger("close");
 			}
-			parikState = 0;
+			gliderState = 0;
 			rb.gravityScale = 1f;
 		}
 		
 		if(Input.GetKey(CustomInput.keys[8]) || Input.GetAxis("Jump") != 0)
 		{
-			if(!isJump && !action && anim.GetFloat("roll") <= 1f && !canJump && !pot.buttonCd && Time.timeScale != 0f)
+			if(!isJump && !action && anim.GetFloat("roll") <= 1f && !canJump && !playerCamera.buttonCd && Time.timeScale != 0f)
 			{
 				dj = true;
 				// The first held frame sets jumpAx straight to 2.4 so Jump, which needs more than
@@ -457,9 +457,9 @@ public class PlatformerController : MonoBehaviour
 				// Holding jump raises jumpAx by 55 per second until it reaches jumpForce. With
 				// jumpForce 12 that takes about 0.17 s from 2.4. Releasing early gives a lower
 				// jump.
-				if(jumpAx < jumpForce || (foxJump >= 1f && rb.velocity.y < jumpForce * fox))
+				if(jumpAx < jumpForce || (chargeTime >= 1f && rb.velocity.y < jumpForce * fox))
 				{
-					if(foxJump < 1f)
+					if(chargeTime < 1f)
 					{
 						jumpAx += Time.deltaTime * 55f;
 					}
@@ -481,7 +481,7 @@ public class PlatformerController : MonoBehaviour
 	}
 	void OpenParich()
 	{
-		parikState = 2;
+		gliderState = 2;
 	}
 
 	void FireOff()
@@ -512,16 +512,16 @@ public class PlatformerController : MonoBehaviour
 		}
 	}
 
-	void Jump(float jf)
+	void Jump(float jumpSpeed)
 	{
 		if (jumpAx > 2)
 		{
-			rb.velocity = new Vector2(rb.velocity.x, jf);
+			rb.velocity = new Vector2(rb.velocity.x, jumpSpeed);
 		}
 	}
 
 
-	public void CmdFlip(bool fac)
+	public void CmdFlip(bool facingRight)
 	{
 		// The sign of scale x follows isRight. Abs keeps the sprite's size whatever its current
 		// sign.
@@ -554,7 +554,7 @@ public class PlatformerController : MonoBehaviour
 		this.transform.position = pos;
 	}
 
-	public void CmdDamage(GameObject kag)
+	public void CmdDamage(GameObject target)
 	{
 		noDamage = false;
 		float dmg = 2;
@@ -563,12 +563,12 @@ public class PlatformerController : MonoBehaviour
 		{
 			dmg = 4f;
 		}
-		kag.GetComponent<HitPoints>().TakeDamage(dmg, 12f, this.GetComponent<HitPoints>().id, 0f, string.Empty);
+		target.GetComponent<HitPoints>().TakeDamage(dmg, 12f, this.GetComponent<HitPoints>().id, 0f, string.Empty);
 	}
 
-	public void Chacha(GameObject kag)
+	public void Chacha(GameObject child)
 	{
-		CmdDamage(kag.transform.parent.gameObject);
+		CmdDamage(child.transform.parent.gameObject);
 	}
 
 	public void PlaySound(AudioClip sound)
@@ -576,11 +576,11 @@ public class PlatformerController : MonoBehaviour
 		CustomAudio.PlayClipAt(sound, this.transform.position, 1);
 	}
 
-	void OnTriggerEnter2D(Collider2D kag)
+	void OnTriggerEnter2D(Collider2D other)
 	{
 	}
 
-	void OnTriggerExit2D(Collider2D kag)
+	void OnTriggerExit2D(Collider2D other)
 	{
 	}
 	
@@ -591,14 +591,14 @@ public class PlatformerController : MonoBehaviour
 		rb.constraints = RigidbodyConstraints2D.FreezeRotation;
 		anim.SetBool("slope", false);
 
-		RaycastHit2D rayn = Physics2D.Raycast(this.transform.position, -Vector2.up, 0.5f, diagGround);
+		RaycastHit2D hit = Physics2D.Raycast(this.transform.position, -Vector2.up, 0.5f, diagGround);
 
-		if (rayn.collider != null)
+		if (hit.collider != null)
 		{
 			// Only surfaces whose normal is tilted between flat and vertical count as slopes.
-			if (Mathf.Abs(rayn.normal.x) > 0.1f)
+			if (Mathf.Abs(hit.normal.x) > 0.1f)
 			{
-				if (Mathf.Abs(rayn.normal.x) < 1)
+				if (Mathf.Abs(hit.normal.x) < 1)
 				{
 					anim.SetBool("slope", true);
 

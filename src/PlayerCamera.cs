@@ -60,7 +60,7 @@ public class PlayerCamera : MonoBehaviour
 
 	private ScreenTransitionImageEffect fading;
 
-	private int kkk = 1;
+	private int fadeDirection = 1;
 
 	private bool menuHeld;
 
@@ -157,16 +157,16 @@ public class PlayerCamera : MonoBehaviour
 		{
 			fata = true;
 		}
-		kkk = dir;
+		fadeDirection = dir;
 		for (int i = 0; i < 100; i++)
 		{
-			Invoke("Fade2", (float)i * 0.01f);
+			Invoke("Fade2", i * 0.01f);
 		}
 	}
 
 	private void Fade2()
 	{
-		fading.maskValue += (float)kkk * 0.01f;
+		fading.maskValue += fadeDirection * 0.01f;
 	}
 
 	/// <summary>

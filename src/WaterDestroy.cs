@@ -8,8 +8,8 @@ public class WaterDestroy : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// The splash is scaled to the sprite width plus 0.5; objects without a SpriteRenderer use
-		// 1.
+		// The splash is scaled to the sprite width plus 0.5; objects without a SpriteRenderer
+		// use 1.
 		if (GetComponent<SpriteRenderer> ()) {
 			x = GetComponent<SpriteRenderer> ().bounds.size.x + 0.5f;
 		} else {
