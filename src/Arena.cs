@@ -42,8 +42,8 @@ public class Arena : MonoBehaviour
 		{
 			// Range(0, 10) gives 0 to 9. Values 6 to 9, four in ten, place the lightning to the
 			// left; the rest place it to the right, mirrored by a negative x scale.
-			GameObject qwert = Instantiate(light2, enemies[count].transform.position + new Vector3(1.5f, 6.6f, 0f), Quaternion.identity);
-			qwert.transform.localScale = new Vector3(qwert.transform.localScale.x * -1, qwert.transform.localScale.y, 1);
+			GameObject lightning = Instantiate(light2, enemies[count].transform.position + new Vector3(1.5f, 6.6f, 0f), Quaternion.identity);
+			lightning.transform.localScale = new Vector3(lightning.transform.localScale.x * -1, lightning.transform.localScale.y, 1);
 		}
 		// звук молнии
 		CustomAudio.PlayClipAt(sonic, enemies[count].transform.position, 1f);

@@ -40,9 +40,9 @@ public class Boss2 : MonoBehaviour
 		point = next;
 		if ((target.transform.position.x > transform.position.x && transform.localScale.x < 0) || (target.transform.position.x < transform.position.x && transform.localScale.x > 0))
 		{
-			Vector3 gac = transform.localScale;
-			gac.x = -1 * gac.x;
-			transform.localScale = gac;
+			Vector3 scale = transform.localScale;
+			scale.x = -1 * scale.x;
+			transform.localScale = scale;
 		}
 		// Leaps up at 15 and comes down onto the point: the time is that of the falling branch.
 		Vector2 gap = jumpPoints[point] - (Vector2)transform.position;

@@ -28,9 +28,9 @@ public class Broodmother : MonoBehaviour
 
     private bool shot;
 
-    private float xx;
+    private float velX;
 
-    private float yy;
+    private float velY;
 
     public bool potnik;
 
@@ -93,8 +93,8 @@ public class Broodmother : MonoBehaviour
         }
         // The roll is 0 to 10. A roll of 7 to 10 dives when not seeking, a roll of 0 to 3 shoots,
         // and 4 to 6 summons spiderlings. While spawnCd is set, the summon rolls shoot instead.
-        int num = UnityEngine.Random.Range(0, 11);
-        if (num > 6 && !seek)
+        int roll = UnityEngine.Random.Range(0, 11);
+        if (roll > 6 && !seek)
         {
             Invoke("Prep", 0.2f);
             if (!seek)
@@ -106,7 +106,7 @@ public class Broodmother : MonoBehaviour
                 Invoke("Strike", 1.5f);
             }
         }
-        else if (num < 4 || spawnCd)
+        else if (roll < 4 || spawnCd)
         {
             Invoke("ShotPrep", 0.2f);
             if (!seek)
@@ -148,27 +148,27 @@ public class Broodmother : MonoBehaviour
         CustomAudio.PlayClipAt(snd, base.transform.position);
         // Spawn point 0 sends the spiderling 10 units with its sprite flipped. Point 1 sends it
         // 6.5 units either way at half the time. Any other point keeps the prefab defaults.
-        int num = UnityEngine.Random.Range(0, spiderSpawn.Length);
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("effects/banana_Dead"), spiderSpawn[num].position, Quaternion.identity);
-        GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("effects/spiderling"), spiderSpawn[num].position, Quaternion.identity);
-        if (num == 0)
+        int roll = UnityEngine.Random.Range(0, spiderSpawn.Length);
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("effects/banana_Dead"), spiderSpawn[roll].position, Quaternion.identity);
+        GameObject spiderling = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("effects/spiderling"), spiderSpawn[roll].position, Quaternion.identity);
+        if (roll == 0)
         {
-            gameObject.GetComponent<HoverPlatform>().range = new Vector2(10f, 0f);
-            gameObject.transform.localScale = new Vector3(Mathf.Abs(gameObject.transform.localScale.x) * -1f, gameObject.transform.localScale.y, 1f);
+            spiderling.GetComponent<HoverPlatform>().range = new Vector2(10f, 0f);
+            spiderling.transform.localScale = new Vector3(Mathf.Abs(spiderling.transform.localScale.x) * -1f, spiderling.transform.localScale.y, 1f);
         }
-        if (num == 1)
+        if (roll == 1)
         {
-            num = UnityEngine.Random.Range(-5, 5);
-            if (num < 0)
+            roll = UnityEngine.Random.Range(-5, 5);
+            if (roll < 0)
             {
-                gameObject.GetComponent<HoverPlatform>().range = new Vector2(6.5f, 0f);
-                gameObject.transform.localScale = new Vector3(Mathf.Abs(gameObject.transform.localScale.x) * -1f, gameObject.transform.localScale.y, 1f);
+                spiderling.GetComponent<HoverPlatform>().range = new Vector2(6.5f, 0f);
+                spiderling.transform.localScale = new Vector3(Mathf.Abs(spiderling.transform.localScale.x) * -1f, spiderling.transform.localScale.y, 1f);
             }
             else
             {
-                gameObject.GetComponent<HoverPlatform>().range = new Vector2(-6.5f, 0f);
+                spiderling.GetComponent<HoverPlatform>().range = new Vector2(-6.5f, 0f);
             }
-            gameObject.GetComponent<HoverPlatform>().time *= 0.5f;
+            spiderling.GetComponent<HoverPlatform>().time *= 0.5f;
         }
     }
 
@@ -228,64 +228,64 @@ public class Broodmother : MonoBehaviour
         {
             return;
         }
-        float num = 0.9f;
+        float reachX = 0.9f;
         if (visible)
         {
-            num = 0.15f;
+            reachX = 0.15f;
         }
-        if (Mathf.Abs(player.transform.position.x - base.transform.position.x) > num)
+        if (Mathf.Abs(player.transform.position.x - base.transform.position.x) > reachX)
         {
             if (player.transform.position.x < base.transform.position.x)
             {
-                xx = -1f * spd;
+                velX = -1f * spd;
             }
             else if (player.transform.position.x > base.transform.position.x)
             {
-                xx = spd;
+                velX = spd;
             }
         }
         else
         {
-            xx = 0f;
+            velX = 0f;
         }
-        float num2 = 0.9f;
+        float reachY = 0.9f;
         if (visible)
         {
-            num2 = 0.5f;
+            reachY = 0.5f;
         }
         if (!visible)
         {
-            if (Mathf.Abs(player.transform.position.y - base.transform.position.y) > num2)
+            if (Mathf.Abs(player.transform.position.y - base.transform.position.y) > reachY)
             {
                 if (player.transform.position.y < base.transform.position.y)
                 {
-                    yy = -1f * spd;
+                    velY = -1f * spd;
                 }
                 else if (player.transform.position.y > base.transform.position.y)
                 {
-                    yy = 1f * spd;
+                    velY = 1f * spd;
                 }
             }
             else
             {
-                yy = 0f;
+                velY = 0f;
             }
         }
         else if (base.transform.position.y - player.transform.position.y < 1.4f)
         {
-            yy = 1f * spd;
+            velY = 1f * spd;
         }
         else if (base.transform.position.y - player.transform.position.y > 1.7f)
         {
-            yy = -1f * spd;
+            velY = -1f * spd;
         }
         else
         {
-            yy = 0f;
+            velY = 0f;
         }
         // The boss attacks only after reaching the player on both axes. Setting cd first keeps the
         // chase from restarting until Stop clears it.
-        if (xx == 0f && yy == 0f)
+        if (velX == 0f && velY == 0f)
         {
             cd = true;
             Attack();
@@ -298,18 +298,18 @@ public class Broodmother : MonoBehaviour
         {
             Flip();
         }
-        rb.velocity = new Vector2(xx, yy);
+        rb.velocity = new Vector2(velX, velY);
     }
 
-    private void Eye(bool type = true)
+    private void Eye(bool show = true)
     {
         for (int i = 0; i < eyes.Length; i++)
         {
-            eyes[i].GetComponent<SpriteRenderer>().enabled = type;
+            eyes[i].GetComponent<SpriteRenderer>().enabled = show;
         }
         if (eyelight != null)
         {
-            eyelight.enabled = type;
+            eyelight.enabled = show;
         }
     }
 
@@ -334,45 +334,43 @@ public class Broodmother : MonoBehaviour
     {
         anim.SetFloat("mode", 0f);
         cd = true;
-        float num = UnityEngine.Random.Range(rangaX.x, rangaX.y);
-        float num2 = UnityEngine.Random.Range(rangaY.x, rangaY.y);
+        float targetX = UnityEngine.Random.Range(rangaX.x, rangaX.y);
+        float targetY = UnityEngine.Random.Range(rangaY.x, rangaY.y);
         // Velocity is distance divided by speed, so the boss arrives after speed seconds. For
         // example, with speed 2 and a target 6 units away, it moves at 3 units/s for 2 s, and then
         // Stop fires.
-        Vector2 velocity = new Vector2((num - base.transform.position.x) / speed, (num2 - base.transform.position.y) / speed);
-        rb.velocity = velocity;
+        rb.velocity = new Vector2((targetX - base.transform.position.x) / speed, (targetY - base.transform.position.y) / speed);
         Invoke("Stop", speed);
     }
 
     private void ChangeMod()
     {
         cd = true;
-        float num;
-        float num2;
+        float targetY;
+        float targetX;
         if (!boss2)
         {
-            num = -5.4f;
-            float num3 = UnityEngine.Random.Range(-10, 10);
-            num2 = 70.4f;
-            if (num3 > 0f)
+            targetY = -5.4f;
+            float roll = UnityEngine.Random.Range(-10, 10);
+            targetX = 70.4f;
+            if (roll > 0f)
             {
-                num2 = 57.3f;
+                targetX = 57.3f;
             }
         }
         else
         {
-            num = -1.57f;
-            float num3 = UnityEngine.Random.Range(-10, 10);
-            num2 = -14.22f;
-            if (num3 > 0f)
+            targetY = -1.57f;
+            float roll = UnityEngine.Random.Range(-10, 10);
+            targetX = -14.22f;
+            if (roll > 0f)
             {
-                num2 = -5.1f;
+                targetX = -5.1f;
             }
         }
         // The same speed-seconds travel moves the boss to one of two fixed corners. ChangeMod2
         // then enters chase mode, with the mode set to 1.
-        Vector2 velocity = new Vector2((num2 - base.transform.position.x) / speed, (num - base.transform.position.y) / speed);
-        rb.velocity = velocity;
+        rb.velocity = new Vector2((targetX - base.transform.position.x) / speed, (targetY - base.transform.position.y) / speed);
         Invoke("ChangeMod2", speed);
     }
 
@@ -387,16 +385,15 @@ public class Broodmother : MonoBehaviour
     {
         if (player != null)
         {
-            float num = 0f;
+            float leadX = 0f;
             // Inside the x range 56 to 71.39, the dive target leads the player by their horizontal
             // velocity. Outside it, the lead is a fixed 0.5 only when the player moves right.
-            num = ((player.transform.position.x < 71.39f && player.transform.position.x > 56f) ? (player.GetComponent<Rigidbody2D>().velocity.x / speed / 3.6f) : ((!(player.GetComponent<Rigidbody2D>().velocity.x > 0f)) ? 0f : 0.5f));
+            leadX = ((player.transform.position.x < 71.39f && player.transform.position.x > 56f) ? (player.GetComponent<Rigidbody2D>().velocity.x / speed / 3.6f) : ((!(player.GetComponent<Rigidbody2D>().velocity.x > 0f)) ? 0f : 0.5f));
             cd = true;
-            Vector2 vector = new Vector2(player.transform.position.x + num, player.transform.position.y + player.GetComponent<Rigidbody2D>().velocity.y / speed / 6f);
+            Vector2 leadPoint = new Vector2(player.transform.position.x + leadX, player.transform.position.y + player.GetComponent<Rigidbody2D>().velocity.y / speed / 6f);
             // The scale factors make the dive overshoot the lead point. Attack fires after
             // speed/3.4 seconds, which is about when the boss reaches it.
-            Vector2 velocity = new Vector2((vector.x - base.transform.position.x) / speed * 3.1f, (vector.y - base.transform.position.y) / speed * 2.7f);
-            rb.velocity = velocity;
+            rb.velocity = new Vector2((leadPoint.x - base.transform.position.x) / speed * 3.1f, (leadPoint.y - base.transform.position.y) / speed * 2.7f);
             Invoke("Attack", speed / 3.4f);
         }
     }
@@ -412,7 +409,7 @@ public class Broodmother : MonoBehaviour
 
     private void Attack()
     {
-        Eye(type: false);
+        Eye(show: false);
         rb.velocity = Vector2.zero;
         anim.SetBool("attack", value: true);
         // A mode-0 dive while not visible is followed by a reposition after the 0.4 s recovery.
@@ -441,12 +438,12 @@ public class Broodmother : MonoBehaviour
         if (!shot)
         {
             float bounceOffHorizontalForce = 0f;
-            Collider2D[] array = Physics2D.OverlapBoxAll(spawner.transform.position, new Vector2(1.2f, 1.5f), 0f, 256);
-            for (int i = 0; i < array.Length; i++)
+            Collider2D[] hits = Physics2D.OverlapBoxAll(spawner.transform.position, new Vector2(1.2f, 1.5f), 0f, 256);
+            for (int i = 0; i < hits.Length; i++)
             {
-                if (array[i].gameObject.GetComponent<HitPoints>() != null && !array[i].gameObject.GetComponent<HitPoints>().invul)
+                if (hits[i].gameObject.GetComponent<HitPoints>() != null && !hits[i].gameObject.GetComponent<HitPoints>().invul)
                 {
-                    array[i].gameObject.GetComponent<HitPoints>().TakeDamage(2f, bounceOffHorizontalForce, 11, base.transform.localScale.x);
+                    hits[i].gameObject.GetComponent<HitPoints>().TakeDamage(2f, bounceOffHorizontalForce, 11, base.transform.localScale.x);
                 }
             }
             return;
@@ -457,19 +454,19 @@ public class Broodmother : MonoBehaviour
         {
             original = Resources.Load<GameObject>("effects/webOrb");
         }
-        GameObject gameObject = UnityEngine.Object.Instantiate(original, spawner.transform.position, Quaternion.identity);
-        // num is the distance divided by 17, so the projectile speed is about 17 toward the
-        // player, with the vertical part damped to 90%. For example, at 8.5 units away, num is 0.5
+        GameObject projectile = UnityEngine.Object.Instantiate(original, spawner.transform.position, Quaternion.identity);
+        // flightTime is the distance divided by 17, so the projectile speed is about 17 toward the
+        // player, with the vertical part damped to 90%. For example, at 8.5 units away, flightTime is 0.5
         // and the speed is 17.
-        float num = Mathf.Sqrt(Mathf.Pow(player.transform.position.x - base.transform.position.x, 2f) + Mathf.Pow(player.transform.position.y - base.transform.position.y, 2f)) / 17f;
-        float num2 = (player.transform.position.y - base.transform.position.y) / num;
-        float num3 = (player.transform.position.x - base.transform.position.x) / num;
-        gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(num3, num2 * 0.9f);
+        float flightTime = Mathf.Sqrt(Mathf.Pow(player.transform.position.x - base.transform.position.x, 2f) + Mathf.Pow(player.transform.position.y - base.transform.position.y, 2f)) / 17f;
+        float shotY = (player.transform.position.y - base.transform.position.y) / flightTime;
+        float shotX = (player.transform.position.x - base.transform.position.x) / flightTime;
+        projectile.GetComponent<Rigidbody2D>().velocity = new Vector2(shotX, shotY * 0.9f);
     }
 
     public void Stop()
     {
-        Eye(type: false);
+        Eye(show: false);
         shot = false;
         anim.SetBool("attack", value: false);
         cd = false;

@@ -126,90 +126,90 @@ public class Bullets : MonoBehaviour
             item.enabled = true;
         }
     }
-         void OnCollisionEnter2D(Collision2D kag)
+         void OnCollisionEnter2D(Collision2D collision)
         {
             if (isCollision)
             {
-                if (kag.gameObject.tag == "ground" && destroyable && !stat)
+                if (collision.gameObject.tag == "ground" && destroyable && !stat)
                 {
                         // With onlyFalling set, ground only breaks the projectile while it is
                         // moving downward.
                         if (!onlyFalling || (onlyFalling && GetComponent<Rigidbody2D>().velocity.y < 0))
                         {
                             Vector3 pos = transform.position;
-                        if (kag.contacts.Length > 0)
-                            pos = kag.contacts[0].point;
+                        if (collision.contacts.Length > 0)
+                            pos = collision.contacts[0].point;
                         // A projectile with no horizontal speed keeps its own x and takes only the
                         // contact's y, so the effect lands straight under it.
                         if (speed == 0)
                         {
-                            pos = new Vector3(transform.position.x, kag.contacts[0].point.y, 0);
+                            pos = new Vector3(transform.position.x, collision.contacts[0].point.y, 0);
                         }
                         // A projectile with no vertical speed and no gravity keeps its own y and
                         // takes only the contact's x.
                         if(vspeed == 0 && rb.gravityScale==0)
                         {
-                            pos = new Vector3(kag.contacts[0].point.x, transform.position.y, 0);
+                            pos = new Vector3(collision.contacts[0].point.x, transform.position.y, 0);
                         }
                         GroundDestruction(pos);
                         // Particles.time 262 marks the shaman's sword attack, which also spawns a
                         // second effect slightly below the impact point.
                         if (GetComponent<Particles>() && GetComponent<Particles>().time == 262) // атака мечом шамана
                         {
-                            GameObject sw = Instantiate(GetComponent<Particles>().deathPrefab, pos + Vector3.down * 0.15f, Quaternion.identity) as GameObject;
+                            GameObject swordEffect = Instantiate(GetComponent<Particles>().deathPrefab, pos + Vector3.down * 0.15f, Quaternion.identity);
                             if (slime > 0)
                             {
-                                sw.GetComponent<Follower>().animationSpeed = slime;
-                                sw.GetComponent<Follower>().speed *= slime * 1.25f;
+                                swordEffect.GetComponent<Follower>().animationSpeed = slime;
+                                swordEffect.GetComponent<Follower>().speed *= slime * 1.25f;
                             }
                         }
                         }
                 }
 
                 if (ready)
-                    if (kag.gameObject.GetComponent<HitPoints>() != null || (kag.gameObject.layer == 15 && kag.gameObject.GetComponentInParent<HitPoints>()))
+                    if (collision.gameObject.GetComponent<HitPoints>() != null || (collision.gameObject.layer == 15 && collision.gameObject.GetComponentInParent<HitPoints>()))
                     {
                         // Damage only applies when the target's teg equals this projectile's tag.
-                        if (kag.gameObject.GetComponentInParent<HitPoints>().teg == gameObject.tag)
+                        if (collision.gameObject.GetComponentInParent<HitPoints>().teg == gameObject.tag)
                         {
                             // With iso set, the hit counts only if the vertical gap is within iso:
                             // measured to this projectile when dpoint is 0, otherwise to dpoint.
-                            if (iso == 0 || (iso != 0 && (GetComponentInParent<Isometric>().dpoint == 0 && Mathf.Abs(transform.position.y - kag.gameObject.transform.position.y) <= iso
-                            || (Mathf.Abs(kag.gameObject.transform.position.y - GetComponentInParent<Isometric>().dpoint) <= iso && GetComponentInParent<Isometric>().dpoint != 0))))
+                            if (iso == 0 || (iso != 0 && (GetComponentInParent<Isometric>().dpoint == 0 && Mathf.Abs(transform.position.y - collision.gameObject.transform.position.y) <= iso
+                            || (Mathf.Abs(collision.gameObject.transform.position.y - GetComponentInParent<Isometric>().dpoint) <= iso && GetComponentInParent<Isometric>().dpoint != 0))))
                             {
                             if(destroyable)
                             {                            
-                                Vector3 pos = kag.contacts[0].point;
+                                Vector3 pos = collision.contacts[0].point;
                                 if (speed == 0)
                                 {
-                                    pos = new Vector3(transform.position.x, kag.contacts[0].point.y, 0);
+                                    pos = new Vector3(transform.position.x, collision.contacts[0].point.y, 0);
                                 }
                                 if (vspeed == 0 && rb.gravityScale == 0)
                                 {
-                                    pos = new Vector3(kag.contacts[0].point.x, transform.position.y, 0);
+                                    pos = new Vector3(collision.contacts[0].point.x, transform.position.y, 0);
                                 }
                                 GroundDestruction(pos);
                             }   
                                 // Particles.time 263 traps a movable player in a web instead of
                                 // dealing damage; the player's speed and jump are handed to the
                                 // SpiderNet, which needs them to restore movement, then zeroed.
-                                if (!kag.gameObject.GetComponentInParent<HitPoints>().invul)
+                                if (!collision.gameObject.GetComponentInParent<HitPoints>().invul)
                                 {
                                     // попадание в игрока в паутине
-                                    if (kag.gameObject.GetComponent<PlatformerController>() && kag.gameObject.GetComponent<PlatformerController>().maxSpeed != 0 && GetComponent<Particles>()
+                                    if (collision.gameObject.GetComponent<PlatformerController>() && collision.gameObject.GetComponent<PlatformerController>().maxSpeed != 0 && GetComponent<Particles>()
                                         && GetComponent<Particles>().time == 263)
                                     {
-                                        GameObject spider = Instantiate(GetComponent<Particles>().deathPrefab, kag.transform.position, Quaternion.identity) as GameObject;
-                                        spider.GetComponent<SpiderNet>().scr = kag.gameObject.GetComponent<PlatformerController>();
-                                        spider.GetComponent<SpiderNet>().spd = kag.gameObject.GetComponent<PlatformerController>().maxSpeed;
-                                        spider.GetComponent<SpiderNet>().jumpF = kag.gameObject.GetComponent<PlatformerController>().jumpForce;
-                                        kag.gameObject.GetComponent<PlatformerController>().maxSpeed = 0;
-                                        kag.gameObject.GetComponent<PlatformerController>().jumpForce = 0;
-                                        kag.gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+                                        GameObject net = Instantiate(GetComponent<Particles>().deathPrefab, collision.transform.position, Quaternion.identity);
+                                        net.GetComponent<SpiderNet>().scr = collision.gameObject.GetComponent<PlatformerController>();
+                                        net.GetComponent<SpiderNet>().spd = collision.gameObject.GetComponent<PlatformerController>().maxSpeed;
+                                        net.GetComponent<SpiderNet>().jumpF = collision.gameObject.GetComponent<PlatformerController>().jumpForce;
+                                        collision.gameObject.GetComponent<PlatformerController>().maxSpeed = 0;
+                                        collision.gameObject.GetComponent<PlatformerController>().jumpForce = 0;
+                                        collision.gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
                                         return;
                                     }
                                     else
-                                        kag.gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, 0, id, direction);
+                                        collision.gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, 0, id, direction);
                                 }
                                 // A non-stat projectile deals its damage once; later contacts hit
                                 // for 0.
@@ -230,31 +230,30 @@ public class Bullets : MonoBehaviour
         Destroy(gameObject);
         if (deathPrefab != null)
         {
-            GameObject smoke = Instantiate(deathPrefab, pos, Quaternion.identity) as GameObject;
+            GameObject effect = Instantiate(deathPrefab, pos, Quaternion.identity);
             // A positive slime speeds up the spawned Follower: animation speed becomes slime and
             // move speed grows by slime times 1.25, e.g. slime 2 multiplies speed by 2.5.
             if (slime > 0)
             {
-                smoke.GetComponent<Follower>().animationSpeed = slime;
-                smoke.GetComponent<Follower>().speed *= slime * 1.25f;
+                effect.GetComponent<Follower>().animationSpeed = slime;
+                effect.GetComponent<Follower>().speed *= slime * 1.25f;
             }
-            smoke.transform.localScale *= scaleFactor;
+            effect.transform.localScale *= scaleFactor;
             // The effect is registered with the shaman's FinalBoss in the first empty
-            // currentEnemies slot; if no slot is empty, counter stays 0 and slot 0 is overwritten.
+            // currentEnemies slot; if no slot is empty, freeSlot stays 0 and slot 0 is overwritten.
             if (final && GameObject.Find("shaman"))
             {
-                GameObject[] curr = new GameObject[32];
-                curr = GameObject.Find("shaman").GetComponent<FinalBoss>().currentEnemies;
-                int counter = 0;
-                for (int i = 0; i < curr.Length; i++)
+                GameObject[] currentEnemies = GameObject.Find("shaman").GetComponent<FinalBoss>().currentEnemies;
+                int freeSlot = 0;
+                for (int i = 0; i < currentEnemies.Length; i++)
                 {
-                    if (curr[i] == null)
+                    if (currentEnemies[i] == null)
                     {
-                        counter = i;
+                        freeSlot = i;
                         break;
                     }
                 }
-                GameObject.Find("shaman").GetComponent<FinalBoss>().currentEnemies[counter] = smoke;
+                GameObject.Find("shaman").GetComponent<FinalBoss>().currentEnemies[freeSlot] = effect;
             }
         }
         
@@ -264,11 +263,11 @@ public class Bullets : MonoBehaviour
     /// Trigger projectiles without onEnter are checked every frame they overlap; onEnter ones are
     /// handled once in OnTriggerEnter2D.
     /// </summary>
-    void OnTriggerStay2D(Collider2D kag) // на полу крутится onEnter, остальное OnStay
+    void OnTriggerStay2D(Collider2D other) // на полу крутится onEnter, остальное OnStay
         {
             if (!isCollision && !onEnter)
             { 
-            if (kag.gameObject.tag == "ground" && destroyable && !stat)
+            if (other.gameObject.tag == "ground" && destroyable && !stat)
                 {
                         if (!onlyFalling || (onlyFalling && GetComponent<Rigidbody2D>().velocity.y < 0))
                         {
@@ -277,22 +276,22 @@ public class Bullets : MonoBehaviour
                 }
 
                 if (ready)
-                    if (kag.gameObject.GetComponent<HitPoints>() != null || (kag.gameObject.name == "bullich" && kag.gameObject.GetComponentInParent<HitPoints>()))
+                    if (other.gameObject.GetComponent<HitPoints>() != null || (other.gameObject.name == "bullich" && other.gameObject.GetComponentInParent<HitPoints>()))
                     {
-                        if (kag.gameObject.GetComponentInParent<HitPoints>().teg == gameObject.tag)
+                        if (other.gameObject.GetComponentInParent<HitPoints>().teg == gameObject.tag)
                         {
                         // A dodgeable projectile only hits a target with a PlatformerController
                         // moving horizontally faster than its own maxSpeed.
-                        if (!dodgeable || (dodgeable && kag.gameObject.GetComponent<PlatformerController>() && Mathf.Abs(kag.gameObject.GetComponent<Rigidbody2D>().velocity.x) > kag.gameObject.GetComponent<PlatformerController>().maxSpeed))
-                            if(iso == 0 || (iso != 0 && (GetComponentInParent<Isometric>().dpoint == 0 && Mathf.Abs(transform.position.y - kag.gameObject.transform.position.y) <= iso
-                            || (Mathf.Abs(kag.gameObject.transform.position.y - GetComponentInParent<Isometric>().dpoint) <= iso && GetComponentInParent<Isometric>().dpoint != 0))))
+                        if (!dodgeable || (dodgeable && other.gameObject.GetComponent<PlatformerController>() && Mathf.Abs(other.gameObject.GetComponent<Rigidbody2D>().velocity.x) > other.gameObject.GetComponent<PlatformerController>().maxSpeed))
+                            if(iso == 0 || (iso != 0 && (GetComponentInParent<Isometric>().dpoint == 0 && Mathf.Abs(transform.position.y - other.gameObject.transform.position.y) <= iso
+                            || (Mathf.Abs(other.gameObject.transform.position.y - GetComponentInParent<Isometric>().dpoint) <= iso && GetComponentInParent<Isometric>().dpoint != 0))))
                             {
-                                if (!kag.gameObject.GetComponentInParent<HitPoints>().invul)
+                                if (!other.gameObject.GetComponentInParent<HitPoints>().invul)
                                 {
                                     if (gameObject.tag == "player_bullets")
-                                        kag.gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, 5, id, direction);
+                                        other.gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, 5, id, direction);
                                     else
-                                        kag.gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, 0, id, direction);
+                                        other.gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, 0, id, direction);
                                 }
                             if (!stat)
                                     damage = 0;
@@ -303,7 +302,7 @@ public class Bullets : MonoBehaviour
                                 // was not invulnerable.
                                 if (!oneSHot)
                                     GroundDestruction(transform.position);
-                            else if (!kag.gameObject.GetComponentInParent<HitPoints>().invul)
+                            else if (!other.gameObject.GetComponentInParent<HitPoints>().invul)
                                 GetComponentInParent<HitPoints>().TakeDamage(100, 1, 4324, direction);
                             }
                         }
@@ -311,11 +310,11 @@ public class Bullets : MonoBehaviour
                     }
             }
         }
-        void OnTriggerEnter2D(Collider2D kag) // на полу крутится onEnter, остальное OnStay
+        void OnTriggerEnter2D(Collider2D other) // на полу крутится onEnter, остальное OnStay
         {
             if (!isCollision && onEnter)
             {
-                if (kag.gameObject.tag == "ground" && destroyable && !stat)
+                if (other.gameObject.tag == "ground" && destroyable && !stat)
                 {
                         if (!onlyFalling || (onlyFalling && GetComponent<Rigidbody2D>().velocity.y < 0))
                         {
@@ -324,30 +323,30 @@ public class Bullets : MonoBehaviour
                 }
 
                 if (ready)
-                    if (!dodgeable || (dodgeable && kag.gameObject.GetComponent<PlatformerController>() && Mathf.Abs(kag.gameObject.GetComponent<Rigidbody2D>().velocity.x) > kag.gameObject.GetComponent<PlatformerController>().maxSpeed))
-                    if (kag.gameObject.GetComponent<HitPoints>() != null || (kag.gameObject.name == "bullich" && kag.gameObject.GetComponentInParent<HitPoints>()))
+                    if (!dodgeable || (dodgeable && other.gameObject.GetComponent<PlatformerController>() && Mathf.Abs(other.gameObject.GetComponent<Rigidbody2D>().velocity.x) > other.gameObject.GetComponent<PlatformerController>().maxSpeed))
+                    if (other.gameObject.GetComponent<HitPoints>() != null || (other.gameObject.name == "bullich" && other.gameObject.GetComponentInParent<HitPoints>()))
                     {
-                    print(kag.gameObject.name);
-                        if (kag.gameObject.GetComponentInParent<HitPoints>().teg == gameObject.tag)
+                    print(other.gameObject.name);
+                        if (other.gameObject.GetComponentInParent<HitPoints>().teg == gameObject.tag)
                         {
-                            if (iso == 0 || (iso != 0 && (GetComponentInParent<Isometric>().dpoint == 0 && Mathf.Abs(transform.position.y - kag.gameObject.transform.position.y) <= iso
-                            || (Mathf.Abs(kag.gameObject.transform.position.y - GetComponentInParent<Isometric>().dpoint) <= iso && GetComponentInParent<Isometric>().dpoint != 0))))
+                            if (iso == 0 || (iso != 0 && (GetComponentInParent<Isometric>().dpoint == 0 && Mathf.Abs(transform.position.y - other.gameObject.transform.position.y) <= iso
+                            || (Mathf.Abs(other.gameObject.transform.position.y - GetComponentInParent<Isometric>().dpoint) <= iso && GetComponentInParent<Isometric>().dpoint != 0))))
                             {
                             // Marks the Bananarang as hit so it flies back after striking.
                             if (GetComponent<Bananarang>()) // удар багресом, чтобы улетал назад
                                     GetComponent<Bananarang>().hit = true;
-                                if (!kag.gameObject.GetComponentInParent<HitPoints>().invul)
+                                if (!other.gameObject.GetComponentInParent<HitPoints>().invul)
                                 {
                                     if (gameObject.tag == "player_bullets")
                                     {
-                                        kag.gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, 5, id, direction);
+                                        other.gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, 5, id, direction);
                                     }                                    
                                     else
                                     {
                                         // Enemy projectiles here pass direct as the second
                                         // TakeDamage argument, unlike the stay handler, which
                                         // passes 0.
-                                        kag.gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, direct, id, direction);
+                                        other.gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, direct, id, direction);
                                     }
                                 }
                             if (!stat)
@@ -358,7 +357,7 @@ public class Bullets : MonoBehaviour
                                 {
                                 GroundDestruction(transform.position);
                                 }
-                                else if (!kag.gameObject.GetComponentInParent<HitPoints>().invul)
+                                else if (!other.gameObject.GetComponentInParent<HitPoints>().invul)
                                     GetComponentInParent<HitPoints>().TakeDamage(100, 1, 4324, direction);
                             }
                         }

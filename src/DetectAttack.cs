@@ -43,15 +43,15 @@ public class DetectAttack : MonoBehaviour
 	void Seek()
 	{
 		target = null;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("player");
+		GameObject[] players = GameObject.FindGameObjectsWithTag("player");
 
-        foreach (GameObject obj in array)         // Проходим по всем объектам в массиве с тэгом player
-        if (Mathf.Abs(obj.transform.position.x - transform.position.x) <= range)
+        foreach (GameObject player in players)         // Проходим по всем объектам в массиве с тэгом player
+        if (Mathf.Abs(player.transform.position.x - transform.position.x) <= range)
         {
-            if (Mathf.Abs(obj.transform.position.y - transform.position.y) <= yrange)
+            if (Mathf.Abs(player.transform.position.y - transform.position.y) <= yrange)
             {
                 // When several players are in range, the last one in the array wins.
-                target = obj;
+                target = player;
             }
         }
         if (!seeker)
@@ -93,9 +93,9 @@ public class DetectAttack : MonoBehaviour
 		// The distance is measured to a point 1 unit above the target, while yspeed aims 0.6 above
 		// it, so the lunge lasts dist / speed seconds.
 		float dist = Mathf.Sqrt( Mathf.Pow((target.transform.position.x - transform.position.x), 2) + Mathf.Pow((target.transform.position.y +1- transform.position.y), 2));
-		float time = dist / speed;
-		float yspeed = (target.transform.position.y +0.6f- transform.position.y) / time;
-		float xspeed = (target.transform.position.x - transform.position.x) / time;
+		float travelTime = dist / speed;
+		float yspeed = (target.transform.position.y +0.6f- transform.position.y) / travelTime;
+		float xspeed = (target.transform.position.x - transform.position.x) / travelTime;
 
         if (xspeed > 0)
         {
@@ -114,15 +114,14 @@ public class DetectAttack : MonoBehaviour
 		{
 			// The stop comes 0.2 s after the estimated arrival, which lets the lunge overshoot a
 			// little.
-			Invoke("Stop",time+0.2f);
+			Invoke("Stop",travelTime+0.2f);
 		}
 
 		GetComponent<Rigidbody2D>().velocity = new Vector2 (xspeed, yspeed);
 
-		// 57.29578 is degrees per radian. Atan gives -90 to 90, so the tilt ignores which side the
+		// Atan gives -90 to 90, so the tilt ignores which side the
 		// target is on, and Rotate adds to the current rotation, which only Stop resets.
-		float cr = 57.29578f * Mathf.Atan ((target.transform.position.y - transform.position.y) / (target.transform.position.x - transform.position.x));
-		transform.Rotate(new Vector3(0,0,cr));
+		transform.Rotate(new Vector3(0,0,Mathf.Rad2Deg * Mathf.Atan ((target.transform.position.y - transform.position.y) / (target.transform.position.x - transform.position.x))));
 	}
 
 	void Stop()

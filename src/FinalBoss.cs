@@ -25,19 +25,19 @@ public class FinalBoss : MonoBehaviour
     public GameObject castEffect;
     public GameObject castObl;
     public GameObject[] arrows;
-    int pyramid = 3;
+    int nextSinkStage = 3;
     public GameObject smkTrail;
     bool cd;
 
     int fireAttacksCount;
     int[] fireAttacks;
-    int fTime;
+    int fireWaveIndex;
     /// <summary>
     /// Start replaces this array with 50 slots, so the inspector size of 52 never takes effect at
     /// runtime.
     /// </summary>
     public GameObject[] currentEnemies = new GameObject[52];
-    IEnumerator del;
+    IEnumerator attackRoutine;
     public GameObject base1;
     public GameObject smoke;
     public AudioClip obval;
@@ -57,7 +57,7 @@ public class FinalBoss : MonoBehaviour
     {
         player = GameObject.Find("player");
         anim = GetComponent<Animator>();
-        // Indexed by fTime, which grows by one per summon animation in a fire attack, so one
+        // Indexed by fireWaveIndex, which grows by one per summon animation in a fire attack, so one
         // attack may use up to currentStage + 1 of these 32 slots.
         fireAttacks = new int[32];
         // The first Cast raises currentStage from 0 to 1, which lets Update start checking for a
@@ -81,16 +81,16 @@ public class FinalBoss : MonoBehaviour
         }
         attackType = t;
         currentStage++;
-        // Sink stages run 3, 5, 7, 9, then 10 and 11 once pyramid reaches 9; after 11 pyramid
+        // Sink stages run 3, 5, 7, 9, then 10 and 11 once nextSinkStage reaches 9; after 11 nextSinkStage
         // stops growing, so this branch never fires again.
-        if (currentStage == pyramid)
+        if (currentStage == nextSinkStage)
         {
             if (currentStage < 11)
             {
-                if (pyramid < 8)
-                    pyramid += 2;
+                if (nextSinkStage < 8)
+                    nextSinkStage += 2;
                 else
-                    pyramid++;
+                    nextSinkStage++;
             } else
             {
                 sh1.enabled = false;
@@ -116,13 +116,13 @@ public class FinalBoss : MonoBehaviour
         // request while cd is set, so this retries each frame until the cooldown ends.
         if (currentStage != 0)
         {
-            int ene = 0;
+            int aliveEnemies = 0;
             for (int i = 0; i < currentEnemies.Length; i++)
             {
                 if (currentEnemies[i] != null)
-                    ene++;
+                    aliveEnemies++;
             }
-            if (ene == 0)
+            if (aliveEnemies == 0)
             {
                 Cast();
             }
@@ -156,9 +156,9 @@ public class FinalBoss : MonoBehaviour
             } else
             {
                 fireAttacksCount = 0;
-                fTime = 0;
-                del = Wait(0.9f);
-                StartCoroutine(del);
+                fireWaveIndex = 0;
+                attackRoutine = Wait(0.9f);
+                StartCoroutine(attackRoutine);
                 // The fire attack cooldown grows with the stage so all its fire waves can finish,
                 // e.g. at stage 4 it is 2.5 + 1.22 * 5 = 8.6 s.
                 Invoke("Refresh", 2.5f + 1.22f * (currentStage + 1));
@@ -209,9 +209,9 @@ public class FinalBoss : MonoBehaviour
                     if (counter < 0)
                     {
                         currentEnemies[i].GetComponent<Jumping>().right = false;
-                        Vector3 lcl = currentEnemies[i].transform.localScale;
-                        lcl.x *= -1;
-                        currentEnemies[i].transform.localScale = lcl;
+                        Vector3 scale = currentEnemies[i].transform.localScale;
+                        scale.x *= -1;
+                        currentEnemies[i].transform.localScale = scale;
                     }
                     counter--;
                     if (counter == 0)
@@ -228,61 +228,61 @@ public class FinalBoss : MonoBehaviour
                     // Two fire frogs placed symmetrically around the camera that draw closer as
                     // the stage rises, e.g. stage 5 puts them at -5 and +5 from the camera x.
                     currentEnemies[i] = Instantiate(fireFrog, Camera.main.transform.position - new Vector3((6 - currentStage * 0.2f) - i * (12 - currentStage * 0.4f) , 3.4f, -10f), Quaternion.identity);
-                    GameObject pof = Instantiate(poof, Camera.main.transform.position - new Vector3((6 - currentStage * 0.2f) - i * (12 - currentStage * 0.4f), 3.4f, -10f), Quaternion.identity);
+                    GameObject spawnedPoof = Instantiate(poof, Camera.main.transform.position - new Vector3((6 - currentStage * 0.2f) - i * (12 - currentStage * 0.4f), 3.4f, -10f), Quaternion.identity);
                     // currentStage / 2 is integer division, so the poof grows in steps of 2 every
                     // two stages.
-                    pof.transform.localScale = new Vector3(2 * (currentStage / 2 + 1), 2 * (currentStage / 2 + 1), 1);
+                    spawnedPoof.transform.localScale = new Vector3(2 * (currentStage / 2 + 1), 2 * (currentStage / 2 + 1), 1);
                     currentEnemies[i].GetComponent<HitPoints>().maxHP += 4;
-                    float foo = 2;
+                    float scaleDivisor = 2;
                     if (hard)
-                        foo = 3;
+                        scaleDivisor = 3;
                     if (i == 0)
                     {
                         currentEnemies[i].GetComponent<PeriodicAttack>().right = true;
-                        Vector3 lcl1 = currentEnemies[i].transform.localScale;
-                        // Float division here, so at stage 4 with foo 2 the frog is drawn three
+                        Vector3 scale = currentEnemies[i].transform.localScale;
+                        // Float division here, so at stage 4 with scaleDivisor 2 the frog is drawn three
                         // times its size.
-                        lcl1.x *= 1f * (currentStage / foo + 1f);
-                        lcl1.y *=  1f * (currentStage / foo + 1f);
-                        currentEnemies[i].transform.localScale = lcl1;
+                        scale.x *= 1f * (currentStage / scaleDivisor + 1f);
+                        scale.y *=  1f * (currentStage / scaleDivisor + 1f);
+                        currentEnemies[i].transform.localScale = scale;
                     }
                     else
                     {
-                        Vector3 lcl1 = currentEnemies[i].transform.localScale;
-                        lcl1.x *= 1f * (currentStage / foo + 1f);
-                        lcl1.y *= 1f * (currentStage / foo + 1f);
-                        currentEnemies[i].transform.localScale = lcl1;
+                        Vector3 scale = currentEnemies[i].transform.localScale;
+                        scale.x *= 1f * (currentStage / scaleDivisor + 1f);
+                        scale.y *= 1f * (currentStage / scaleDivisor + 1f);
+                        currentEnemies[i].transform.localScale = scale;
                     }
                 }
                 break;
             case 2:
-                int rand = Random.Range(0, 4);
+                int pattern = Random.Range(0, 4);
                 // Records which fire pattern this summon showed so FireAttacks later fires the
                 // same pattern in the same order.
-                fireAttacks[fTime] = rand;
-                GameObject smk;
-                int tempi = 1;
+                fireAttacks[fireWaveIndex] = pattern;
+                GameObject spawned;
+                int side = 1;
                 if (Random.Range(0, 10) > 5)
-                    tempi = -1;
-                switch (rand)
+                    side = -1;
+                switch (pattern)
                 {
                     //0 - колонна, левый верхний угол
                     case 0:
                         if (!hard)
                         {
-                            smk = Instantiate(smkTrail, new Vector3(-1.78f, -1.79f, 0f), Quaternion.identity);
-                            smk.transform.localScale = new Vector3(smk.transform.localScale.x, smk.transform.localScale.y * -1f, 1f);
-                            smk.transform.Rotate(new Vector3(0f, 0f, -90f));
+                            spawned = Instantiate(smkTrail, new Vector3(-1.78f, -1.79f, 0f), Quaternion.identity);
+                            spawned.transform.localScale = new Vector3(spawned.transform.localScale.x, spawned.transform.localScale.y * -1f, 1f);
+                            spawned.transform.Rotate(new Vector3(0f, 0f, -90f));
                         }
                         else
                         {
-                            smk = Instantiate(blood1, new Vector3(Camera.main.transform.position.x + 7.4f * tempi, -2f), Quaternion.identity);
-                            if (tempi > 0)
-                                smk.GetComponent<Rigidbody2D>().velocity = new Vector2(-9 - currentStage / 4, 0);
+                            spawned = Instantiate(blood1, new Vector3(Camera.main.transform.position.x + 7.4f * side, -2f), Quaternion.identity);
+                            if (side > 0)
+                                spawned.GetComponent<Rigidbody2D>().velocity = new Vector2(-9 - currentStage / 4, 0);
                             else
                             {
-                                smk.transform.localScale = new Vector3(smk.transform.localScale.x * -1, smk.transform.localScale.y, 1f);
-                                smk.GetComponent<Rigidbody2D>().velocity = new Vector2(9 + currentStage / 4, 0);
+                                spawned.transform.localScale = new Vector3(spawned.transform.localScale.x * -1, spawned.transform.localScale.y, 1f);
+                                spawned.GetComponent<Rigidbody2D>().velocity = new Vector2(9 + currentStage / 4, 0);
                             }
                         }
                         break;
@@ -291,18 +291,18 @@ public class FinalBoss : MonoBehaviour
                     case 1:
                         if (!hard)
                         {
-                            smk = Instantiate(smkTrail, new Vector3(10.71f, -1.03f, 0f), Quaternion.identity);
-                            smk.transform.Rotate(new Vector3(0f, 0f, -90f));
+                            spawned = Instantiate(smkTrail, new Vector3(10.71f, -1.03f, 0f), Quaternion.identity);
+                            spawned.transform.Rotate(new Vector3(0f, 0f, -90f));
                         }
                         else
                         {
-                            smk = Instantiate(blood1, new Vector3(Camera.main.transform.position.x + 7.4f * tempi, -1f), Quaternion.identity);
-                            if (tempi > 0)
-                                smk.GetComponent<Rigidbody2D>().velocity = new Vector2(-9 - currentStage / 4, 0);
+                            spawned = Instantiate(blood1, new Vector3(Camera.main.transform.position.x + 7.4f * side, -1f), Quaternion.identity);
+                            if (side > 0)
+                                spawned.GetComponent<Rigidbody2D>().velocity = new Vector2(-9 - currentStage / 4, 0);
                             else
                             {
-                                smk.transform.localScale = new Vector3(smk.transform.localScale.x * -1, smk.transform.localScale.y, 1f);
-                                smk.GetComponent<Rigidbody2D>().velocity = new Vector2(9 + currentStage / 4, 0);
+                                spawned.transform.localScale = new Vector3(spawned.transform.localScale.x * -1, spawned.transform.localScale.y, 1f);
+                                spawned.GetComponent<Rigidbody2D>().velocity = new Vector2(9 + currentStage / 4, 0);
                             }
                         }
                         break;
@@ -313,18 +313,18 @@ public class FinalBoss : MonoBehaviour
                         {
                             for (int i = 0; i < 7; i++)
                             {
-                                smk = Instantiate(smkTrail, new Vector3(-1.65f + i * 1.1f, 4.16f, 0f), Quaternion.identity);
+                                spawned = Instantiate(smkTrail, new Vector3(-1.65f + i * 1.1f, 4.16f, 0f), Quaternion.identity);
                             }
                         }
                         else
                         {
-                            smk = Instantiate(blood2, new Vector3(Camera.main.transform.position.x + 7.4f * tempi, -1.53f), Quaternion.identity);
-                            if (tempi > 0)
-                                smk.GetComponent<Rigidbody2D>().velocity = new Vector2(-6 - currentStage / 4, 0);
+                            spawned = Instantiate(blood2, new Vector3(Camera.main.transform.position.x + 7.4f * side, -1.53f), Quaternion.identity);
+                            if (side > 0)
+                                spawned.GetComponent<Rigidbody2D>().velocity = new Vector2(-6 - currentStage / 4, 0);
                             else
                             {
-                                smk.transform.localScale = new Vector3(smk.transform.localScale.x * -1, smk.transform.localScale.y, 1f);
-                                smk.GetComponent<Rigidbody2D>().velocity = new Vector2(6 + currentStage / 4, 0);
+                                spawned.transform.localScale = new Vector3(spawned.transform.localScale.x * -1, spawned.transform.localScale.y, 1f);
+                                spawned.GetComponent<Rigidbody2D>().velocity = new Vector2(6 + currentStage / 4, 0);
                             }
                         }
                         break;
@@ -335,7 +335,7 @@ public class FinalBoss : MonoBehaviour
                         {
                             for (int i = 0; i < 7; i++)
                             {
-                                smk = Instantiate(smkTrail, new Vector3(10.65f - i * 1.1f, 4.16f, 0f), Quaternion.identity);
+                                spawned = Instantiate(smkTrail, new Vector3(10.65f - i * 1.1f, 4.16f, 0f), Quaternion.identity);
                             }
                         } else
                         {
@@ -345,11 +345,11 @@ public class FinalBoss : MonoBehaviour
                 }
                 if (!hard)
                 {
-                    // Delay is currentStage * 0.9 + 1.1 - fTime * 0.8 seconds, e.g. stage 2 gives
+                    // Delay is currentStage * 0.9 + 1.1 - fireWaveIndex * 0.8 seconds, e.g. stage 2 gives
                     // 3.8, 3.0 and 2.2 s, so all waves fire close together near the end of the
                     // cast.
-                    Invoke("FireAttacks", fTime * 0.1f + (currentStage + 1) * 0.9f - fTime * 0.9f + 0.2f);
-                    fTime++;
+                    Invoke("FireAttacks", fireWaveIndex * 0.1f + (currentStage + 1) * 0.9f - fireWaveIndex * 0.9f + 0.2f);
+                    fireWaveIndex++;
                 }
                 break;
             //3 - огонь везде
@@ -381,10 +381,10 @@ public class FinalBoss : MonoBehaviour
             //4 - туканы
             case 4:
                 if (!hard)
-                    del = Touc(0.3f);
+                    attackRoutine = Touc(0.3f);
                 else
-                    del = Touc(0.2f);
-                StartCoroutine(del);
+                    attackRoutine = Touc(0.2f);
+                StartCoroutine(attackRoutine);
                 break;
             case 5:
                 currentEnemies[0] = Instantiate(fire2, spawner.transform.position, Quaternion.identity);
@@ -439,9 +439,9 @@ public class FinalBoss : MonoBehaviour
                 break;
             case 1:
                 GameObject fb1 = Instantiate(fireBall, Camera.main.transform.position + new Vector3(5.9f, -2.2f, 10f), Quaternion.identity);
-                Vector3 lcl1 = fb1.transform.localScale;
-                lcl1.x *= -1;
-                fb1.transform.localScale = lcl1;
+                Vector3 scale = fb1.transform.localScale;
+                scale.x *= -1;
+                fb1.transform.localScale = scale;
                 fb1.GetComponent<Rigidbody2D>().velocity = new Vector2(-8f, 0f);
                 break;
             case 2:
@@ -472,12 +472,12 @@ public class FinalBoss : MonoBehaviour
     /// </summary>
     IEnumerator Wait(float time)
     {
-        int usr = 0;
-        while (usr < currentStage + 1)
+        int count = 0;
+        while (count < currentStage + 1)
         {
             anim.SetTrigger("summon");
             yield return new WaitForSeconds(time);
-            usr++;
+            count++;
         }
     }
     /// <summary>
@@ -486,42 +486,42 @@ public class FinalBoss : MonoBehaviour
     /// </summary>
     IEnumerator Touc(float time)
     {
-        int usr = 0;
-        while (usr < currentStage + 1)
+        int count = 0;
+        while (count < currentStage + 1)
         {
-            Vector3 kag;
+            Vector3 offset;
             if (!hard)
             {
-                kag = new Vector3(Random.Range(-6f, 6f), Random.Range(1f, 2.1f), 10f);
+                offset = new Vector3(Random.Range(-6f, 6f), Random.Range(1f, 2.1f), 10f);
             }
             else
             {
-                float yat = Random.Range(-2.1f, 2.1f);
-                float xat = Random.Range(-6f, 6f);
+                float offsetY = Random.Range(-2.1f, 2.1f);
+                float offsetX = Random.Range(-6f, 6f);
                 // Hard mode pushes low toucans to the right edge of the camera view.
-                if (yat <= -1f)
+                if (offsetY <= -1f)
                 {
-                    xat = Random.Range(4f, 6f);
+                    offsetX = Random.Range(4f, 6f);
                 }
-                kag = new Vector3(xat, yat, 10f);
+                offset = new Vector3(offsetX, offsetY, 10f);
             }
 
             Instantiate(poof,
-                Camera.main.transform.position + kag, Quaternion.identity);
-            GameObject potnik = Instantiate(toucan,
-                Camera.main.transform.position + kag,
+                Camera.main.transform.position + offset, Quaternion.identity);
+            GameObject newToucan = Instantiate(toucan,
+                Camera.main.transform.position + offset,
                 Quaternion.identity);
             if (hard)
-                potnik.GetComponent<SpriteRenderer>().color = new Color(1f, 0.13f, 0.16f, 0.78f);
+                newToucan.GetComponent<SpriteRenderer>().color = new Color(1f, 0.13f, 0.16f, 0.78f);
             else
-                potnik.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.78f);
-            potnik.GetComponent<DetectAttack>().range = 20;
-            potnik.GetComponent<DetectAttack>().cstm = 1.2f;
-            potnik.GetComponent<SpriteSwapDemo>().SpriteSheetName = "toucan 3";
-            potnik.GetComponent<EnemyColors>().locked = true;
-            currentEnemies[usr] = potnik;
+                newToucan.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.78f);
+            newToucan.GetComponent<DetectAttack>().range = 20;
+            newToucan.GetComponent<DetectAttack>().cstm = 1.2f;
+            newToucan.GetComponent<SpriteSwapDemo>().SpriteSheetName = "toucan 3";
+            newToucan.GetComponent<EnemyColors>().locked = true;
+            currentEnemies[count] = newToucan;
             yield return new WaitForSeconds(time);
-            usr++;
+            count++;
         }
     }
     /// <summary>

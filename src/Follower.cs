@@ -93,12 +93,12 @@ public class Follower : MonoBehaviour
 
     public void Shot()
     {
-        GameObject lol = Instantiate(bullet, spawner.transform.position, Quaternion.identity);
+        GameObject projectile = Instantiate(bullet, spawner.transform.position, Quaternion.identity);
         // The bullet goes the way the enemy faces: right at positive localScale.x, as Update
         // flips it toward the player.
         if (transform.localScale.x > 0)
-            lol.GetComponent<Rigidbody2D>().velocity = new Vector2(bulletSpeed, 0);
-        else lol.GetComponent<Rigidbody2D>().velocity = new Vector2(-1 * bulletSpeed, 0);
+            projectile.GetComponent<Rigidbody2D>().velocity = new Vector2(bulletSpeed, 0);
+        else projectile.GetComponent<Rigidbody2D>().velocity = new Vector2(-1 * bulletSpeed, 0);
     }
     public void Jump()
     {
@@ -106,15 +106,15 @@ public class Follower : MonoBehaviour
     }
     public void Damage()
     {
-        float kiknback = 0;
+        float attackType = 0;
         // The hit box scales with the current scale against baseScale, which must not be zero.
-        float scaleX = transform.localScale.y / baseScale;
+        float scale = transform.localScale.y / baseScale;
         // 256 is a layer mask that selects layer 8 only.
-        Collider2D[] cols = Physics2D.OverlapBoxAll(spawner.transform.position, damageArea * scaleX, 0,256);
+        Collider2D[] cols = Physics2D.OverlapBoxAll(spawner.transform.position, damageArea * scale, 0,256);
         for (int i = 0; i < cols.Length; i++)
         {
             if (cols[i].gameObject.GetComponent<HitPoints>() != null && cols[i].gameObject.GetComponent<HitPoints>().invul == false) {
-                cols[i].gameObject.GetComponent<HitPoints>().TakeDamage(damage, kiknback, 11, transform.localScale.x, string.Empty);
+                cols[i].gameObject.GetComponent<HitPoints>().TakeDamage(damage, attackType, 11, transform.localScale.x, string.Empty);
             }
         }
     }

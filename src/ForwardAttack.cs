@@ -7,8 +7,8 @@ public class ForwardAttack : MonoBehaviour
     public float time;
     GameObject target;
     public GameObject detector;
-    int k;
-    bool cd;
+    int playerContacts;
+    bool attackStarted;
 
     public AudioClip snd;
     void Start()
@@ -18,18 +18,18 @@ public class ForwardAttack : MonoBehaviour
 
     void Update()
     {
-        // k counts player trigger contacts; the dive starts once, the first time k reaches 1, and
-        // cd then freezes the count.
-        if (k == 1)
+        // playerContacts counts player trigger contacts; the dive starts once, the first time playerContacts reaches 1, and
+        // attackStarted then freezes the count.
+        if (playerContacts == 1)
         {
             if (needRotation)
             {
-                Vector3 lcl = transform.localScale;
-                lcl.y *= -1;
-                transform.localScale = lcl;
+                Vector3 scale = transform.localScale;
+                scale.y *= -1;
+                transform.localScale = scale;
             }
-            cd = true;
-            k = 2;
+            attackStarted = true;
+            playerContacts = 2;
             if (snd)
                 CustomAudio.PlayClipAt(snd, transform.position, 1);
             GetComponent<Animator>().SetBool("fly", true);
@@ -46,17 +46,17 @@ public class ForwardAttack : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.tag == "player" && cd == false)
+        if (collision.gameObject.tag == "player" && attackStarted == false)
         {
-            k++;
+            playerContacts++;
         }
     }
 
     void OnTriggerExit2D(Collider2D collision)
     {
-        if (collision.gameObject.tag == "player" && cd == false)
+        if (collision.gameObject.tag == "player" && attackStarted == false)
         {
-            k--;
+            playerContacts--;
         }
     }
 }

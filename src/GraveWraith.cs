@@ -10,15 +10,15 @@ public class GraveWraith : MonoBehaviour
     /// Set on the first qualifying touch so the unlock, amulet removal and ghost summon happen only
     /// once per scene load.
     /// </summary>
-    bool vata;
+    bool triggered;
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.tag == "player" && collision.gameObject.GetComponentInParent<HitPoints>() && vata==false)
+        if (collision.gameObject.tag == "player" && collision.gameObject.GetComponentInParent<HitPoints>() && triggered==false)
         {
             GameObject.Find("pointer").GetComponent<GameLogic>().unlocked = true;
-            vata = true;
+            triggered = true;
             Instantiate(poof, transform.position, Quaternion.identity);
-            galina = Instantiate(ghost, transform.position, Quaternion.identity);
+            currentGhost = Instantiate(ghost, transform.position, Quaternion.identity);
             Destroy(amulet);
             CustomAudio.PlayClipAt(sound, transform.position, 1);
             // Starts the despawn/respawn loop: Stop removes the ghost, then Spawn brings one back
@@ -34,10 +34,10 @@ public class GraveWraith : MonoBehaviour
     }
     void Stop()
     {
-        if (galina != null)
+        if (currentGhost != null)
         {
-            Instantiate(poof, galina.transform.position, Quaternion.identity);
-            Destroy(galina);
+            Instantiate(poof, currentGhost.transform.position, Quaternion.identity);
+            Destroy(currentGhost);
         }
         Invoke("Spawn", 5);
 
@@ -47,25 +47,25 @@ public class GraveWraith : MonoBehaviour
         float time = 8;
 
         int type = Random.Range(0, 3);
-        float a = 1;
-        float b = 1;
+        float xSign = 1;
+        float ySign = 1;
         // Random.Range(0, 10) yields 0 to 9, so values 6 to 9 flip the side, a 40% chance.
-        if (Random.Range(0, 10) > 5) { a = -1; }
-        if (Random.Range(0, 10) > 5) { b = -1; }
+        if (Random.Range(0, 10) > 5) { xSign = -1; }
+        if (Random.Range(0, 10) > 5) { ySign = -1; }
         // Integer Random.Range excludes the max: x offset is 3 or 4 and y offset is always 2, each
-        // signed by a or b.
-        Vector2 pos = new Vector2(Random.Range(3, 5) * a + player.transform.position.x, Random.Range(2, 3) * b + player.transform.position.y);
+        // signed by xSign or ySign.
+        Vector2 pos = new Vector2(Random.Range(3, 5) * xSign + player.transform.position.x, Random.Range(2, 3) * ySign + player.transform.position.y);
         // Type 2 appears almost directly above or below the player, 0.5 to 0.7 units across, and
         // lasts 5 seconds.
-        if (type == 2) { pos = new Vector2(Random.Range(0.5f, 0.7f) * a + player.transform.position.x, Random.Range(2, 3) * b + player.transform.position.y); time = 5; }
+        if (type == 2) { pos = new Vector2(Random.Range(0.5f, 0.7f) * xSign + player.transform.position.x, Random.Range(2, 3) * ySign + player.transform.position.y); time = 5; }
         if(type==1) { time = 5; }
         Instantiate(poof, pos, Quaternion.identity);
-        galina = Instantiate(ghost, pos, Quaternion.identity);
-        galina.GetComponent<MiniGhost>().type = type;
+        currentGhost = Instantiate(ghost, pos, Quaternion.identity);
+        currentGhost.GetComponent<MiniGhost>().type = type;
 
 
         Invoke("Stop", time);
     }
-    GameObject galina;
+    GameObject currentGhost;
     public GameObject player;
 }

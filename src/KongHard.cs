@@ -14,12 +14,12 @@ public class KongHard : MonoBehaviour
     public string state = "ready";
     public GameObject[] fruits;
     public GameObject cam;
-    bool vata;
+    bool fightStarted;
     public GameObject border;
     public GameObject[] monkey;
     public GameObject barrel;
     public GameObject spawner;
-    GameObject bochka;
+    GameObject thrownBarrel;
     public float thresh;
     HitPoints hp;
     bool cd;
@@ -48,14 +48,14 @@ public class KongHard : MonoBehaviour
         {
             rb.velocity = new Vector2(x, 0);
         }
-        // Runs once. vata stays true afterwards, so the arena lock, music switch and entry jump
+        // Runs once. fightStarted stays true afterwards, so the arena lock, music switch and entry jump
         // never repeat.
-        if(vata == false)
+        if(fightStarted == false)
         {
             if(target.transform.position.x > 9||boss2 == true)
             {
                 {
-                    vata = true;
+                    fightStarted = true;
                     cam.GetComponent<CameraShake>().enabled = true;
                     cam.GetComponent<PlayerCamera>().minX = cam.GetComponent<PlayerCamera>().maxX;
                     if(boss2 == false)
@@ -121,9 +121,9 @@ public class KongHard : MonoBehaviour
                     // them.
                     if((target.transform.position.x>transform.position.x&&transform.localScale.x < 0)||(target.transform.position.x < transform.position.x && transform.localScale.x>0))
                     {
-                        Vector3 gac = transform.localScale;
-                        gac.x = -1 * gac.x;
-                        transform.localScale = gac;
+                        Vector3 scale = transform.localScale;
+                        scale.x = -1 * scale.x;
+                        transform.localScale = scale;
                     }
                 }
                 else if (rand < 4)
@@ -158,8 +158,8 @@ public class KongHard : MonoBehaviour
         {
             int rand = Random.Range(0, fruits.Length);
             // Integer range, so the height above the camera is 5 or 6.
-            GameObject fruct = Instantiate(fruits[rand], new Vector3(Camera.main.transform.position.x + Random.Range(-6.8f,6.8f), Camera.main.transform.position.y + Random.Range(5, 7), 0), Quaternion.identity);
-            fruct.transform.localScale *= 1.5f;
+            GameObject fruit = Instantiate(fruits[rand], new Vector3(Camera.main.transform.position.x + Random.Range(-6.8f,6.8f), Camera.main.transform.position.y + Random.Range(5, 7), 0), Quaternion.identity);
+            fruit.transform.localScale *= 1.5f;
         }
     }
     void Cry()
@@ -173,23 +173,23 @@ public class KongHard : MonoBehaviour
         CustomAudio.PlayClipAt(Resources.Load<AudioClip>("new_sounds/monkeyRun"), target.transform.position);
         for (int i = 0; i < 8; i++)
         {
-            float purp = 0;
+            float yOffset = 0;
             if(boss2==true)
             {
-                purp = -0.5f;
+                yOffset = -0.5f;
             }
             // The integer range gives 0..9, so each minion has an even chance of being either
             // prefab. Spawn x is 20, 21 or 22.
             float rand = Random.Range(0,10);
             if(rand>4)
             {
-                GameObject purok = Instantiate(monkey[0], new Vector3(Random.Range(20, 23), Random.Range(-1.9f, -2f)+purp, 0), Quaternion.identity);
-                purok.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-10, -2), 0);
+                GameObject minion = Instantiate(monkey[0], new Vector3(Random.Range(20, 23), Random.Range(-1.9f, -2f)+yOffset, 0), Quaternion.identity);
+                minion.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-10, -2), 0);
             }
             else
             {
-                GameObject purok = Instantiate(monkey[1], new Vector3(Random.Range(20, 23), Random.Range(-1.1f, -0.1f)+purp, 0), Quaternion.identity);
-                purok.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-10, -2), 0);
+                GameObject minion = Instantiate(monkey[1], new Vector3(Random.Range(20, 23), Random.Range(-1.1f, -0.1f)+yOffset, 0), Quaternion.identity);
+                minion.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-10, -2), 0);
             }
         }
     }
@@ -213,24 +213,24 @@ public class KongHard : MonoBehaviour
     }
     void Bochka()
     {
-        bochka = Instantiate(barrel, spawner.transform.position, Quaternion.identity);
+        thrownBarrel = Instantiate(barrel, spawner.transform.position, Quaternion.identity);
         if(type == 0)
         {
-            bochka.GetComponent<Rigidbody2D>().gravityScale = 1;
-            bochka.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-5, -8), Random.Range(12, 20));
+            thrownBarrel.GetComponent<Rigidbody2D>().gravityScale = 1;
+            thrownBarrel.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-5, -8), Random.Range(12, 20));
         }
         else
         {
-            bochka.GetComponent<Rigidbody2D>().gravityScale = 1;
-            bochka.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-5, -8), Random.Range(12, 20));
+            thrownBarrel.GetComponent<Rigidbody2D>().gravityScale = 1;
+            thrownBarrel.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-5, -8), Random.Range(12, 20));
             // Only the type 1 barrel gets the bee death prefab.
-            bochka.GetComponent<Particles>().deathPrefab = bee;
+            thrownBarrel.GetComponent<Particles>().deathPrefab = bee;
         }
     }
     void Pora()
     {
-        bochka.GetComponent<Jumping>().enabled = true;
-        bochka.GetComponent<Jumping>().speed = new Vector2(0, 12);
+        thrownBarrel.GetComponent<Jumping>().enabled = true;
+        thrownBarrel.GetComponent<Jumping>().speed = new Vector2(0, 12);
     }
     /// <summary>
     /// Ends stomp, cry and throw animations and clears the throw type.
@@ -262,7 +262,7 @@ public class KongHard : MonoBehaviour
             // Landing from an entry jump or from a special pose returns to idle, but only once the
             // arena is active.
             if (state == "special" || state == "ready") {
-                if(vata == true)
+                if(fightStarted == true)
                 {
                     state = "idle";
                 }
@@ -318,13 +318,13 @@ public class KongHard : MonoBehaviour
         anim.SetBool("jump", true);
         // Horizontal speed scales with distance to the retreat spot. Example: at x = 5, (15.2 - 5)
         // * 1.15 = 11.73.
-        float fox = (15.2f - transform.position.x) * 1.15f;
-        float vox = 20;
+        float vx = (15.2f - transform.position.x) * 1.15f;
+        float vy = 20;
         if (boss2 == true) {
-            fox = (-4.52f - transform.position.x) * 1.1f;
-            vox = 22;
+            vx = (-4.52f - transform.position.x) * 1.1f;
+            vy = 22;
         }
-        rb.velocity = new Vector2(fox, vox);
+        rb.velocity = new Vector2(vx, vy);
     }
     public void SpawnWave() {
         Instantiate(Resources.Load<GameObject>("effects/soundWave"), transform.position + new Vector3(0, 0.9f, 0), Quaternion.identity);
@@ -332,9 +332,9 @@ public class KongHard : MonoBehaviour
     void Jump() {
         if((target.transform.position.x>transform.position.x&&transform.localScale.x < 0)||(target.transform.position.x < transform.position.x && transform.localScale.x>0))
         {
-            Vector3 gac = transform.localScale;
-            gac.x = -1 * gac.x;
-            transform.localScale = gac;
+            Vector3 scale = transform.localScale;
+            scale.x = -1 * scale.x;
+            transform.localScale = scale;
         }
         // "special" keeps Charge from acting until the landing resets the state to idle.
         state = "special";
@@ -347,7 +347,7 @@ public class KongHard : MonoBehaviour
     }
     public void CastEffect()
     {
-        GameObject purp = Instantiate(effet, transform.position, Quaternion.identity);
-        purp.transform.localScale *= 1.5f;
+        GameObject effect = Instantiate(effet, transform.position, Quaternion.identity);
+        effect.transform.localScale *= 1.5f;
     }
 }

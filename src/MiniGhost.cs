@@ -102,23 +102,23 @@ public class MiniGhost : MonoBehaviour
 
     void Shot()
     {
-        GameObject bull = Instantiate(bullet, spawner.transform.position, Quaternion.identity);
+        GameObject projectile = Instantiate(bullet, spawner.transform.position, Quaternion.identity);
         // Distance divided by 12, so dividing the offset by it gives speed 12; for example an
         // offset of (6, 8) gives len 10/12 and velocity (7.2, 9.6) before the y factor.
         float len = Mathf.Sqrt(Mathf.Pow(player.transform.position.x- transform.position.x, 2) + Mathf.Pow(player.transform.position.y - transform.position.y, 2))/12;
-        float yyy = (player.transform.position.y - transform.position.y) /len;
-        float xxx = (player.transform.position.x - transform.position.x) /len;
+        float vy = (player.transform.position.y - transform.position.y) /len;
+        float vx = (player.transform.position.x - transform.position.x) /len;
             // Vertical speed is scaled by 0.9, so shots land a little lower than straight at the
             // player.
-            bull.GetComponent<Rigidbody2D>().velocity = new Vector2(xxx, yyy*0.9f);
+            projectile.GetComponent<Rigidbody2D>().velocity = new Vector2(vx, vy*0.9f);
     }
 
     /// <summary>
     /// Called with the bool parameter name to clear, for example "shot" or "beam".
     /// </summary>
-    public void AnimationStop(string anima)
+    public void AnimationStop(string boolName)
     {
-        anim.SetBool(anima, false);
+        anim.SetBool(boolName, false);
     }
 
     void Flip()

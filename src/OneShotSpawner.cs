@@ -25,11 +25,11 @@ public class OneShotSpawner : MonoBehaviour
 
     void Spawn()
     {
-        GameObject boba = Instantiate(obj, transform.position, Quaternion.identity) as GameObject;
+        GameObject spawned = Instantiate(obj, transform.position, Quaternion.identity);
         // A zero speed keeps the prefab's own Particles speed.
         if (speed != Vector2.zero)
         {
-            boba.GetComponent<Particles>().speed = speed;
+            spawned.GetComponent<Particles>().speed = speed;
         }
         // One shot only: the spawner removes itself after spawning once.
         Destroy(gameObject);

@@ -79,29 +79,29 @@ public class PeriodicAttack : MonoBehaviour
             // Bullet size follows this object's y scale relative to baseScale; for example y 6
             // with base 3 doubles it.
             float scaleY = transform.localScale.y / baseScale;
-            GameObject bull = Instantiate(bullet, spawner.transform.position, Quaternion.identity) as GameObject;
-            bull.GetComponent<Bullets>().direct = direct;
-            bull.transform.localScale *= scaleY;
+            GameObject projectile = Instantiate(bullet, spawner.transform.position, Quaternion.identity);
+            projectile.GetComponent<Bullets>().direct = direct;
+            projectile.transform.localScale *= scaleY;
 
             // A nonzero damageArea is used here as the bullet velocity, not as a hit box.
             if (damageArea == Vector2.zero)
             {
                 if (speed == 0)
                 {
-                    bull.GetComponent<Rigidbody2D>().velocity = new Vector2(bull.GetComponent<Bullets>().speed * direct, bull.GetComponent<Bullets>().vspeed);
+                    projectile.GetComponent<Rigidbody2D>().velocity = new Vector2(projectile.GetComponent<Bullets>().speed * direct, projectile.GetComponent<Bullets>().vspeed);
                 }
                 else
                 {
-                    bull.GetComponent<Rigidbody2D>().velocity = new Vector2(speed * direct, vSpeed);
+                    projectile.GetComponent<Rigidbody2D>().velocity = new Vector2(speed * direct, vSpeed);
                 }
             }
             else
             {
-                bull.GetComponent<Rigidbody2D>().velocity = new Vector2(damageArea.x * direct, damageArea.y);
+                projectile.GetComponent<Rigidbody2D>().velocity = new Vector2(damageArea.x * direct, damageArea.y);
             }
 
 
-            Destroy(bull, bull.GetComponent<Bullets>().destroyTime);
+            Destroy(projectile, projectile.GetComponent<Bullets>().destroyTime);
         }
     }
 
@@ -128,27 +128,26 @@ public class PeriodicAttack : MonoBehaviour
             }
 
             float scaleY = transform.localScale.y / baseScale;
-            GameObject bull = Instantiate(bullet, spawner.transform.position, Quaternion.identity) as GameObject;
-            bull.transform.localScale *= scaleY;
-            bull.GetComponent<Bullets>().direct = direct;
+            GameObject projectile = Instantiate(bullet, spawner.transform.position, Quaternion.identity);
+            projectile.transform.localScale *= scaleY;
+            projectile.GetComponent<Bullets>().direct = direct;
 
             if (aim)
             {
                 if (target != null)
                 {   //доп скорость
-                    float dopm = 0;
-                    if (range == 22.12f) dopm = 2;
+                    float extraLift = 0;
+                    if (range == 22.12f) extraLift = 2;
 
                     // x speed is 1.5 times the horizontal gap plus jitter, and y is 5 to 7 from
-                    // the integer Random.Range, plus dopm.
-                    Vector2 gg = new Vector2((Mathf.Abs(target.transform.position.x - transform.position.x) * 1.5f + Random.Range(-1f, 1f)) * direct, Random.Range(5, 8) + dopm);
-                    bull.GetComponent<Rigidbody2D>().velocity = gg;
-                    Destroy(bull, bull.GetComponent<Bullets>().destroyTime);
+                    // the integer Random.Range, plus extraLift.
+                    projectile.GetComponent<Rigidbody2D>().velocity = new Vector2((Mathf.Abs(target.transform.position.x - transform.position.x) * 1.5f + Random.Range(-1f, 1f)) * direct, Random.Range(5, 8) + extraLift);
+                    Destroy(projectile, projectile.GetComponent<Bullets>().destroyTime);
                 }
             }
             else
             {
-                bull.GetComponent<Rigidbody2D>().velocity = new Vector2(bull.GetComponent<Bullets>().speed * direct, vSpeed);
+                projectile.GetComponent<Rigidbody2D>().velocity = new Vector2(projectile.GetComponent<Bullets>().speed * direct, vSpeed);
             }
         }
     }
@@ -177,13 +176,13 @@ public class PeriodicAttack : MonoBehaviour
         if (minecart)
         {
             // Layer 20 colliders take the hit through a HitPoints component on a parent.
-            Collider2D[] hitted = Physics2D.OverlapBoxAll(spawner.transform.position, damageArea * scaleY, 0, 1 << 20);
-            for (int i = 0; i < hitted.Length; i++)
+            Collider2D[] minecartHits = Physics2D.OverlapBoxAll(spawner.transform.position, damageArea * scaleY, 0, 1 << 20);
+            for (int i = 0; i < minecartHits.Length; i++)
             {
                 Debug.Log("1111111");
-                if (!hitted[i].gameObject.GetComponentInParent<HitPoints>().invul)
+                if (!minecartHits[i].gameObject.GetComponentInParent<HitPoints>().invul)
                 {
-                    hitted[i].gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, direct, 11, transform.localScale.x,string.Empty);
+                    minecartHits[i].gameObject.GetComponentInParent<HitPoints>().TakeDamage(damage, direct, 11, transform.localScale.x,string.Empty);
                 }
             }
         }

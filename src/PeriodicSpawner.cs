@@ -43,11 +43,11 @@ public class PeriodicSpawner : MonoBehaviour
         GameObject obj;
         if (spawner == null)
         {
-            obj = Instantiate(spawn, transform.position, Quaternion.identity) as GameObject;
+            obj = Instantiate(spawn, transform.position, Quaternion.identity);
         }
         else
         {
-            obj = Instantiate(spawn, spawner.transform.position, Quaternion.identity) as GameObject;
+            obj = Instantiate(spawn, spawner.transform.position, Quaternion.identity);
         }
 
         if (stoneRandomizer)
@@ -57,11 +57,11 @@ public class PeriodicSpawner : MonoBehaviour
         }
     }
 
-    void AnimReset(string aan)
+    void AnimReset(string boolName)
     {
         if (anim)
         {
-            anim.SetBool(aan, false);
+            anim.SetBool(boolName, false);
         }
     }
 

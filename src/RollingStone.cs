@@ -3,7 +3,7 @@ using UnityEngine;
 public class RollingStone : MonoBehaviour
 {
     Rigidbody2D rb;
-    int gavno = -1;
+    int direction = -1;
     /// <summary>
     /// True at start, so ground hits before Sergey runs never reverse direction.
     /// </summary>
@@ -16,14 +16,14 @@ public class RollingStone : MonoBehaviour
     void Update()
     {
 
-        rb.velocity = new Vector2(11 * gavno, rb.velocity.y);
+        rb.velocity = new Vector2(11 * direction, rb.velocity.y);
 
     }
     private void OnCollisionEnter2D(Collision2D collision)
     {
         if (collision.gameObject.tag == "ground" && !cd)
         {
-            gavno *= -1;
+            direction *= -1;
             cd = true;
             // Invoke looks up Sergey by this exact method name.
             Invoke("Sergey", 1);

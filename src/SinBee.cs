@@ -3,13 +3,13 @@ using UnityEngine;
 public class SinBee : MonoBehaviour
 {
     public float a;
-    float Ystart;
+    float startY;
     public float x;
     // Start is called before the first frame update
     void Start()
     {
        
-        Ystart = transform.position.y;
+        startY = transform.position.y;
     }
 
     // Update is called once per frame
@@ -17,8 +17,8 @@ public class SinBee : MonoBehaviour
     {
         // One full wave takes about 210 frames (2π / 0.03).
         x = x + 0.03f;
-        // Height stays within Ystart ± a.
-        transform.position = new Vector3(transform.position.x + 0.03f , Ystart+ Mathf.Sin(x)*a, transform.position.z);
+        // Height stays within startY ± a.
+        transform.position = new Vector3(transform.position.x + 0.03f , startY+ Mathf.Sin(x)*a, transform.position.z);
 
     }
 }

@@ -11,10 +11,10 @@ public class Swamp : MonoBehaviour {
 	public GameObject pointer;
 	public GameObject gem;
 
-	private bool cada;
+	private bool attacksSpedUp;
 
 	private float speed = 12f;
-	private float boris = 3f;
+	private float waveSpeed = 3f;
 	private float coef = 1;
 
 	void Start () {
@@ -45,11 +45,11 @@ public class Swamp : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		// When the gem is gone, attacks speed up from every 5 s to every 3 s; cada makes the
+		// When the gem is gone, attacks speed up from every 5 s to every 3 s; attacksSpedUp makes the
 		// restart happen once instead of every frame.
 		if (gem == null) {
-			if (!cada) {
-				cada = true;
+			if (!attacksSpedUp) {
+				attacksSpedUp = true;
 				CancelInvoke ("Attack");
 				InvokeRepeating ("Attack", 3f, 3f);
 			}			
@@ -68,11 +68,11 @@ public class Swamp : MonoBehaviour {
 
 			wasp.transform.localScale = new Vector3 (x, Mathf.Abs(x), 1);
 		}
-		// Only Garmonic sets boris below 2 and Stop puts it back to 3, so this wave motion runs
+		// Only Garmonic sets waveSpeed below 2 and Stop puts it back to 3, so this wave motion runs
 		// only during that pattern; Change flips coef each second to turn the climb into a fall.
-		if (boris < 2) {
-			boris -= Time.deltaTime*coef*2;
-			rb.velocity = new Vector2 (rb.velocity.x, boris * 9);
+		if (waveSpeed < 2) {
+			waveSpeed -= Time.deltaTime*coef*2;
+			rb.velocity = new Vector2 (rb.velocity.x, waveSpeed * 9);
 		}
 	}
 
@@ -94,14 +94,14 @@ public class Swamp : MonoBehaviour {
 
 	void Diag() {
 		if (wasp!=null) {
-			float i = 1;
+			float side = 1;
 			if (!right) {
-				i = -1;
+				side = -1;
 			}
-			float j = Random.Range (3f, 7f) * i;
-			float k = Random.Range (6f, 8f) * i;
+			float offsetX = Random.Range (3f, 7f) * side;
+			float offsetY = Random.Range (6f, 8f) * side;
 
-			wasp.transform.position = Camera.main.transform.position + new Vector3 (j, k, 10);
+			wasp.transform.position = Camera.main.transform.position + new Vector3 (offsetX, offsetY, 10);
 
 			// Flight time is the distance to a point just above the player divided by 9 (speed
 			// times 0.75).
@@ -125,8 +125,8 @@ public class Swamp : MonoBehaviour {
 
 
 			wasp.transform.position = new Vector3 (Camera.main.transform.position.x + (8+Random.Range(0f,2f))*x*-1, target.transform.position.y + 0.5f, 0);
-			boris = 1;
-			wasp.GetComponent<Rigidbody2D> ().velocity = new Vector2 (x * speed * 0.6f, boris * 9);
+			waveSpeed = 1;
+			wasp.GetComponent<Rigidbody2D> ().velocity = new Vector2 (x * speed * 0.6f, waveSpeed * 9);
 			Invoke ("Stop", 5);
 			InvokeRepeating ("Change", 1, 1);
 		}
@@ -134,7 +134,7 @@ public class Swamp : MonoBehaviour {
 
 	void Stop() {
 		CancelInvoke ("Change");
-		boris = 3;
+		waveSpeed = 3;
 		if (wasp!=null) {
 			wasp.GetComponent<Rigidbody2D> ().velocity = new Vector2 (0, 0);
 			wasp.transform.position = new Vector3 (-100f, -100f, 0);

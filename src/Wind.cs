@@ -9,7 +9,7 @@ public class Wind : MonoBehaviour {
 	public GameObject leaf;
 	public AudioClip snd;
 
-	private int k = -1;
+	private int direction = -1;
 
 	// Use this for initialization
 	void Start () {
@@ -23,12 +23,12 @@ public class Wind : MonoBehaviour {
 
 	void Change() {
 		parc.Play ();
-		// k starts at -1 and flips before use, so the first gust blows toward +x and later ones
+		// direction starts at -1 and flips before use, so the first gust blows toward +x and later ones
 		// alternate.
-		k*=-1;
-		scr.wind = new Vector2(1.5f*k,0);
+		direction*=-1;
+		scr.wind = new Vector2(1.5f*direction,0);
 
-		if (k == -1) {
+		if (direction == -1) {
 			ParticleSystem.ShapeModule shape = parc.shape;
 			shape.position = new Vector3 (-15.2f, 0, 0);
 			shape.rotation = new Vector3 (0, -10.22f, 0);
@@ -56,7 +56,7 @@ public class Wind : MonoBehaviour {
 	void LeafSpawn() {
 		GameObject g;
 		// Leaves start on the upwind side, 8 to 10 units from this object, and fly with the wind.
-		if (k < 0) {
+		if (direction < 0) {
 			g = Instantiate (leaf, new Vector3 (transform.position.x + Random.Range (8f, 10f), transform.position.y + Random.Range (-4f, 4f), 0), Quaternion.identity);
 		} else {
 			g = Instantiate (leaf, new Vector3 (transform.position.x - Random.Range (8f, 10f), transform.position.y + Random.Range (-4f, 4f), 0), Quaternion.identity);
@@ -64,7 +64,7 @@ public class Wind : MonoBehaviour {
 
 
 		// The integer overload gives speeds 6 to 11.
-		g.GetComponent<Rigidbody2D> ().velocity = new Vector2 (Random.Range (6, 12) * k, Random.Range (-1f, 2f));
+		g.GetComponent<Rigidbody2D> ().velocity = new Vector2 (Random.Range (6, 12) * direction, Random.Range (-1f, 2f));
 	}
 
 }

@@ -220,6 +220,8 @@ namespace UnityEngine
 
 	public struct Mathf
 	{
+		public const float Deg2Rad = (float)(Math.PI / 180);
+		public const float Rad2Deg = (float)(180 / Math.PI);
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int value) { return Math.Abs(value); }
 		public static float Atan(float f) { return (float)Math.Atan(f); }
