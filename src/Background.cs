@@ -12,7 +12,7 @@ public class Background : MonoBehaviour {
     public float maxDistance; //背景的最大视距,投影距离
     float current; //由近至远，由系数得出的位置偏移
     public GameObject[] clouds;
-    float[] speed;
+    float[] offsetX;
     public bool noClouds;
 
     int direction = 1;
@@ -29,7 +29,7 @@ public class Background : MonoBehaviour {
         // e.g. maxDistance 100 and start x 0 give current 0.5 at x 50.
         distance = maxDistance - transform.position.x; //获取视距
         // Sized for ten entries, so back must not hold more than ten objects.
-        speed = new float[10];
+        offsetX = new float[10];
 
         for (int i = 0; i < back.Length; i++) {
             if (back[i] == null) {
@@ -46,7 +46,7 @@ public class Background : MonoBehaviour {
         for (int i = 0; i < back.Length; i++) {
             // A cloud more than 10 units from the camera has left the view and is replaced on the
             // spawn side.
-            if (Mathf.Abs(speed[i]) > 10) {
+            if (Mathf.Abs(offsetX[i]) > 10) {
                 Destroy(back[i]);
                 CloudCreate(i);
             }
@@ -58,13 +58,13 @@ public class Background : MonoBehaviour {
         if (Time.timeScale != 0) {
             for (int i = 0; i < back.Length; i++) {
                 //距离/远近不同的速度
-                int t = 5;
+                int layerCount = 5;
                 if (noClouds) {
-                    t = 7;
+                    layerCount = 7;
                 }
                 // The first five entries, or seven with noClouds, are parallax layers; the rest
                 // are drifting clouds.
-                if (i < t && back[i] != null) {
+                if (i < layerCount && back[i] != null) {
                     if (!ignoreY) {
                         back[i].transform.position =
                         transform.position + new Vector3(-1 * coef[i] * current, y[i], 10f);
@@ -74,10 +74,10 @@ public class Background : MonoBehaviour {
                     }
                 } else {
                     // With coef 4.5 the cloud moves 0.0065 units per frame against direction.
-                    speed[i] -= 0.065f * coef[i] / 45f * direction;
+                    offsetX[i] -= 0.065f * coef[i] / 45f * direction;
                     if (back[i] != null) {
                         back[i].transform.position = transform.position
-                        + new Vector3(-1 * current + speed[i], y[i], 10f); //反方向带动背景物  //新的x位置（方向偏移角）　偏移位置　　系数　　类别偏移 / 偏移量： 偏移幅度
+                        + new Vector3(-1 * current + offsetX[i], y[i], 10f); //反方向带动背景物  //新的x位置（方向偏移角）　偏移位置　　系数　　类别偏移 / 偏移量： 偏移幅度
                     }
                 }
             }
@@ -86,12 +86,12 @@ public class Background : MonoBehaviour {
 
     void CloudCreate(int index) {
         // Spawns just inside the respawn limit of 10, so it crosses the whole view first.
-        float cfx = 9.9f * direction;
+        float spawnX = 9.9f * direction;
         float height = Random.Range(1, 3.5f);
-        back[index] = Instantiate(clouds[Random.Range(0, clouds.Length)], transform.position + new Vector3(cfx, height, 10f), Quaternion.identity);
+        back[index] = Instantiate(clouds[Random.Range(0, clouds.Length)], transform.position + new Vector3(spawnX, height, 10f), Quaternion.identity);
         if (darkClouds) { back[index].GetComponent<SpriteRenderer>().color = new Color(0.5f, 0.38f, 0.38f); }
         y[index] = height;
         coef[index] = Random.Range(1f, 5f);
-        speed[index] = cfx;
+        offsetX[index] = spawnX;
     }
 }

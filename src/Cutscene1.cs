@@ -36,35 +36,35 @@ public class Cutscene1 : MonoBehaviour {
 	}
 
 	public void Fade(int dir) {
-		// kkk is shared, so a Fade started mid-fade also turns the remaining steps of the earlier
+		// fadeDir is shared, so a Fade started mid-fade also turns the remaining steps of the earlier
 		// one.
-		kkk = dir;
+		fadeDir = dir;
 		for (int i = 0; i < 100; i++) {
 			Invoke ("Fade2", i * 0.01f);
 		}
 	}
 
 	void Fade2() {
-		fading.maskValue += kkk * 0.01f;
+		fading.maskValue += fadeDir * 0.01f;
 	}
 
 	void Udar() {
 		CustomAudio.PlayClipAt (sonic, plane.transform.position, 1f);
-		GameObject g = Instantiate (laga, new Vector3 (5f, 2f, 0f), Quaternion.identity) as GameObject;
+		GameObject g = Instantiate (laga, new Vector3 (5f, 2f, 0f), Quaternion.identity);
 		g.transform.localScale = new Vector3 (1f, 1f, 1f);
 		Gnom ();
 	}
 
 	void Udar2() {
 		CustomAudio.PlayClipAt (sonic, plane.transform.position, 1f);
-		GameObject g = Instantiate (laga, new Vector3 (-1.78f, 2f, 0f), Quaternion.identity) as GameObject;
+		GameObject g = Instantiate (laga, new Vector3 (-1.78f, 2f, 0f), Quaternion.identity);
 		g.transform.localScale = new Vector3 (1f, 1f, 1f);
 		Gnom ();
 	}
 
 	void Udar3() {
 		CustomAudio.PlayClipAt (sonic, transform.position, 1f);
-		GameObject g = Instantiate (laga, new Vector3 (-2.63f, 3.85f, 0f), Quaternion.identity) as GameObject;
+		GameObject g = Instantiate (laga, new Vector3 (-2.63f, 3.85f, 0f), Quaternion.identity);
 		Gnom ();
 	}
 
@@ -81,7 +81,7 @@ public class Cutscene1 : MonoBehaviour {
 		fire.GetComponent<SpriteRenderer> ().enabled = true;
 		var em = gnomik.emission;
 		em.enabled = true;
-		// Seven flips starting from k = 0.3 leave the plane moving at -0.3 by 10.47 s, until Fail
+		// Seven flips starting from zigZagSpeed = 0.3 leave the plane moving at -0.3 by 10.47 s, until Fail
 		// zeroes its velocity at 11 s.
 		ZigZag ();
 		Invoke ("ZigZag", .3f);
@@ -95,8 +95,8 @@ public class Cutscene1 : MonoBehaviour {
 	}
 
 	void ZigZag() {
-		k *= -1f;
-		plane.GetComponent<Rigidbody2D> ().velocity = new Vector2 (0f, k);
+		zigZagSpeed *= -1f;
+		plane.GetComponent<Rigidbody2D> ().velocity = new Vector2 (0f, zigZagSpeed);
 	}
 
 	void Fail() {
@@ -118,18 +118,18 @@ public class Cutscene1 : MonoBehaviour {
 		SceneManager.LoadScene ("menu");
 	}
 
-	private float k = 0.3f;
-	private int kkk = 1;
+	private float zigZagSpeed = 0.3f;
+	private int fadeDir = 1;
 
-	private bool cd = false;
+	private bool skipped = false;
 
 	// Update is called once per frame
 	void Update () {
 		if (Input.GetKey (CustomInput.keys [7]) || Input.GetAxisRaw ("Menu") != 0) {
-			// cd lets the skip run only once while the key is held.
-			if (!cd) {
+			// skipped lets the skip run only once while the key is held.
+			if (!skipped) {
 				Invoke ("Sranina", 1.5f);
-				cd = true;
+				skipped = true;
 				Vpered ();
 			}
 		}

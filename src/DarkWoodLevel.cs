@@ -73,23 +73,23 @@ public class DarkWoodLevel : MonoBehaviour
 
     void Spawn()
     {
-        GameObject pir = Instantiate(piranha, pos, Quaternion.identity);
-        if (pir.GetComponent<Jumping>())
+        GameObject fish = Instantiate(piranha, pos, Quaternion.identity);
+        if (fish.GetComponent<Jumping>())
         {
-            pir.GetComponent<Jumping>().speed.y = 6;
+            fish.GetComponent<Jumping>().speed.y = 6;
         }
-        pir.transform.localScale *= 1.5f;
+        fish.transform.localScale *= 1.5f;
         if (water != null)
         {
-            GameObject wat = Instantiate(water, pos, Quaternion.identity);
+            GameObject splash = Instantiate(water, pos, Quaternion.identity);
             float size = 1;
-            if (wat.GetComponent<SpriteRenderer>())
+            if (splash.GetComponent<SpriteRenderer>())
             {
                 // The splash is scaled by its own width plus 0.5, so a 2-unit sprite gets a 2.5x
                 // scale.
-                size = wat.GetComponent<SpriteRenderer>().bounds.size.x + 0.5f;
+                size = splash.GetComponent<SpriteRenderer>().bounds.size.x + 0.5f;
             }
-            wat.transform.localScale *= size;
+            splash.transform.localScale *= size;
         }
     }
 }

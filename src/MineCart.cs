@@ -136,24 +136,24 @@ public class MineCart : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float mod=1;
+		float speedMod=1;
 		if (!anim.GetBool("duck")) {
 			// Holding the facing direction speeds the cart up to 1.5x. Holding the opposite
 			// direction slows it to 0.5x. Ducking ignores both.
 			if (Input.GetKey (CustomInput.keys [3]) && transform.localScale.x > 0
 				|| Input.GetKey(CustomInput.keys[2]) && transform.localScale.x < 0
 				|| Input.GetAxis("Horizontal") != 0 && transform.localScale.x / Input.GetAxis("Horizontal")>0) {
-				mod = 1.5f;
+				speedMod = 1.5f;
 			} else if (Input.GetKey (CustomInput.keys [2]) && transform.localScale.x > 0
 				|| Input.GetKey(CustomInput.keys[3]) && transform.localScale.x < 0
 				|| Input.GetAxis("Horizontal") != 0 && transform.localScale.x / Input.GetAxis("Horizontal")<0) {
-				mod = 0.5f;
+				speedMod = 0.5f;
 			}
 		}
 		if (rb.gravityScale == 0 && Input.GetKey (CustomInput.keys [1])) {
 			anim.SetBool("duck", true);
 			anim2.SetBool("duck", true);
-			mod=0.5f;
+			speedMod=0.5f;
 		} else {
 			anim.SetBool ("duck", false);
 			anim2.SetBool ("duck", false);
@@ -172,7 +172,7 @@ public class MineCart : MonoBehaviour {
 		}
 		// Hidden during a tube transition, the cart is not driven, so it stays still.
 		if (rb.gravityScale == 0 && GetComponent<SpriteRenderer>().enabled==true) {
-			rb.velocity = new Vector2 (speed.x * mod, speed.y*mod);
+			rb.velocity = new Vector2 (speed.x * speedMod, speed.y*speedMod);
 		}
 	}
 

@@ -11,14 +11,14 @@ using UnityEngine;
     public GameObject bug;
 
     public float period;
-    int type;
+    int spawnCount;
     GameObject current;
     public GameObject megacoin;
-    GameObject papka;
+    GameObject pointer;
 
     void Start()
     {
-        papka = GameObject.Find("pointer");
+        pointer = GameObject.Find("pointer");
         // Monkey releases are chained: Setup1 at 11 s, then 11, 10 and 7 s between the later ones.
         Invoke("Setup1", 11);
         Invoke("Spawn", 10);
@@ -29,20 +29,20 @@ using UnityEngine;
     void Coin()
     {
       // Megacoins appear only while the level timer reads below 61.
-      if  (papka.GetComponent<GameLogic>().currentTime<61)
+      if  (pointer.GetComponent<GameLogic>().currentTime<61)
         Instantiate(megacoin, new Vector3(1.55f, 4.9f, 0), Quaternion.identity);
     }
 
     void Spawn()
     {
-        GameObject toadd = Instantiate(toad, new Vector3(8.42f, 4.8f, 0), Quaternion.identity);
-        Jumping jump = toadd.GetComponent<Jumping>();
+        GameObject newToad = Instantiate(toad, new Vector3(8.42f, 4.8f, 0), Quaternion.identity);
+        Jumping jump = newToad.GetComponent<Jumping>();
         jump.speed = new Vector2(3f, 4f);
         jump.jumps = 38;
         jump.right = false;
         jump.dontJumpOnStart = true;
-        // type is counted here but not read by this class.
-        type++;
+        // spawnCount is counted here but not read by this class.
+        spawnCount++;
 
         // The delay shrinks by 1 per spawn until it is no longer above 6, so it never goes below 6
         // unless it started lower.
@@ -65,8 +65,7 @@ using UnityEngine;
             v = new Vector2(-0.6f, 0.88f);
         else
             v = new Vector2(-0.92f, 2.7f);
-        GameObject boba = Instantiate(firetoad, v, Quaternion.identity);
-        boba.GetComponent<HitPoints>().maxHP = 4;      
+        Instantiate(firetoad, v, Quaternion.identity).GetComponent<HitPoints>().maxHP = 4;      
     }
 
 

@@ -14,11 +14,11 @@ using UnityEngine;
     int type;
     GameObject current;
     public GameObject megacoin;
-    GameObject papka;
+    GameObject pointer;
 
     void Start()
     {
-        papka = GameObject.Find("pointer");
+        pointer = GameObject.Find("pointer");
         // Monkeys drop at 15 s, then 15, 12 and 10 s apart.
         Invoke("Setup1", 15);
         // The first spawn waits one full period, read from the inspector value.
@@ -29,7 +29,7 @@ using UnityEngine;
     void Coin()
     {
      // Coins appear every 10 s, but only while currentTime is below 71.
-     if  (papka.GetComponent<GameLogic>().currentTime<71)
+     if  (pointer.GetComponent<GameLogic>().currentTime<71)
         Instantiate(megacoin, new Vector3(1.55f, 4.9f, 0), Quaternion.identity);
     }
 
@@ -40,11 +40,11 @@ using UnityEngine;
         switch (type)
         {
             case 0:
-                GameObject toadd = Instantiate(toad, new Vector3(-4.73f, 4.8f, 0), Quaternion.identity);
-                Jumping jump = toadd.GetComponent<Jumping>();
+                GameObject newToad = Instantiate(toad, new Vector3(-4.73f, 4.8f, 0), Quaternion.identity);
+                Jumping jump = newToad.GetComponent<Jumping>();
                 // maxHP is set just after Instantiate; whether it takes effect depends on when
                 // HitPoints reads it.
-                toadd.GetComponent<HitPoints>().maxHP = 4;
+                newToad.GetComponent<HitPoints>().maxHP = 4;
                 jump.speed = new Vector2(6f, 6f);
                 jump.jumps = 5;
                 jump.right = true;
@@ -54,18 +54,18 @@ using UnityEngine;
                 break;
 
             case 1:
-                GameObject boba = Instantiate(firetoad, new Vector3(8.31f, 4.8f, 0), Quaternion.identity);
+                Instantiate(firetoad, new Vector3(8.31f, 4.8f, 0), Quaternion.identity);
                 type++;
                 break;
 
             case 2:
  
-                GameObject bogg = Instantiate(bug, new Vector3(9.19f, -1.59f, 0), Quaternion.identity);
-                HoverPlatform hop = bogg.GetComponent<HoverPlatform>();
-                bogg.GetComponent<HitPoints>().maxHP = 4;
+                GameObject newBug = Instantiate(bug, new Vector3(9.19f, -1.59f, 0), Quaternion.identity);
+                HoverPlatform hover = newBug.GetComponent<HoverPlatform>();
+                newBug.GetComponent<HitPoints>().maxHP = 4;
             // The bug hovers across 20 units to the left, one pass every 3 seconds.
-            hop.range = new Vector2(-20f, 0);
-            hop.time = 3f;
+            hover.range = new Vector2(-20f, 0);
+            hover.time = 3f;
                 type = 0;
                 break;
         }

@@ -79,20 +79,20 @@ public class River : MonoBehaviour {
 
 	public AudioClip dropsound;
     // button icons for the end screen
-    private Texture2D buttonX;
-    private Texture2D buttonY;
-    // wrc - new entry texture
-    private Texture2D wrc;
+    private Texture2D buttonA;
+    private Texture2D buttonB;
+    // newEntryIcon - new entry texture
+    private Texture2D newEntryIcon;
 	// victory run through cutscene started
 
-	private bool povidlo;
-	// gexich - false crocodile
-	private GameObject gexich;
-    // karasPos - point where the carp jumps out
-    private Vector3 karasPos;
+	private bool victoryStarted;
+	// falseCrocodile - false crocodile
+	private GameObject falseCrocodile;
+    // carpPos - point where the carp jumps out
+    private Vector3 carpPos;
 
-    // latsSpeed - velocity of lastecki
-    private float latsSpeed;
+    // lasteckiSpeed - velocity of lastecki
+    private float lasteckiSpeed;
 
 	// lastecki - body moved during the ending
 	public Rigidbody2D lastecki;
@@ -110,30 +110,30 @@ public class River : MonoBehaviour {
 
 	// false croco 1
 	void Gex1(){
-		gexich = Instantiate(gex, new Vector3(-10.75f, 14.47f, 0f), Quaternion.identity) as GameObject;
+		falseCrocodile = Instantiate(gex, new Vector3(-10.75f, 14.47f, 0f), Quaternion.identity);
 		// Gets the same name as the normal crocodile so the victory code finds it too.
-		gexich.name = "croco";
-		gexich.GetComponent<Rigidbody2D>().velocity = new Vector2(1.6f, 0);
+		falseCrocodile.name = "croco";
+		falseCrocodile.GetComponent<Rigidbody2D>().velocity = new Vector2(1.6f, 0);
 		Invoke ("Gex2", 2f);
 	}
 
 	// false croco 2
 	void Gex2(){
-		gexich.GetComponent<Rigidbody2D>().velocity = new Vector2(0.75f, 0);
+		falseCrocodile.GetComponent<Rigidbody2D>().velocity = new Vector2(0.75f, 0);
 	}
 
 	void SteamCoins(){
 		// Pushes the achCoins count to the COINS stat, only when it is larger than the stored one.
-		float Coinage = PlayerPrefs.GetInt ("achCoins");
-		if (Coinage > Steam_Events.GetStats("COINS")) {
-			Steam_Events.SetStats ("COINS", Coinage, false);
+		float totalCoins = PlayerPrefs.GetInt ("achCoins");
+		if (totalCoins > Steam_Events.GetStats("COINS")) {
+			Steam_Events.SetStats ("COINS", totalCoins, false);
 		}
 	}
 
 	void Start () {
         // button linking for encounter
-        buttonX = Resources.Load<Texture2D>("ButtonA");
-        buttonY = Resources.Load<Texture2D>("ButtonB");
+        buttonA = Resources.Load<Texture2D>("ButtonA");
+        buttonB = Resources.Load<Texture2D>("ButtonB");
         for (int j=0; j < baclground.Length; j++){
 			baclground[j].GetComponent<Rigidbody2D>().velocity = new Vector2(-0.05f-j*0.025f, 0);
 		}
@@ -174,7 +174,7 @@ public class River : MonoBehaviour {
 	// resets the texture
     void Writing()
     {
-        wrc = null;
+        newEntryIcon = null;
     }
 
 	// acknowledges surviving the level first time around
@@ -185,7 +185,7 @@ public class River : MonoBehaviour {
         if (PlayerPrefs.GetInt("lvl5book") != 1)
         {
             PlayerPrefs.SetInt("lvl5book", 1);
-            wrc = Resources.Load<Texture2D>("new_entry");
+            newEntryIcon = Resources.Load<Texture2D>("new_entry");
             CustomAudio.PlayClipAt(Resources.Load<AudioClip>("writing"), player.transform.position, 1f);
             Invoke("Writing", 3f);
         }
@@ -193,9 +193,9 @@ public class River : MonoBehaviour {
 
 	void SteamGems(){
 		// The same for the achGems count and the GEMS stat.
-		float Gemage = PlayerPrefs.GetInt ("achGems");
-		if (Gemage > Steam_Events.GetStats("GEMS")) {
-			Steam_Events.SetStats ("GEMS", Gemage, false);
+		float totalGems = PlayerPrefs.GetInt ("achGems");
+		if (totalGems > Steam_Events.GetStats("GEMS")) {
+			Steam_Events.SetStats ("GEMS", totalGems, false);
 		}
 	}
 
@@ -212,9 +212,9 @@ public class River : MonoBehaviour {
         // The bar fill is duration + 1 pixels wide, so at 177 it spans 178 of the 185 pixel frame.
         GUI.Box(new Rect(Screen.width - 445, 25, duration + 1, 12), "", skin.customStyles[4]);
 
-		if (wrc != null){
+		if (newEntryIcon != null){
 			GUI.Box (new Rect (Screen.width - 170, 100, 150, 60), Localization.menu[25], skin.box);
-			GUI.DrawTexture(new Rect(Screen.width - 250, 100, 64, 48), wrc);
+			GUI.DrawTexture(new Rect(Screen.width - 250, 100, 64, 48), newEntryIcon);
 		}
 		// The head icon moves 0.95 pixels per second of duration, reaching about 168 pixels along
 		// at the end.
@@ -241,8 +241,8 @@ public class River : MonoBehaviour {
 				}
 			}
 
-            GUI.DrawTexture(new Rect(Screen.width / 2 - 170, Screen.height / 2 + 72, 34, 34), buttonX);
-            GUI.DrawTexture(new Rect(Screen.width / 2 - 170, Screen.height / 2 + 112, 34, 34), buttonY);
+            GUI.DrawTexture(new Rect(Screen.width / 2 - 170, Screen.height / 2 + 72, 34, 34), buttonA);
+            GUI.DrawTexture(new Rect(Screen.width / 2 - 170, Screen.height / 2 + 112, 34, 34), buttonB);
 
             GUI.Label(new Rect(Screen.width/2-120, Screen.height/2+70, 420, 60), Localization.menu[30] + CustomInput.keys[8] + Localization.menu[31] , skin.customStyles[24]);
 			GUI.Label(new Rect(Screen.width/2-120, Screen.height/2+110, 420, 60), Localization.menu[30] + CustomInput.keys[6] + Localization.menu[32] , skin.customStyles[24]);
@@ -263,8 +263,8 @@ public class River : MonoBehaviour {
 			}
 		}
 
-		if (latsSpeed < -0.2f)
-			latsSpeed +=0.2f;
+		if (lasteckiSpeed < -0.2f)
+			lasteckiSpeed +=0.2f;
 	}
 
 	// moves the player to the ending point
@@ -272,7 +272,7 @@ public class River : MonoBehaviour {
 		for (int i=0; i < baclground.Length; i++){
 			baclground[i].GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		}
-		latsSpeed = -7f;
+		lasteckiSpeed = -7f;
 		float targetX = -2f;
 		// Players already right of 2.5 are sent to -12 instead of -2.
 		if (player.transform.position.x > 2.5f)
@@ -289,7 +289,7 @@ public class River : MonoBehaviour {
 	}
 
 	void Update () {
-		lastecki.velocity = new Vector2 (latsSpeed, 0f);
+		lastecki.velocity = new Vector2 (lasteckiSpeed, 0f);
 
 		if (end) {
 			// go back to the menu
@@ -319,7 +319,7 @@ public class River : MonoBehaviour {
 		}
 
 		// victory
-		if (duration >= 170 && !povidlo) {
+		if (duration >= 170 && !victoryStarted) {
 			// liberate player from duties
 			player.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 			player.GetComponent<HitPoints> ().CancelInvoke ();
@@ -330,7 +330,7 @@ public class River : MonoBehaviour {
 			// 177 and end the level.
 			CancelInvoke ();
 			InvokeRepeating ("SlowDown", 0, 0.1f);
-			povidlo = true;
+			victoryStarted = true;
 			InvokeRepeating ("Dur", 0.1f, 0.1f);
 			Invoke ("Poihali", 1.5f);
 			// ...and the hungry crocodile
@@ -451,7 +451,7 @@ public class River : MonoBehaviour {
 			for (int j = 0; j < 3; j++)
 				Invoke("Stone", 4*j);
 			// delay until the next spawn
-			float discharge = 15f;
+			float nextSpawnDelay = 15f;
 			// Random.Range with ints excludes the upper bound, so this picks 0 to 3.
 			switch (Random.Range (0, 4)) {
 			// FISHES!!!
@@ -465,7 +465,7 @@ public class River : MonoBehaviour {
 				break;
 			case 1:
 				// longer wait
-				discharge = 16.5f;
+				nextSpawnDelay = 16.5f;
 				Mountain();
 				// spawns boulders at the same position
 				for (int i = 0; i < 4; i++){
@@ -498,7 +498,7 @@ public class River : MonoBehaviour {
 				Invoke ("Coin", 12);
 			else 
 				Invoke ("Coin", 13.5f);
-			Invoke ("Spawn", discharge);
+			Invoke ("Spawn", nextSpawnDelay);
 			count++;
 		}
 		// mixed waves, two at a time
@@ -507,7 +507,7 @@ public class River : MonoBehaviour {
 				Invoke("Stone", 4*j);
 			int previousSpawn = -1;
 			// delay until the next spawn
-			float dir = 15f;
+			float nextSpawnDelay = 15f;
 			for (int i=0; i<2; i++){
 				int randomSpawn = 0;
 				// Before count 11 all four wave kinds can be picked; from 11 on, kind 3 (the
@@ -545,7 +545,7 @@ public class River : MonoBehaviour {
 					break;
 				case 3:
 					// long boi
-					dir = 16.5f;
+					nextSpawnDelay = 16.5f;
 					Mountain();
 					// spawns boulders at the same position
 					for (int j = 0; j < 4; j++){
@@ -577,23 +577,23 @@ public class River : MonoBehaviour {
 				Invoke ("Coin", 12);
 			else 
 				Invoke ("Coin", 13.5f);
-			Invoke ("Spawn", dir);
+			Invoke ("Spawn", nextSpawnDelay);
 			count++;
 		}
 	}
 
 	// aight so, boulders functions
 	void Stone(){
-		int basic = 8;
+		int maxCount = 8;
 		// hard mode
 		if (hard)
-			basic = 10;
+			maxCount = 10;
 		// The upper bound is re-rolled on every iteration, so the number of boulders is not a
-		// single uniform draw from 6 to basic - 1.
-		for (int i = 0; i < Random.Range(6, basic); i++) {
+		// single uniform draw from 6 to maxCount - 1.
+		for (int i = 0; i < Random.Range(6, maxCount); i++) {
 			// Each boulder gets its own 2-unit x band, 4.3 units apart, so boulders in one call do
 			// not stack.
-			GameObject tmp = Instantiate (stone [Random.Range (0, stone.Length)], new Vector2 (Random.Range (9f+i*4.3f, 11f+i*4.3f), Random.Range (13.5f, 15.8f)), Quaternion.identity) as GameObject;
+			GameObject tmp = Instantiate (stone [Random.Range (0, stone.Length)], new Vector2 (Random.Range (9f+i*4.3f, 11f+i*4.3f), Random.Range (13.5f, 15.8f)), Quaternion.identity);
 			// decorative growth spirit
 			tmp.transform.localScale *= Random.Range (1.1f, 1.5f);
 			// speed accordance
@@ -603,7 +603,7 @@ public class River : MonoBehaviour {
 
 	// spawns a toucan
 	void Tuc(){
-		GameObject tmp = Instantiate (toucan, new Vector2(Random.Range(7.5f, 8.5f), target.transform.position.y+Random.Range(-0.1f, 0.1f)), Quaternion.identity) as GameObject;
+		GameObject tmp = Instantiate (toucan, new Vector2(Random.Range(7.5f, 8.5f), target.transform.position.y+Random.Range(-0.1f, 0.1f)), Quaternion.identity);
 		tmp.transform.localScale *= Random.Range (1.1f, 1.2f);
 		tmp.GetComponent<Rigidbody2D>().velocity = new Vector2(-12, 0);
 	}
@@ -612,11 +612,11 @@ public class River : MonoBehaviour {
 	void Spike(){
 		// hard mode regulation
 		if (hard) {
-			GameObject tmp = Instantiate (carapace, new Vector2 (Random.Range (9, 15), Random.Range (13.5f, 16.1f)), Quaternion.identity) as GameObject;
+			GameObject tmp = Instantiate (carapace, new Vector2 (Random.Range (9, 15), Random.Range (13.5f, 16.1f)), Quaternion.identity);
 			tmp.transform.localScale *= Random.Range (1f, 1.4f);
 			tmp.GetComponent<Rigidbody2D>().velocity = new Vector2(backSpeed[0], 0f);
 		} else {
-			GameObject tmp = Instantiate (log [Random.Range (0, log.Length)], new Vector2 (Random.Range (9, 15), Random.Range (14f, 15.9f)), Quaternion.identity) as GameObject;
+			GameObject tmp = Instantiate (log [Random.Range (0, log.Length)], new Vector2 (Random.Range (9, 15), Random.Range (14f, 15.9f)), Quaternion.identity);
 			tmp.transform.localScale *= Random.Range (1f, 1.2f);
 			tmp.GetComponent<Rigidbody2D>().velocity = new Vector2(backSpeed[0], 0f);
 		}
@@ -627,12 +627,12 @@ public class River : MonoBehaviour {
 		// these being the relative to the player positions
 		float random_x = Random.Range (-3f, 3f);
 		if (target != null) {
-			float random_y = target.transform.position.y;
+			float spawnY = target.transform.position.y;
 			// The spawn height is capped at 16.2 so the bubbles and fish stay on the water.
-			if (random_y > 16.2f)
-				random_y = 16.2f;
+			if (spawnY > 16.2f)
+				spawnY = 16.2f;
 
-			pos = new Vector3 (target.transform.position.x + random_x, random_y, 0f);
+			pos = new Vector3 (target.transform.position.x + random_x, spawnY, 0f);
 		}
 		// self explaining
 		Instantiate (bubbles, pos, Quaternion.identity);
@@ -643,7 +643,7 @@ public class River : MonoBehaviour {
 	// spawns the jumping fish
 	void Pira(){
 
-		GameObject tmp = Instantiate (piranha, pos, Quaternion.identity) as GameObject;
+		GameObject tmp = Instantiate (piranha, pos, Quaternion.identity);
 		if (hard)
 			tmp.transform.localScale *= Random.Range (1.2f, 1.5f);
 		// aims from 3d to 2d
@@ -658,10 +658,9 @@ public class River : MonoBehaviour {
 			tmp.GetComponent<Jumping> ().speed = new Vector2(tmp.GetComponent<Jumping> ().speed.x + Random.Range (-1f, 1f), tmp.GetComponent<Jumping> ().speed.y + Random.Range (-1f, 1f));
 		}
 		// aesthetics
-		GameObject stash = Instantiate (splash, pos + new Vector3(0,-0.25f,0), Quaternion.identity) as GameObject;
+		GameObject splashEffect = Instantiate (splash, pos + new Vector3(0,-0.25f,0), Quaternion.identity);
 		// splash sized to the fish
-		float sprite_size = tmp.GetComponent<SpriteRenderer> ().bounds.size.x+0.5f;
-		stash.transform.localScale *= sprite_size;
+		splashEffect.transform.localScale *= tmp.GetComponent<SpriteRenderer> ().bounds.size.x+0.5f;
 	}
 		
 
@@ -669,13 +668,13 @@ public class River : MonoBehaviour {
 		// soundar
 		CustomAudio.PlayClipAt(dropsound, transform.position, 1f);
 		// mass assignment purpouses
-		const int DIRE_FUCKING_END = 8;
+		const int maxPieces = 8;
 
 		// As in Stone, the loop bound is re-rolled each pass. All of these pieces fall above the
 		// same target x, and stonePos keeps the last target position for Fall2 one second later.
-		for (int i = 0; i < Random.Range (4, DIRE_FUCKING_END); i++) {
+		for (int i = 0; i < Random.Range (4, maxPieces); i++) {
 			// spawns the falling salt above the player
-			GameObject tmp = Instantiate (salt, new Vector3(target.transform.position.x + Random.Range (-0.3f, 0.3f), 22 + Random.Range(-0.5f, 3), 0),  Quaternion.identity) as GameObject;
+			GameObject tmp = Instantiate (salt, new Vector3(target.transform.position.x + Random.Range (-0.3f, 0.3f), 22 + Random.Range(-0.5f, 3), 0),  Quaternion.identity);
 			// to make him step
 			tmp.GetComponent<Isometric>().dpoint = target.transform.position.y;
 			// remember where the stone falls
@@ -694,7 +693,7 @@ public class River : MonoBehaviour {
 
 	// karasification
 	void KarasPrepare(){
-		karasPos = target.transform.position;
+		carpPos = target.transform.position;
 		// bubbles before the jump
 		for (int i = 0; i < Random.Range(12, 16); i++) {
 			Invoke ("Puz", i*0.04f);
@@ -704,61 +703,61 @@ public class River : MonoBehaviour {
 
 	// single bubble
 	void Puz(){
-		Instantiate (bubbles, new Vector3 (karasPos.x+Random.Range(-0.6f, 0.6f), karasPos.y+Random.Range(-0.3f, 0.3f), 0), Quaternion.identity);
+		Instantiate (bubbles, new Vector3 (carpPos.x+Random.Range(-0.6f, 0.6f), carpPos.y+Random.Range(-0.3f, 0.3f), 0), Quaternion.identity);
 	}
 
 	// actual spawnage
 	void KarasGo(){
-		GameObject airah = Instantiate (splash, new Vector3 (karasPos.x, karasPos.y-0.3f, 0), Quaternion.identity) as GameObject;
-		airah.transform.localScale = new Vector3 (airah.transform.localScale.x * 6, airah.transform.localScale.y * 6, airah.transform.localScale.z) ;
-		GameObject tmp = Instantiate (karas, new Vector3 (karasPos.x, karasPos.y, 0), Quaternion.identity) as GameObject;
+		GameObject splashEffect = Instantiate (splash, new Vector3 (carpPos.x, carpPos.y-0.3f, 0), Quaternion.identity);
+		splashEffect.transform.localScale = new Vector3 (splashEffect.transform.localScale.x * 6, splashEffect.transform.localScale.y * 6, splashEffect.transform.localScale.z) ;
+		GameObject tmp = Instantiate (karas, new Vector3 (carpPos.x, carpPos.y, 0), Quaternion.identity);
 		tmp.transform.localScale *= Random.Range (1f, 1f);
 		tmp.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 16);
-		tmp.GetComponent<Isometric>().dpoint = karasPos.y;
+		tmp.GetComponent<Isometric>().dpoint = carpPos.y;
 	}
 
 	// falling stone spawn
 	void Fall2(){ 
-		GameObject away = Instantiate (fallingStone [Random.Range (0, fallingStone.Length)], new Vector3 (stonePos.x, 22 + Random.Range(-0.5f, 3), 0), Quaternion.identity) as GameObject;
-		away.transform.localScale *= Random.Range (1.1f, 1.8f);
+		GameObject boulder = Instantiate (fallingStone [Random.Range (0, fallingStone.Length)], new Vector3 (stonePos.x, 22 + Random.Range(-0.5f, 3), 0), Quaternion.identity);
+		boulder.transform.localScale *= Random.Range (1.1f, 1.8f);
 		// isometric adjustment
-		away.GetComponent<Isometric>().dpoint = stonePos.y;
+		boulder.GetComponent<Isometric>().dpoint = stonePos.y;
 	}
 
 	// batty boi instantiatin
 	void Bat(){
-		int charCount = 1;
-		for (int i = 0; i < charCount; i++) {
+		int batCount = 1;
+		for (int i = 0; i < batCount; i++) {
 			// 'direction' changer
 			float direction = 1;
 			// 'chance' checkpoint
 			if (Random.Range (0, 100) > 50)
 				direction = -1;
-			GameObject phile = Instantiate (bat, new Vector3 (Random.Range (8, 10) * direction, Random.Range(17, 20), 0), Quaternion.identity) as GameObject;
-			phile.transform.localScale *= Random.Range (1.3f, 2.2f);
+			GameObject newBat = Instantiate (bat, new Vector3 (Random.Range (8, 10) * direction, Random.Range(17, 20), 0), Quaternion.identity);
+			newBat.transform.localScale *= Random.Range (1.3f, 2.2f);
 			if (direction == -1) {
-				Vector3 tmp = phile.transform.localScale;
+				Vector3 tmp = newBat.transform.localScale;
 				tmp.x *= -1;
-				phile.transform.localScale = tmp;
+				newBat.transform.localScale = tmp;
 			}
-			phile.GetComponent<RiverSeek>().target = target;
+			newBat.GetComponent<RiverSeek>().target = target;
 			if (target != null) {
 				// flapper, not 3d thing, but reference point is the player height
-				phile.GetComponent<Isometric>().dpoint = target.transform.position.y;
+				newBat.GetComponent<Isometric>().dpoint = target.transform.position.y;
 			}
 			// grabbing the player is pretty darn fast
-			phile.GetComponent<Rigidbody2D>().velocity = new Vector2(6*direction*-1, 0f);
+			newBat.GetComponent<Rigidbody2D>().velocity = new Vector2(6*direction*-1, 0f);
 		}
 	}
 
 	// crocodile with a splash
 	void Croco (){
-	    float zsquid = Random.Range(5f, 6.6f);
+	    float spawnX = Random.Range(5f, 6.6f);
 	    // The arguments are reversed, which still gives a value between 13.4 and 15.7.
-	    float sauce = Random.Range(15.7f, 13.4f);
-	        GameObject tmp = Instantiate(splash, new Vector3 (zsquid, sauce ,0), Quaternion.identity) as GameObject;
+	    float spawnY = Random.Range(15.7f, 13.4f);
+	        GameObject tmp = Instantiate(splash, new Vector3 (spawnX, spawnY ,0), Quaternion.identity);
 			tmp.transform.localScale *= 2;
-	    GameObject croc = Instantiate (crocodile, new Vector3 (zsquid, sauce, 0), Quaternion.identity) as GameObject;
+	    GameObject croc = Instantiate (crocodile, new Vector3 (spawnX, spawnY, 0), Quaternion.identity);
             // The name "croco" lets the victory code in Update find this crocodile and kill it.
             croc.name = "croco";
     }
@@ -773,21 +772,21 @@ public class River : MonoBehaviour {
 
 			if (hard == false) {
 				// The int range gives 0 to 2, so the final else branch is never taken.
-				int spawn = Random.Range (0, 3);
-				float Cy = 0;
+				int pattern = Random.Range (0, 3);
+				float slope = 0;
 				float Y = 0;
-				if (spawn == 0){
+				if (pattern == 0){
 					Y = UnityEngine.Random.Range(14, 16); 
-				} else if(spawn == 1) { 
+				} else if(pattern == 1) { 
 					Y = 14;
-					Cy = 1; 
+					slope = 1; 
 				}
-				else if(spawn == 2) { 
+				else if(pattern == 2) { 
 					Y = 16;
-					Cy = -1; 
+					slope = -1; 
 				} else {
 					Y = 15;
-					Cy = -0.5f; 
+					slope = -0.5f; 
 				}
 				float X = Random.Range (9, 12);							
 				int n = 11;
@@ -801,13 +800,13 @@ public class River : MonoBehaviour {
 				for (int i = 0; i < n; i++) {
 					// coinCount is only read here, so it stays 0 and this check always passes.
 					if (coinCount < 60) {
-						GameObject tmp = Instantiate (coin, new Vector3 (X + i * 1.6f, Y +  0.2f * i * Cy, 0), Quaternion.identity) as GameObject;
+						GameObject tmp = Instantiate (coin, new Vector3 (X + i * 1.6f, Y +  0.2f * i * slope, 0), Quaternion.identity);
 						tmp.GetComponent<Rigidbody2D>().velocity = new Vector2(backSpeed[0], 0f);
 					}
 				}
 			} else {
 				if (coinCount < 18 && player.GetComponentInParent<Interface> ().levelGems - player.GetComponent<HitPoints> ().gem > 0) {
-					GameObject tmp = Instantiate (gem, new Vector3(9f+Random.Range(0f, 3f), Random.Range(14f, 16f), 0), Quaternion.identity) as GameObject;
+					GameObject tmp = Instantiate (gem, new Vector3(9f+Random.Range(0f, 3f), Random.Range(14f, 16f), 0), Quaternion.identity);
 					tmp.GetComponent<Rigidbody2D>().velocity = new Vector2(backSpeed[0], 0f);
 				}
 			}

@@ -10,7 +10,7 @@ public class cutscene2 : MonoBehaviour
     public Rigidbody2D rb;
     ScreenTransitionImageEffect fading;
     public Animator anim;
-    bool stopich;
+    bool panStopped;
     public bool hard;
 
     public SpriteRenderer lever1;
@@ -20,14 +20,14 @@ public class cutscene2 : MonoBehaviour
     public SpriteRenderer cell2;
 
     /// <summary>
-    /// Sign of the current fade: Fade2 adds kkk * 0.01 to the mask on each step.
+    /// Sign of the current fade: Fade2 adds fadeDir * 0.01 to the mask on each step.
     /// </summary>
-    int kkk = 1;
+    int fadeDir = 1;
     /// <summary>
-    /// Camera pan per 1/60 s while stopich is false, scaled by the frame time so the pan speed
+    /// Camera pan per 1/60 s while panStopped is false, scaled by the frame time so the pan speed
     /// does not follow the frame rate.
     /// </summary>
-    float spd = 0.03f;
+    float panSpeed = 0.03f;
     public AudioClip snd;
 
     public Rigidbody2D cell;
@@ -62,7 +62,7 @@ public class cutscene2 : MonoBehaviour
 
     float timef;
 
-    CameraShake shk;
+    CameraShake cameraShake;
 
     public GameObject meshok;
 
@@ -73,12 +73,12 @@ public class cutscene2 : MonoBehaviour
     /// Ambient and sky brightness; Dark lowers it by 0.01 per call, so 20 calls take it from 0.3 to
     /// 0.1.
     /// </summary>
-    float kaga = 0.3f;
+    float brightness = 0.3f;
 
     /// <summary>
     /// Latches the skip key so that holding it schedules only one TheEnd.
     /// </summary>
-    bool cd;
+    bool skipPressed;
 
     AudioClip currentMusic;
 
@@ -86,7 +86,7 @@ public class cutscene2 : MonoBehaviour
     {
         titleText.GetComponent<TextMesh>().text = (Resources.Load("Localization/" + Localization.language + "/credits2") as TextAsset).text;
 
-        shk = GetComponent<CameraShake>();
+        cameraShake = GetComponent<CameraShake>();
         AudioListener.volume = PlayerPrefs.GetFloat("volume");
         fading = GetComponent<ScreenTransitionImageEffect>();
         // A direction of -1 fades the mask toward the scene over about one second (100 steps of
@@ -157,9 +157,9 @@ public class cutscene2 : MonoBehaviour
 
     void coinuha()
     {
-        GameObject cic = Instantiate(coin, coinspawner.transform.position, Quaternion.identity);
-        cic.GetComponent<Rigidbody2D>().velocity = new Vector2(-1.3f, 8);
-        cic.GetComponent<Coin>().zaebumba = true;
+        GameObject newCoin = Instantiate(coin, coinspawner.transform.position, Quaternion.identity);
+        newCoin.GetComponent<Rigidbody2D>().velocity = new Vector2(-1.3f, 8);
+        newCoin.GetComponent<Coin>().zaebumba = true;
     }
 
     void cellstop()
@@ -188,8 +188,8 @@ public class cutscene2 : MonoBehaviour
     }
     void Quake()
     {
-        shk.fix = true;
-        shk.shakeDuration = 22;
+        cameraShake.fix = true;
+        cameraShake.shakeDuration = 22;
     }
     void Phrasa()
     {
@@ -240,8 +240,8 @@ public class cutscene2 : MonoBehaviour
         rb.velocity = new Vector2(-2.05f, 0);
         girl.velocity = new Vector2(-2.05f, 0);
         // A tiny duration instead of zero ends the 22 s shake from Quake almost at once.
-        shk.shakeDuration = 0.01f;
-        shk.fix = false;
+        cameraShake.shakeDuration = 0.01f;
+        cameraShake.fix = false;
         Fade(-1);
         rb.gameObject.transform.position = new Vector3(65.43f, -5.10f, 0);
         girl.gameObject.transform.position = new Vector3(65.92f, -5.08f, 0);
@@ -252,15 +252,15 @@ public class cutscene2 : MonoBehaviour
 
     void PoehalaNazad()
     {
-        stopich = false;
+        panStopped = false;
         // Flips the pan to -0.03 per frame so the camera follows the pair moving left.
-        spd = spd * -1;
+        panSpeed = panSpeed * -1;
         Invoke("Stop22", 5.9f);
     }
 
     void Stop22()
     {
-        stopich = true;
+        panStopped = true;
         rb.velocity = new Vector2(0, 0);
         girl.velocity= new Vector2(0, 0);
         anim.SetFloat("Speed", 0);
@@ -269,7 +269,7 @@ public class cutscene2 : MonoBehaviour
     }
     void Stop23()
     {
-        stopich = true;
+        panStopped = true;
         rb.velocity = new Vector2(0, 0);
         girl.velocity = new Vector2(0, 0);
         anim.SetFloat("Speed", 0);
@@ -440,14 +440,14 @@ public class cutscene2 : MonoBehaviour
 
     void Dark()
     {
-        kaga = kaga - 0.01f;
-        RenderSettings.ambientLight = new Color(kaga, kaga, kaga, 1);
-        skies.color = new Color(kaga, kaga, kaga, 1);
+        brightness = brightness - 0.01f;
+        RenderSettings.ambientLight = new Color(brightness, brightness, brightness, 1);
+        skies.color = new Color(brightness, brightness, brightness, 1);
         // Stars fade in as ambient light drops: alpha is 1 - 0.29 * 3.3 = 0.043 on the first call
-        // and 0.67 at kaga = 0.1.
-        stars1.color = new Color(1, 1, 1, 1-kaga*3.3f);
-        stars2.color = new Color(1, 1, 1, 1 - kaga * 3.3f);
-        stars3.color = new Color(1, 1, 1, 1 - kaga * 3.3f);
+        // and 0.67 at brightness = 0.1.
+        stars1.color = new Color(1, 1, 1, 1-brightness*3.3f);
+        stars2.color = new Color(1, 1, 1, 1 - brightness * 3.3f);
+        stars3.color = new Color(1, 1, 1, 1 - brightness * 3.3f);
     }
 
     void WindowsUp()
@@ -457,16 +457,16 @@ public class cutscene2 : MonoBehaviour
 
     void PoehalaNazad2()
     {
-        stopich = false;
-        // Set outright rather than negated, so the pan is leftward whatever sign spd held before.
-        spd = -0.03f;
+        panStopped = false;
+        // Set outright rather than negated, so the pan is leftward whatever sign panSpeed held before.
+        panSpeed = -0.03f;
         Invoke("CamStop", 4.5f);
         Invoke("Stop23", 8.25f);
     }
 
     void CamStop()
     {
-        spd = 0;
+        panSpeed = 0;
     }
 
     void Derevnya()
@@ -497,7 +497,7 @@ public class cutscene2 : MonoBehaviour
 
     void Stop()
     {
-        stopich = true;
+        panStopped = true;
         if (!hard)
         {
             rb.velocity = Vector2.zero;
@@ -517,9 +517,9 @@ public class cutscene2 : MonoBehaviour
 
     void Update()
     {
-        if (!stopich)
+        if (!panStopped)
         {
-            transform.Translate(new Vector3(spd * 60f * Time.deltaTime, 0, 0));
+            transform.Translate(new Vector3(panSpeed * 60f * Time.deltaTime, 0, 0));
         }
         // timef builds up here, but no code shown reads it.
         timef = timef + Time.deltaTime;
@@ -531,9 +531,9 @@ public class cutscene2 : MonoBehaviour
         // loads 1.5 s later.
         if ( Input.GetKey(CustomInput.keys[7]) || Input.GetAxisRaw("Menu") != 0)
         {
-            if (!cd)
+            if (!skipPressed)
             {
-                cd = true;
+                skipPressed = true;
                 Invoke("TheEnd",1.5f);
                 Vpered();
             }
@@ -543,11 +543,11 @@ public class cutscene2 : MonoBehaviour
 
     /// <summary>
     /// dir 1 fades out and -1 fades in. Calling Fade again before the last one ends leaves the
-    /// steps already queued with the new kkk, because each Fade2 reads kkk when it runs.
+    /// steps already queued with the new fadeDir, because each Fade2 reads fadeDir when it runs.
     /// </summary>
     public void Fade(int dir)
     {
-        kkk = dir;
+        fadeDir = dir;
         for (int r = 0; r < 100; r++)
         {
             Invoke("Fade2", r * 0.01f);
@@ -556,7 +556,7 @@ public class cutscene2 : MonoBehaviour
 
     void Fade2()
     {
-        fading.maskValue = fading.maskValue + (kkk * 0.01f);
+        fading.maskValue = fading.maskValue + (fadeDir * 0.01f);
     }
 
     void Vpered()
@@ -578,7 +578,7 @@ public class cutscene2 : MonoBehaviour
     {
         CreditsMusic(true);
         Fade(-1);
-        // Moves the main camera to the credits area; stopich is still set here, so Update does not
+        // Moves the main camera to the credits area; panStopped is still set here, so Update does not
         // pan it again.
         Camera.main.transform.position = new Vector3(-26.29f, -0.71f, -10f);
         titleGo = true;

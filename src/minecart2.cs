@@ -19,7 +19,7 @@ public class minecart2 : MonoBehaviour {
 	public SpriteRenderer spr;
 	bool act;
 	public Vector2 kag4;
-	bool bcd =false;
+	bool bounceCd =false;
 	AudioSource snd;
 	AudioClip impact;
 	AudioClip jumpsnd;
@@ -84,24 +84,24 @@ public class minecart2 : MonoBehaviour {
 
 	void OnCollisionStay2D(Collision2D collision){
 		if (collision.gameObject.tag == "ground") {
-			float mod=-1;
+			float slopeFactor=-1;
 			// The slope exponent defaults to -1. It becomes 1 on slopes of -11 degrees or steeper
 			// when facing right, and it is reduced to 0.6 when facing left.
 			if (ang <= -11) {
 				if (transform.localScale.x > 0) {
-					mod=1;
+					slopeFactor=1;
 				}
 			}
 			if (transform.localScale.x<0) {
-				mod *= 0.6f;
+				slopeFactor *= 0.6f;
 			}
 			if (!jump) {
 				// The vertical speed follows the slope: tan(gaga degrees) times speed. For
 				// example, at 30 degrees with speed 5, y comes to about 2.9.
-				rb.velocity = new Vector2 (speed*this.mod, speed * Mathf.Tan (0.017453292f * gaga*mod));
+				rb.velocity = new Vector2 (speed*this.mod, speed * Mathf.Tan (Mathf.Deg2Rad * gaga*slopeFactor));
 			}
 			if (collision.gameObject.GetComponent<Rail>() && collision.gameObject.GetComponent<Rail>().tilt) {
-				rb.velocity = new Vector2 (speed*this.mod, speed * Mathf.Tan (0.017453292f * gaga*mod)*2.2f);
+				rb.velocity = new Vector2 (speed*this.mod, speed * Mathf.Tan (Mathf.Deg2Rad * gaga*slopeFactor)*2.2f);
 			}
 		}
 	}
@@ -137,7 +137,7 @@ public class minecart2 : MonoBehaviour {
 				// This converts the hit normal to a slope angle in degrees. Flat ground, where
 				// normal.y is 1, levels the cart and is then skipped; slopes of 60 degrees or
 				// more are skipped too.
-				ang=-57.29578f*Mathf.Atan(hit.normal.x/hit.normal.y);
+				ang=-Mathf.Rad2Deg*Mathf.Atan(hit.normal.x/hit.normal.y);
 				if (ang!=gaga&&Mathf.Abs(ang)<60) {
 					transform.Rotate (new Vector3 (0, 0, ang - gaga));
 					gaga=ang;
@@ -230,8 +230,8 @@ public class minecart2 : MonoBehaviour {
 	void Bounce(){
 		rb.AddForce (new Vector2 (0,11), ForceMode2D.Impulse);
 		Invoke ("Bon2", 0.2f);
-		// bcd is set here and cleared 0.4 s later through Bon2 and Bolondz.
-		bcd = true;
+		// bounceCd is set here and cleared 0.4 s later through Bon2 and Bolondz.
+		bounceCd = true;
 	}
 	
 	void Bon2(){
@@ -240,7 +240,7 @@ public class minecart2 : MonoBehaviour {
 	}
 	
 	void Bolondz(){
-		bcd = false;
+		bounceCd = false;
 	}
 
 	void OnGUI(){
